@@ -1,0 +1,7 @@
+using tellalix.protocol;
+
+/// <summary>
+/// Empty class with no members.
+/// </summary>
+public class PlayerData {
+}

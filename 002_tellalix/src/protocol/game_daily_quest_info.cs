@@ -1,0 +1,196 @@
+using System.Collections.Generic;
+using System.IO;
+using SpringCat.NET.Wave;
+
+namespace tellalix.protocol
+{
+	public class game_daily_quest_info : IObjectBase
+{
+		public game_daily_quest_info()
+		{
+		}
+		public game_daily_quest_info(game_daily_quest_info from)
+		{
+			MergeFrom(from);
+		}
+		static private TypeInfo game_daily_quest_infoTypeInfo_ = new TypeInfo(128607535, 1, "tellalix.protocol.game_daily_quest_info");
+		static public TypeInfo StaticTypeInfo()
+		{
+			return game_daily_quest_infoTypeInfo_;
+		}
+		public TypeInfo RuntimeTypeInfo()
+		{
+			return StaticTypeInfo();
+		}
+		private Dictionary<short, int> propTable_ = new Dictionary<short, int>();
+		private Dictionary<short, string> textTable_ = new Dictionary<short, string>();
+		public IObjectBase NewInstance()
+		{
+			return new game_daily_quest_info();
+		}
+		public IObjectBase Clone()
+		{
+			return new game_daily_quest_info(this);
+		}
+		public void Clear()
+		{
+			propTable_.Clear();
+			textTable_.Clear();
+		}
+		public bool Initialized()
+		{
+			return true;
+		}
+		public int Size()
+		{
+			int size = 0;
+			// 4-byte count plus 6 bytes per prop entry (2-byte key, 4-byte int). Example: 2
+			// entries give 16 bytes.
+			size += 4;
+			size += 2 * propTable_.Count;
+			size += 4 * propTable_.Count;
+			// Text table: 4-byte count and 2-byte keys, with each string sized by
+			// SizeUnicodeString.
+			size += 4;
+			size += 2 * textTable_.Count;
+			foreach (KeyValuePair<short, string> item in textTable_)
+			{
+				size += Internal.SizeUnicodeString(item.Value);
+			}
+			return size;
+		}
+		public void CopyFrom(IObjectBase from)
+		{
+			CopyFrom((game_daily_quest_info)from);
+		}
+		public void CopyFrom(game_daily_quest_info from)
+		{
+			// Self-copy guard: Clear would otherwise erase the data being copied.
+			if(from == this)
+				return;
+			Clear();
+			MergeFrom(from);
+		}
+		public void MergeFrom(IObjectBase from)
+		{
+			MergeFrom((game_daily_quest_info)from);
+		}
+		public void MergeFrom(game_daily_quest_info from)
+		{
+			if(from == this)
+				return;
+			foreach (KeyValuePair<short, int> p in from.GetPropTable())
+			{
+				SetPropTable(p.Key, p.Value);
+			}
+			foreach (KeyValuePair<short, string> p in from.GetTextTable())
+			{
+				SetTextTable(p.Key, p.Value);
+			}
+		}
+		/// <summary>
+		/// Props are written before text; Deserialize reads in the same order, so the two must
+		/// change together.
+		/// </summary>
+		public bool Serialize(Stream stream)
+		{
+			BinaryWriter writer = new BinaryWriter(stream);
+			uint propTableCount = (uint) propTable_.Count;
+			if(!Internal.Serialize(writer, propTableCount))
+				return false;
+			foreach (System.Collections.Generic.KeyValuePair<short, int> item in propTable_)
+			{
+				if(!Internal.Serialize(writer, item.Key))
+					return false;
+				if(!Internal.Serialize(writer, item.Value))
+					return false;
+			}
+			uint textTableCount = (uint) textTable_.Count;
+			if(!Internal.Serialize(writer, textTableCount))
+				return false;
+			foreach (System.Collections.Generic.KeyValuePair<short, string> item in textTable_)
+			{
+				if(!Internal.Serialize(writer, item.Key))
+					return false;
+				if(!Internal.SerializeUnicodeString(writer, item.Value))
+					return false;
+			}
+			return true;
+		}
+		public bool Deserialize(Stream stream)
+		{
+			BinaryReader reader = new BinaryReader(stream);
+			uint propTableCount = 0;
+			if(!Internal.Deserialize(reader, out propTableCount))
+				return false;
+			for (uint i = 0; i < propTableCount; ++i)
+			{
+				short key;
+				if(!Internal.Deserialize(reader, out key))
+					return false;
+				int value;
+				if(!Internal.Deserialize(reader, out value))
+					return false;
+				SetPropTable(key, value);
+			}
+			uint textTableCount = 0;
+			if(!Internal.Deserialize(reader, out textTableCount))
+				return false;
+			// Stops with false on the first failed read, leaving earlier entries in place.
+			for (uint i = 0; i < textTableCount; ++i)
+			{
+				short key;
+				if(!Internal.Deserialize(reader, out key))
+					return false;
+				string value;
+				if(!Internal.DeserializeUnicodeString(reader, out value))
+					return false;
+				SetTextTable(key, value);
+			}
+			return true;
+		}
+		public Dictionary<short, int> GetPropTable()
+		{
+			return propTable_;
+		}
+		public bool GetPropTable(short key, out int value)
+		{
+			return propTable_.TryGetValue(key, out value);
+		}
+		/// <summary>
+		/// Missing keys read as 0.
+		/// </summary>
+		public int GetPropTable(short key)
+		{
+			int value = (int)0;
+			propTable_.TryGetValue(key, out value);
+			return value;
+		}
+		public void SetPropTable(short key, int value)
+		{
+			propTable_[key] = value;
+		}
+		public Dictionary<short, string> GetTextTable()
+		{
+			return textTable_;
+		}
+		public bool GetTextTable(short key, out string value)
+		{
+			return textTable_.TryGetValue(key, out value);
+		}
+		/// <summary>
+		/// Missing keys read as an empty string rather than null.
+		/// </summary>
+		public string GetTextTable(short key)
+		{
+			string value = string.Empty;
+			if(!textTable_.TryGetValue(key, out value))
+				value = string.Empty;
+			return value;
+		}
+		public void SetTextTable(short key, string value)
+		{
+			textTable_[key] = value;
+		}
+}
+}

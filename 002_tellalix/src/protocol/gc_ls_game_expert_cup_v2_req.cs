@@ -1,0 +1,139 @@
+using System.IO;
+using SpringCat.NET.Wave;
+
+namespace tellalix.protocol
+{
+    /// <summary>
+    /// Second expert cup request. Its layout is the same as the first version, but it has its own
+    /// type id, so the peer tells them apart by id.
+    /// </summary>
+    public class gc_ls_game_expert_cup_v2_req : IObjectBase
+    {
+        public gc_ls_game_expert_cup_v2_req()
+        {
+        }
+
+        /// <summary>
+        /// Shares the source's request info object instead of duplicating it.
+        /// </summary>
+        public gc_ls_game_expert_cup_v2_req(gc_ls_game_expert_cup_v2_req from)
+        {
+            MergeFrom(from);
+        }
+
+	/// <summary>
+	/// Must match the peer's id and name for this message. It differs from the first version's id.
+	/// </summary>
+	private static TypeInfo gc_ls_game_expert_cup_v2_reqTypeInfo_ = new TypeInfo(187971537, 1, "tellalix.protocol.gc_ls_game_expert_cup_v2_req");
+	public static TypeInfo StaticTypeInfo()
+	{
+		return gc_ls_game_expert_cup_v2_reqTypeInfo_;
+	}
+	public TypeInfo RuntimeTypeInfo()
+        {
+		return StaticTypeInfo();
+	}
+	public IObjectBase NewInstance()
+        {
+            return new gc_ls_game_expert_cup_v2_req();
+        }
+
+        public IObjectBase Clone()
+        {
+            return new gc_ls_game_expert_cup_v2_req(this);
+        }
+
+        public void Clear()
+        {
+
+		requestInfo_.Clear();
+	}
+
+        public bool Initialized()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Covers only the request info, matching Serialize.
+        /// </summary>
+        public int Size()
+        {
+            int __size__ = 0;
+
+
+		__size__ += Internal.Size(requestInfo_);
+		return __size__;
+        }
+
+        // Custom copy
+        public void CopyFrom(IObjectBase from)
+        {
+            CopyFrom((gc_ls_game_expert_cup_v2_req)from);
+        }
+
+        public void CopyFrom(gc_ls_game_expert_cup_v2_req from)
+        {
+            // Check against self
+            if (from == this)
+            {
+                return;
+            }
+
+            // Clear self
+            Clear();
+
+            // Run standard merge
+            MergeFrom(from);
+        }
+
+        public void MergeFrom(IObjectBase from)
+        {
+            MergeFrom((gc_ls_game_expert_cup_v2_req)from);
+        }
+
+        public void MergeFrom(gc_ls_game_expert_cup_v2_req from)
+        {
+            // Check against self
+            if (from == this)
+            {
+                return;
+            }
+
+		// Stores the same instance the source holds.
+		SetRequestInfo(from.GetRequestInfo());
+	}
+
+        public bool Serialize(Stream stream)
+	{
+		BinaryWriter w = new BinaryWriter(stream);
+
+		// The stream is left open because the writer is never disposed.
+		if (!Internal.Serialize(w, requestInfo_)) return false;
+		return true;
+	}
+
+	public bool Deserialize(Stream stream)
+	{
+		BinaryReader r = new BinaryReader(stream);
+
+		// Reads into the existing request info. A false return means the read stopped partway.
+		if (!Internal.Deserialize(r, requestInfo_)) return false;
+		return true;
+	}
+
+
+	public game_request_info GetRequestInfo()
+	{
+		return requestInfo_;
+	}
+
+	public void SetRequestInfo(game_request_info value)
+	{
+	        requestInfo_ = value;
+	}
+
+
+private game_request_info requestInfo_ = new game_request_info();
+    }
+}
