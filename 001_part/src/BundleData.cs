@@ -129,7 +129,7 @@ public class BundleData {
         GameManager.instance.ShowDownloadList(1, 1, "bundle list");
 
 		//이 클라이언트 버전이 타이틀 서버에 가능한지 묻고 text로 결과값을 받는다.
-        string url = "http://game-server.example/api/v1/ServerInfo?platform_no=" + AuthConnector.platformNo + "&lang_no=" + AuthConnector.languageCode + "&client_ver=" + 85 + "&device_id=" + AuthConnector.deviceUniqueIdentifier + "&country_code=" + AuthConnector.countryCode;
+        string url = (Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://game-server.example/") + "api/v1/ServerInfo?platform_no=" + AuthConnector.platformNo + "&lang_no=" + AuthConnector.languageCode + "&client_ver=" + 85 + "&device_id=" + AuthConnector.deviceUniqueIdentifier + "&country_code=" + AuthConnector.countryCode;
 
         jsonString = WWWDownloader.instance.LoadServerString(url, null);
 

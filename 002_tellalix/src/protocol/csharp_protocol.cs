@@ -1,5 +1,6 @@
 using System.IO;
 using System.Reflection;
+using TypeInfo = SpringCat.NET.Wave.TypeInfo;
 using SpringCat.NET.Wave;
 namespace tellalix.protocol {
 	/**

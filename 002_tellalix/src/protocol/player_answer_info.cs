@@ -8,6 +8,7 @@ namespace tellalix.protocol
     //Unity player 자원 관련 Message Class
     public class player_answer_info : IObjectBase
     {
+        public enum PropName : short { ACHIEVE = 15235 }
         public player_answer_info() 
         {
         }

@@ -8,6 +8,7 @@ namespace tellalix.protocol
     //제화 아이템 정보 Message Class
     public class player_money_info : IObjectBase
     {
+        public enum PropName : short { COIN_VALUE = 315 }
         public player_money_info() 
         {
         }

@@ -7,6 +7,7 @@ namespace tellalix.protocol
 {
     public class player_request_info : IObjectBase
     {
+        public enum PropName : short { RANDOM_RESEED_FLAG = 5, COST = 366, SELL_COIN_VALUE = 370, SELL_CREW_NO = 681, SCOUT_CODE = 683, NEW_CREW_COUNT = 693, RAND_SEED_1 = 941, RAND_SEED_2 = 942, COIN_BONUS = 20077 }
         public player_request_info() 
         {
         }

@@ -1,0 +1,7 @@
+namespace tellalix.protocol
+{
+    public enum friction_road_value_info : short
+    {
+        RAODINFO_ONROAD = 0,
+    }
+}

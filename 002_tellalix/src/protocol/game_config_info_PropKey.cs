@@ -1,0 +1,12 @@
+namespace tellalix.protocol
+{
+    public enum game_config_info_PropKey : short
+    {
+        CONFIG_FAMEQUICKRACE_GEMVIRTUAL = 22221,
+        CONFIG_FAMEQUICKRACE_OIL = 22222,
+        CONFIG_FAMEQUICKRACE_GOLD = 22223,
+        CONFIG_FAMEQUICKRACE_MAXGEMVIRTUAL = 22226,
+        CONFIG_FAMEQUICKRACE_MAXOIL = 22227,
+        CONFIG_FAMEQUICKRACE_MAXGOLD = 22228,
+    }
+}

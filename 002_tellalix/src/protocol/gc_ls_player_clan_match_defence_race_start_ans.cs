@@ -1,0 +1,257 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using SpringCat;
+using SpringCat.NET.Wave;
+namespace tellalix.protocol
+{
+    /// <summary>
+    /// Answer to the defence race start: car table, ghost, car stats and game items.
+    /// </summary>
+    public class gc_ls_player_clan_match_defence_race_start_ans : IObjectBase
+    {
+        private short result_;
+        private player_answer_info answerInfo_ = new player_answer_info();
+        private player_money_info moneyInfo_ = new player_money_info();
+        private player_car_table_info carTableInfo_ = new player_car_table_info();
+        private player_ghost_play_table_info ghostTableInfo_ = new player_ghost_play_table_info();
+        private game_car_level_stat_info carLevelStatInfo_ = new game_car_level_stat_info();
+        private short[] gameItems_ = new short[0];
+        public gc_ls_player_clan_match_defence_race_start_ans()
+        {
+        }
+        public gc_ls_player_clan_match_defence_race_start_ans(gc_ls_player_clan_match_defence_race_start_ans from)
+        {
+            MergeFrom(from);
+        }
+
+        private static TypeInfo gc_ls_player_clan_match_defence_race_start_ansTypeInfo_ = new TypeInfo(242188819,1,"tellalix.protocol.gc_ls_player_clan_match_defence_race_start_ans");
+        public static TypeInfo StaticTypeInfo()
+        {
+            return gc_ls_player_clan_match_defence_race_start_ansTypeInfo_;
+        }
+
+        public TypeInfo RuntimeTypeInfo()
+        {
+            return StaticTypeInfo();
+        }
+
+        public IObjectBase NewInstance()
+        {
+            return new gc_ls_player_clan_match_defence_race_start_ans();
+        }
+
+        public IObjectBase Clone()
+        {
+            return new gc_ls_player_clan_match_defence_race_start_ans(this);
+        }
+
+        /// <summary>
+        /// Nested objects are cleared in place rather than replaced.
+        /// </summary>
+        public void Clear()
+        {
+            result_ = 0;
+            answerInfo_.Clear();
+            moneyInfo_.Clear();
+            carTableInfo_.Clear();
+            ghostTableInfo_.Clear();
+            carLevelStatInfo_.Clear();
+            Array.Resize(ref gameItems_, 0);
+        }
+
+        public bool Initialized()
+        {
+            return true;
+        }
+
+        public int Size()
+        {
+            int size_ = 0;
+            size_ += Internal.Size(result_);
+            size_ += Internal.Size(answerInfo_);
+            size_ += Internal.Size(moneyInfo_);
+            size_ += Internal.Size(carTableInfo_);
+            size_ += Internal.Size(ghostTableInfo_);
+            size_ += Internal.Size(carLevelStatInfo_);
+            // uint count, then two bytes per item.
+            size_ += 4;
+            size_ += 2 * gameItems_.Length;
+            return size_;
+        }
+
+        public void CopyFrom(IObjectBase from)
+        {
+            CopyFrom((gc_ls_player_clan_match_defence_race_start_ans)from);
+        }
+
+        public void CopyFrom(gc_ls_player_clan_match_defence_race_start_ans from)
+        {
+            if( System.Object.ReferenceEquals(from, this) )
+                return;
+
+            Clear();
+            MergeFrom(from);
+        }
+
+        public void MergeFrom(IObjectBase from)
+        {
+            MergeFrom((gc_ls_player_clan_match_defence_race_start_ans)from);
+        }
+
+        /// <summary>
+        /// Nested objects are shared by reference with the source after the merge; arrays are appended.
+        /// </summary>
+        public void MergeFrom(gc_ls_player_clan_match_defence_race_start_ans from)
+        {
+            if( System.Object.ReferenceEquals(from, this) )
+                return;
+
+            SetResult(from.GetResult());
+            SetAnswerInfo(from.GetAnswerInfo());
+            SetMoneyInfo(from.GetMoneyInfo());
+            SetCarTableInfo(from.GetCarTableInfo());
+            SetGhostTableInfo(from.GetGhostTableInfo());
+            SetCarLevelStatInfo(from.GetCarLevelStatInfo());
+            int gameItemsOld = gameItems_.Length;
+            Array.Resize(ref gameItems_, gameItemsOld + from.gameItems_.Length);
+            Array.Copy(from.gameItems_, 0, gameItems_, gameItemsOld, from.gameItems_.Length);
+        }
+
+        /// <summary>
+        /// Field order here must match Deserialize exactly; the stream carries no field tags.
+        /// </summary>
+        public bool Serialize(Stream stream)
+        {
+            BinaryWriter binaryWriter = new BinaryWriter(stream);
+
+            if( !Internal.Serialize(binaryWriter, result_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, answerInfo_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, moneyInfo_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, carTableInfo_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, ghostTableInfo_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, carLevelStatInfo_) )
+                return false;
+            uint gameItemsCount = (uint)gameItems_.Length;
+            if( !Internal.Serialize(binaryWriter, gameItemsCount) )
+                return false;
+            foreach (short item in gameItems_)
+            {
+                if( !Internal.Serialize(binaryWriter, item) )
+                    return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Nested objects are read in place; stops with false at the first field that fails.
+        /// </summary>
+        public bool Deserialize(Stream stream)
+        {
+            BinaryReader binaryReader = new BinaryReader(stream);
+
+            if( !Internal.Deserialize(binaryReader, out result_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, answerInfo_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, moneyInfo_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, carTableInfo_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, ghostTableInfo_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, carLevelStatInfo_) )
+                return false;
+            uint gameItemsCount;
+            if( !Internal.Deserialize(binaryReader, out gameItemsCount) )
+                return false;
+            List<short> gameItemsList = new List<short>();
+            for (uint i = 0; i < gameItemsCount; ++i)
+            {
+                short item;
+                if( !Internal.Deserialize(binaryReader, out item) )
+                    return false;
+                gameItemsList.Add(item);
+            }
+            gameItems_ = gameItemsList.ToArray();
+
+            return true;
+        }
+
+        public short GetResult()
+        {
+            return result_;
+        }
+
+        public void SetResult(short value)
+        {
+            result_ = value;
+        }
+
+        public player_answer_info GetAnswerInfo()
+        {
+            return answerInfo_;
+        }
+
+        public void SetAnswerInfo(player_answer_info value)
+        {
+            answerInfo_ = value;
+        }
+
+        public player_money_info GetMoneyInfo()
+        {
+            return moneyInfo_;
+        }
+
+        public void SetMoneyInfo(player_money_info value)
+        {
+            moneyInfo_ = value;
+        }
+
+        public player_car_table_info GetCarTableInfo()
+        {
+            return carTableInfo_;
+        }
+
+        public void SetCarTableInfo(player_car_table_info value)
+        {
+            carTableInfo_ = value;
+        }
+
+        public player_ghost_play_table_info GetGhostTableInfo()
+        {
+            return ghostTableInfo_;
+        }
+
+        public void SetGhostTableInfo(player_ghost_play_table_info value)
+        {
+            ghostTableInfo_ = value;
+        }
+
+        public game_car_level_stat_info GetCarLevelStatInfo()
+        {
+            return carLevelStatInfo_;
+        }
+
+        public void SetCarLevelStatInfo(game_car_level_stat_info value)
+        {
+            carLevelStatInfo_ = value;
+        }
+
+        public short[] GetGameItems()
+        {
+            return gameItems_;
+        }
+
+        public void SetGameItems(short[] value)
+        {
+            gameItems_ = value;
+        }
+    }
+}

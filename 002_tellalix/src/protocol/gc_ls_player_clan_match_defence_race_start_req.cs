@@ -1,0 +1,185 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using SpringCat;
+using SpringCat.NET.Wave;
+namespace tellalix.protocol
+{
+    /// <summary>
+    /// Request to start a clan match defence race with the chosen game items.
+    /// </summary>
+    public class gc_ls_player_clan_match_defence_race_start_req : IObjectBase
+    {
+        private player_request_info requestInfo_ = new player_request_info();
+        private player_money_info moneyInfo_ = new player_money_info();
+        private short[] gameItems_ = new short[0];
+        public gc_ls_player_clan_match_defence_race_start_req()
+        {
+        }
+        public gc_ls_player_clan_match_defence_race_start_req(gc_ls_player_clan_match_defence_race_start_req from)
+        {
+            MergeFrom(from);
+        }
+
+        private static TypeInfo gc_ls_player_clan_match_defence_race_start_reqTypeInfo_ = new TypeInfo(242204289,1,"tellalix.protocol.gc_ls_player_clan_match_defence_race_start_req");
+        public static TypeInfo StaticTypeInfo()
+        {
+            return gc_ls_player_clan_match_defence_race_start_reqTypeInfo_;
+        }
+
+        public TypeInfo RuntimeTypeInfo()
+        {
+            return StaticTypeInfo();
+        }
+
+        public IObjectBase NewInstance()
+        {
+            return new gc_ls_player_clan_match_defence_race_start_req();
+        }
+
+        public IObjectBase Clone()
+        {
+            return new gc_ls_player_clan_match_defence_race_start_req(this);
+        }
+
+        /// <summary>
+        /// Nested objects are cleared in place rather than replaced.
+        /// </summary>
+        public void Clear()
+        {
+            requestInfo_.Clear();
+            moneyInfo_.Clear();
+            Array.Resize(ref gameItems_, 0);
+        }
+
+        public bool Initialized()
+        {
+            return true;
+        }
+
+        public int Size()
+        {
+            int size_ = 0;
+            size_ += Internal.Size(requestInfo_);
+            size_ += Internal.Size(moneyInfo_);
+            // uint count, then two bytes per item.
+            size_ += 4;
+            size_ += 2 * gameItems_.Length;
+            return size_;
+        }
+
+        public void CopyFrom(IObjectBase from)
+        {
+            CopyFrom((gc_ls_player_clan_match_defence_race_start_req)from);
+        }
+
+        public void CopyFrom(gc_ls_player_clan_match_defence_race_start_req from)
+        {
+            if( System.Object.ReferenceEquals(from, this) )
+                return;
+
+            Clear();
+            MergeFrom(from);
+        }
+
+        public void MergeFrom(IObjectBase from)
+        {
+            MergeFrom((gc_ls_player_clan_match_defence_race_start_req)from);
+        }
+
+        /// <summary>
+        /// Nested objects are shared by reference with the source after the merge; arrays are appended.
+        /// </summary>
+        public void MergeFrom(gc_ls_player_clan_match_defence_race_start_req from)
+        {
+            if( System.Object.ReferenceEquals(from, this) )
+                return;
+
+            SetRequestInfo(from.GetRequestInfo());
+            SetMoneyInfo(from.GetMoneyInfo());
+            int gameItemsOld = gameItems_.Length;
+            Array.Resize(ref gameItems_, gameItemsOld + from.gameItems_.Length);
+            Array.Copy(from.gameItems_, 0, gameItems_, gameItemsOld, from.gameItems_.Length);
+        }
+
+        /// <summary>
+        /// Field order here must match Deserialize exactly; the stream carries no field tags.
+        /// </summary>
+        public bool Serialize(Stream stream)
+        {
+            BinaryWriter binaryWriter = new BinaryWriter(stream);
+
+            if( !Internal.Serialize(binaryWriter, requestInfo_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, moneyInfo_) )
+                return false;
+            uint gameItemsCount = (uint)gameItems_.Length;
+            if( !Internal.Serialize(binaryWriter, gameItemsCount) )
+                return false;
+            foreach (short item in gameItems_)
+            {
+                if( !Internal.Serialize(binaryWriter, item) )
+                    return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Nested objects are read in place; stops with false at the first field that fails.
+        /// </summary>
+        public bool Deserialize(Stream stream)
+        {
+            BinaryReader binaryReader = new BinaryReader(stream);
+
+            if( !Internal.Deserialize(binaryReader, requestInfo_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, moneyInfo_) )
+                return false;
+            uint gameItemsCount;
+            if( !Internal.Deserialize(binaryReader, out gameItemsCount) )
+                return false;
+            List<short> gameItemsList = new List<short>();
+            for (uint i = 0; i < gameItemsCount; ++i)
+            {
+                short item;
+                if( !Internal.Deserialize(binaryReader, out item) )
+                    return false;
+                gameItemsList.Add(item);
+            }
+            gameItems_ = gameItemsList.ToArray();
+
+            return true;
+        }
+
+        public player_request_info GetRequestInfo()
+        {
+            return requestInfo_;
+        }
+
+        public void SetRequestInfo(player_request_info value)
+        {
+            requestInfo_ = value;
+        }
+
+        public player_money_info GetMoneyInfo()
+        {
+            return moneyInfo_;
+        }
+
+        public void SetMoneyInfo(player_money_info value)
+        {
+            moneyInfo_ = value;
+        }
+
+        public short[] GetGameItems()
+        {
+            return gameItems_;
+        }
+
+        public void SetGameItems(short[] value)
+        {
+            gameItems_ = value;
+        }
+    }
+}

@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using SpringCat;
+using SpringCat.NET.Wave;
+namespace tellalix.protocol
+{
+    /// <summary>
+    /// Stage race start request: items taken into the race and the owner of a rented car.
+    /// </summary>
+    public class gc_ls_player_stage_race_start_req : IObjectBase
+    {
+        private player_request_info requestInfo_ = new player_request_info();
+        private player_money_info moneyInfo_ = new player_money_info();
+        private short[] gameItems_ = new short[0];
+        private long rentPlayerNo_;
+        public gc_ls_player_stage_race_start_req()
+        {
+        }
+        public gc_ls_player_stage_race_start_req(gc_ls_player_stage_race_start_req from)
+        {
+            MergeFrom(from);
+        }
+
+        private static TypeInfo gc_ls_player_stage_race_start_reqTypeInfo_ = new TypeInfo(118955601,1,"tellalix.protocol.gc_ls_player_stage_race_start_req");
+        public static TypeInfo StaticTypeInfo()
+        {
+            return gc_ls_player_stage_race_start_reqTypeInfo_;
+        }
+
+        public TypeInfo RuntimeTypeInfo()
+        {
+            return StaticTypeInfo();
+        }
+
+        public IObjectBase NewInstance()
+        {
+            return new gc_ls_player_stage_race_start_req();
+        }
+
+        public IObjectBase Clone()
+        {
+            return new gc_ls_player_stage_race_start_req(this);
+        }
+
+        /// <summary>
+        /// Nested objects are cleared in place rather than replaced.
+        /// </summary>
+        public void Clear()
+        {
+            requestInfo_.Clear();
+            moneyInfo_.Clear();
+            Array.Resize(ref gameItems_, 0);
+            rentPlayerNo_ = 0;
+        }
+
+        public bool Initialized()
+        {
+            return true;
+        }
+
+        public int Size()
+        {
+            int size_ = 0;
+            size_ += Internal.Size(requestInfo_);
+            size_ += Internal.Size(moneyInfo_);
+            // uint count, then two bytes per item.
+            size_ += 4+2*gameItems_.Length;
+            size_ += Internal.Size(rentPlayerNo_);
+            return size_;
+        }
+
+        public void CopyFrom(IObjectBase from)
+        {
+            CopyFrom((gc_ls_player_stage_race_start_req)from);
+        }
+
+        public void CopyFrom(gc_ls_player_stage_race_start_req from)
+        {
+            if( System.Object.ReferenceEquals(from, this) )
+                return;
+
+            Clear();
+            MergeFrom(from);
+        }
+
+        public void MergeFrom(IObjectBase from)
+        {
+            MergeFrom((gc_ls_player_stage_race_start_req)from);
+        }
+
+        /// <summary>
+        /// Nested objects are shared by reference with the source; arrays are appended and
+        /// table entries upserted.
+        /// </summary>
+        public void MergeFrom(gc_ls_player_stage_race_start_req from)
+        {
+            if( System.Object.ReferenceEquals(from, this) )
+                return;
+
+            SetRequestInfo(from.GetRequestInfo());
+            SetMoneyInfo(from.GetMoneyInfo());
+            {
+                int index = gameItems_.Length;
+                Array.Resize(ref gameItems_, index+from.gameItems_.Length);
+                Array.Copy(from.gameItems_, 0, gameItems_, index, from.gameItems_.Length);
+            }
+            SetRentPlayerNo(from.GetRentPlayerNo());
+        }
+
+        /// <summary>
+        /// Field order here must match Deserialize exactly; the stream carries no field tags.
+        /// </summary>
+        public bool Serialize(Stream stream)
+        {
+            BinaryWriter binaryWriter = new BinaryWriter(stream);
+
+            if( !Internal.Serialize(binaryWriter, requestInfo_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, moneyInfo_) )
+                return false;
+            {
+                uint size_ = (uint)gameItems_.Length;
+                if( !Internal.Serialize(binaryWriter, size_) )
+                    return false;
+                for(uint index_=0; index_<size_; ++index_)
+                {
+                    if( !Internal.Serialize(binaryWriter, gameItems_[index_]) )
+                        return false;
+                }
+            }
+            if( !Internal.Serialize(binaryWriter, rentPlayerNo_) )
+                return false;
+
+            return true;
+        }
+
+        /// <summary>
+        /// Nested objects are read in place; stops with false at the first field that fails.
+        /// </summary>
+        public bool Deserialize(Stream stream)
+        {
+            BinaryReader binaryReader = new BinaryReader(stream);
+
+            if( !Internal.Deserialize(binaryReader, requestInfo_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, moneyInfo_) )
+                return false;
+            {
+                uint size_ = 0;
+                if( !Internal.Deserialize(binaryReader, out size_) )
+                    return false;
+                if( size_ > int.MaxValue )
+                    return false;
+                List<short> gameItems = new List<short>();
+                for(uint index_=0; index_<size_; ++index_)
+                {
+                    short value_;
+                    if( !Internal.Deserialize(binaryReader, out value_) )
+                        return false;
+                    gameItems.Add(value_);
+                }
+                gameItems_ = gameItems.ToArray();
+            }
+            if( !Internal.Deserialize(binaryReader, out rentPlayerNo_) )
+                return false;
+
+            return true;
+        }
+
+        public player_request_info GetRequestInfo()
+        {
+            return requestInfo_;
+        }
+
+        public void SetRequestInfo(player_request_info value)
+        {
+            requestInfo_ = value;
+        }
+
+        public player_money_info GetMoneyInfo()
+        {
+            return moneyInfo_;
+        }
+
+        public void SetMoneyInfo(player_money_info value)
+        {
+            moneyInfo_ = value;
+        }
+
+        public short[] GetGameItems()
+        {
+            return gameItems_;
+        }
+
+        public void SetGameItems(short[] value)
+        {
+            gameItems_ = value;
+        }
+
+        public long GetRentPlayerNo()
+        {
+            return rentPlayerNo_;
+        }
+
+        public void SetRentPlayerNo(long value)
+        {
+            rentPlayerNo_ = value;
+        }
+    }
+}

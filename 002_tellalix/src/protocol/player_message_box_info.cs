@@ -1,0 +1,208 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using SpringCat.NET.Wave;
+
+namespace tellalix.protocol
+{
+    public class player_message_box_info : IObjectBase
+    {
+        public player_message_box_info()
+        {
+        }
+        public player_message_box_info(player_message_box_info from)
+        {
+            MergeFrom(from);
+        }
+
+        private static TypeInfo player_message_box_infoTypeInfo_ = new TypeInfo(258730319, 1, "tellalix.protocol.player_message_box_info");
+        public static TypeInfo StaticTypeInfo()
+        {
+            return player_message_box_infoTypeInfo_;
+        }
+
+        public TypeInfo RuntimeTypeInfo()
+        {
+            return StaticTypeInfo();
+        }
+
+        public IObjectBase NewInstance()
+        {
+            return new player_message_box_info();
+        }
+
+        public IObjectBase Clone()
+        {
+            return new player_message_box_info(this);
+        }
+
+        public void Clear()
+        {
+            this.propTable_.Clear();
+            this.textTable_.Clear();
+        }
+
+        public bool Initialized()
+        {
+            return true;
+        }
+
+        public int Size()
+        {
+            int ret = 0;
+            ret += sizeof(UInt32);
+            ret += (sizeof(Int16) + sizeof(Int32)) * this.propTable_.Count;
+            ret += sizeof(UInt32);
+            ret += sizeof(Int16) * this.textTable_.Count;
+            foreach (KeyValuePair<Int16, string> p in this.textTable_)
+                ret += Internal.SizeUnicodeString(p.Value);
+            return ret;
+        }
+
+        public void CopyFrom(IObjectBase from)
+        {
+            this.CopyFrom((player_message_box_info)from);
+        }
+
+        public void CopyFrom(player_message_box_info from)
+        {
+            if (from == this) return;
+
+            this.Clear();
+            this.MergeFrom(from);
+        }
+
+        public void MergeFrom(IObjectBase from)
+        {
+            MergeFrom((player_message_box_info)from);
+        }
+
+        /// <summary>
+        /// Table entries are upserted; nested objects and values are shared, not copied.
+        /// </summary>
+        public void MergeFrom(player_message_box_info from)
+        {
+            if (from == this) return;
+
+            foreach (KeyValuePair<Int16, Int32> p in from.GetPropTable())
+                SetPropTable(p.Key, p.Value);
+            foreach (KeyValuePair<Int16, string> p in from.GetTextTable())
+                SetTextTable(p.Key, p.Value);
+        }
+
+        public bool Serialize(Stream stream)
+        {
+            BinaryWriter writer = new BinaryWriter(stream);
+
+            if (Internal.Serialize(writer, (UInt32)this.propTable_.Count) == false)
+                return false;
+            foreach (KeyValuePair<Int16, Int32> p in this.propTable_)
+            {
+                if (Internal.Serialize(writer, p.Key) == false)
+                    return false;
+                if (Internal.Serialize(writer, p.Value) == false)
+                    return false;
+            }
+
+            if (Internal.Serialize(writer, (UInt32)this.textTable_.Count) == false)
+                return false;
+            foreach (KeyValuePair<Int16, string> p in this.textTable_)
+            {
+                if (Internal.Serialize(writer, p.Key) == false)
+                    return false;
+                if (Internal.SerializeUnicodeString(writer, p.Value) == false)
+                    return false;
+            }
+
+            return true;
+        }
+
+        public bool Deserialize(Stream stream)
+        {
+            BinaryReader reader = new BinaryReader(stream);
+
+            UInt32 _propTableSize = 0;
+            if (Internal.Deserialize(reader, out _propTableSize) == false)
+                return false;
+            for (UInt32 i = 0; i < _propTableSize; ++i)
+            {
+                Int16 _key;
+                if (Internal.Deserialize(reader, out _key) == false)
+                    return false;
+                Int32 _value;
+                if (Internal.Deserialize(reader, out _value) == false)
+                    return false;
+                SetPropTable(_key, _value);
+            }
+
+            UInt32 _textTableSize = 0;
+            if (Internal.Deserialize(reader, out _textTableSize) == false)
+                return false;
+            for (UInt32 i = 0; i < _textTableSize; ++i)
+            {
+                Int16 _key;
+                if (Internal.Deserialize(reader, out _key) == false)
+                    return false;
+                string _value;
+                if (Internal.DeserializeUnicodeString(reader, out _value) == false)
+                    return false;
+                SetTextTable(_key, _value);
+            }
+
+            return true;
+        }
+
+        public Dictionary<Int16, Int32> GetPropTable()
+        {
+            return this.propTable_;
+        }
+
+        public bool GetPropTable(Int16 key, out Int32 value)
+        {
+            return this.propTable_.TryGetValue(key, out value);
+        }
+
+        /// <summary>
+        /// A missing key reads as 0.
+        /// </summary>
+        public Int32 GetPropTable(Int16 key)
+        {
+            Int32 ret = 0;
+            this.propTable_.TryGetValue(key, out ret);
+            return ret;
+        }
+
+        public void SetPropTable(Int16 key, Int32 value)
+        {
+            this.propTable_[key] = value;
+        }
+
+        public Dictionary<Int16, string> GetTextTable()
+        {
+            return this.textTable_;
+        }
+
+        public bool GetTextTable(Int16 key, out string value)
+        {
+            return this.textTable_.TryGetValue(key, out value);
+        }
+
+        /// <summary>
+        /// A missing key reads as null.
+        /// </summary>
+        public string GetTextTable(Int16 key)
+        {
+            string ret = null;
+            this.textTable_.TryGetValue(key, out ret);
+            return ret;
+        }
+
+        public void SetTextTable(Int16 key, string value)
+        {
+            this.textTable_[key] = value;
+        }
+
+        private Dictionary<Int16, Int32> propTable_ = new Dictionary<Int16, Int32>();
+        private Dictionary<Int16, string> textTable_ = new Dictionary<Int16, string>();
+    }
+}
