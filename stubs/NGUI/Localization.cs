@@ -1,0 +1,82 @@
+// Stands in for NGUI's (3.0-era) Localization and UILocalize: text by key from the loaded language, the key itself when none is loaded.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Localization : MonoBehaviour
+{
+	static Localization mInstance;
+
+	/// <summary>The one Localization; made on a persistent object when the scene has none (as NGUI).</summary>
+	public static Localization instance
+	{
+		get
+		{
+			if (mInstance == null)
+			{
+				mInstance = Object.FindObjectOfType(typeof(Localization)) as Localization;
+				if (mInstance == null)
+				{
+					GameObject go = new GameObject("_Localization");
+					Object.DontDestroyOnLoad(go);
+					mInstance = go.AddComponent<Localization>();
+				}
+			}
+			return mInstance;
+		}
+	}
+
+	/// <summary>The game's index of the chosen language.</summary>
+	public int languageIndex = 0;
+
+	string mLanguage;
+	Dictionary<string, string> mDictionary = new Dictionary<string, string>();
+
+	void Awake()
+	{
+		if (mInstance == null) mInstance = this;
+		else if (mInstance != this) Destroy(gameObject);
+	}
+
+	void OnDestroy() { if (mInstance == this) mInstance = null; }
+
+	/// <summary>Name of the loaded language (null while none is loaded).</summary>
+	public string currentLanguage { get { return mLanguage; } set { mLanguage = value; } }
+
+	/// <summary>Same as instance.currentLanguage.</summary>
+	public static string language { get { return instance.currentLanguage; } set { instance.currentLanguage = value; } }
+
+	/// <summary>Loads a language's text; tells every UILocalize to take it.</summary>
+	public void Set(string languageName, Dictionary<string, string> dictionary)
+	{
+		mLanguage = languageName;
+		mDictionary = dictionary ?? new Dictionary<string, string>();
+		foreach (UILocalize loc in Object.FindObjectsOfType<UILocalize>()) loc.Localize();
+	}
+
+	public string Get(string key)
+	{
+		string val;
+		if (key != null && mDictionary.TryGetValue(key, out val)) return val;
+		return key;
+	}
+
+	public static string Localize(string key) { return instance.Get(key); }
+}
+
+/// <summary>Sets its UILabel's text to the localized key.</summary>
+public class UILocalize : MonoBehaviour
+{
+	public string key;
+
+	bool mStarted = false;
+
+	void OnEnable() { if (mStarted) Localize(); }
+	void Start() { mStarted = true; Localize(); }
+
+	public void Localize()
+	{
+		UILabel lbl = NGUITools.FindExisting<UILabel>(gameObject);
+		if (lbl == null || string.IsNullOrEmpty(key)) return;
+		lbl.text = Localization.Localize(key);
+	}
+}

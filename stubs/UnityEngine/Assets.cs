@@ -1,0 +1,404 @@
+// Stands in for Unity's asset side: Resources, TextAsset, WWW, AssetBundle, Caching, textures, materials, shaders, meshes, fonts and clips.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	/// <summary>Resources.Load from the folder in Resources.rootPath (set by the host). A missing asset is a blank
+	/// placeholder of the asked type (a prefab is a placeholder GameObject), the same one on each load.</summary>
+	public static partial class Resources
+	{
+		public static string rootPath { get; set; }
+		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+		static readonly string[] textExt = { ".txt", ".json", ".bytes", ".xml", ".csv", ".html", ".htm", ".yaml" };
+		static readonly string[] imageExt = { ".png", ".jpg", ".jpeg", ".tga", ".psd" };
+		static readonly string[] audioExt = { ".wav", ".ogg", ".mp3" };
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
+		public static Object Load(string path, Type type)
+		{
+			string key = type.FullName + "|" + path;
+			Object o;
+			if (cache.TryGetValue(key, out o) && !o.destroyed) return o;
+			o = LoadFile(path, type) ?? Placeholder(path, type);
+			cache[key] = o;
+			return o;
+		}
+		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
+		public static T[] LoadAll<T>(string path) where T : Object { return Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o); }
+		public static Object[] LoadAll(string path, Type type)
+		{
+			List<Object> found = new List<Object>();
+			string dir = rootPath == null ? null : Path.Combine(rootPath, path);
+			if (dir == null || !Directory.Exists(dir)) return found.ToArray();
+			foreach (string f in Directory.GetFiles(dir)) {
+				string rel = (path.Length > 0 ? path + "/" : "") + Path.GetFileNameWithoutExtension(f);
+				Object o = LoadFile(rel, type);
+				if (o != null && type.IsInstanceOfType(o)) found.Add(Load(rel, type));
+			}
+			return found.ToArray();
+		}
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(true); }
+		public static void UnloadAsset(Object assetToUnload) { }
+
+		internal static void ClearCache() { cache.Clear(); }
+
+		static Object LoadFile(string path, Type type)
+		{
+			if (rootPath == null) return null;
+			string full = Path.Combine(rootPath, path);
+			string dir = Path.GetDirectoryName(full);
+			if (!Directory.Exists(dir)) return null;
+			string name = Path.GetFileName(full);
+			foreach (string f in Directory.GetFiles(dir, name + ".*")) {
+				string ext = Path.GetExtension(f).ToLowerInvariant();
+				if (Path.GetFileNameWithoutExtension(f) != name) continue;
+				if (Array.IndexOf(textExt, ext) >= 0 && type.IsAssignableFrom(typeof(TextAsset)))
+					return new TextAsset(File.ReadAllBytes(f)) { name = name };
+				if (Array.IndexOf(imageExt, ext) >= 0 && type.IsAssignableFrom(typeof(Texture2D))) {
+					Texture2D t = new Texture2D(2, 2) { name = name };
+					t.LoadImage(File.ReadAllBytes(f));
+					return t;
+				}
+				if (Array.IndexOf(audioExt, ext) >= 0 && type.IsAssignableFrom(typeof(AudioClip)))
+					return new AudioClip { name = name };
+			}
+			return null;
+		}
+
+		/// <summary>A blank asset of the asked type for art that is not there.</summary>
+		internal static Object Placeholder(string path, Type type)
+		{
+			string name = path.Substring(path.LastIndexOf('/') + 1);
+			if (type == typeof(Object) || type == typeof(GameObject))
+				return GameObject.MakePlaceholder(name, false);
+			if (typeof(Component).IsAssignableFrom(type))
+				return GameObject.MakePlaceholder(name, false).GetComponent(type);
+			if (type.IsAbstract) return null;
+			Object o = (Object)Activator.CreateInstance(type, true);
+			o.name = name;
+			return o;
+		}
+	}
+
+	public partial class TextAsset : Object
+	{
+		byte[] data;
+		internal TextAsset() { data = new byte[0]; }
+		internal TextAsset(byte[] data) { this.data = data; }
+		public byte[] bytes { get { return data; } }
+		public string text { get { return WWW.Decode(data); } }
+		public override string ToString() { return text; }
+	}
+
+	/// <summary>WWW over real HTTP (HttpClient) and file:// URLs; runs in the background and is a yield instruction.</summary>
+	public partial class WWW : IDisposable
+	{
+		static readonly HttpClient http = new HttpClient();
+		volatile bool done;
+		byte[] data;
+		string err;
+		AssetBundle bundle;
+		Texture2D tex;
+
+		public string url { get; private set; }
+		public Dictionary<string, string> responseHeaders { get; private set; }
+
+		public WWW(string url) : this(url, null, null, null) { }
+		public WWW(string url, byte[] postData) : this(url, postData, null, null) { }
+		public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData, headers, null) { }
+		WWW(string url, byte[] postData, Dictionary<string, string> headers, string cacheFile)
+		{
+			this.url = url;
+			responseHeaders = new Dictionary<string, string>();
+			Task.Run(() => Fetch(postData, headers, cacheFile));
+		}
+
+		async Task Fetch(byte[] postData, Dictionary<string, string> headers, string cacheFile)
+		{
+			try {
+				if (cacheFile != null && File.Exists(cacheFile)) {
+					data = File.ReadAllBytes(cacheFile);
+				} else if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) {
+					data = File.ReadAllBytes(new Uri(url).LocalPath);
+				} else if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase)) {
+					HttpRequestMessage req = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, url);
+					if (postData != null) {
+						req.Content = new ByteArrayContent(postData);
+						req.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
+					}
+					if (headers != null)
+						foreach (KeyValuePair<string, string> h in headers) {
+							if (req.Content != null && h.Key.StartsWith("Content-", StringComparison.OrdinalIgnoreCase)) {
+								req.Content.Headers.Remove(h.Key);
+								req.Content.Headers.TryAddWithoutValidation(h.Key, h.Value);
+							} else req.Headers.TryAddWithoutValidation(h.Key, h.Value);
+						}
+					using (HttpResponseMessage res = await http.SendAsync(req).ConfigureAwait(false)) {
+						data = await res.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
+						foreach (var h in res.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
+						foreach (var h in res.Content.Headers) responseHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
+						if (!res.IsSuccessStatusCode) err = (int)res.StatusCode + " " + res.ReasonPhrase;
+					}
+				} else {
+					err = "<url> malformed";
+				}
+				if (err == null && cacheFile != null && !File.Exists(cacheFile)) {
+					Directory.CreateDirectory(Path.GetDirectoryName(cacheFile));
+					File.WriteAllBytes(cacheFile, data);
+				}
+			} catch (Exception e) {
+				err = e.InnerException != null ? e.InnerException.Message : e.Message;
+			} finally {
+				done = true;
+			}
+		}
+
+		public bool isDone { get { return done; } }
+		public float progress { get { return done ? 1f : 0f; } }
+		public float uploadProgress { get { return done ? 1f : 0f; } }
+		public int bytesDownloaded { get { return done && data != null ? data.Length : 0; } }
+		public string error { get { return done ? err : null; } }
+		public byte[] bytes { get { return done && data != null ? data : new byte[0]; } }
+		public string text { get { return Decode(bytes); } }
+		public Texture2D texture
+		{
+			get
+			{
+				if (tex == null) { tex = new Texture2D(2, 2); if (done && data != null) tex.LoadImage(data); }
+				return tex;
+			}
+		}
+		public AssetBundle assetBundle
+		{
+			get
+			{
+				if (bundle == null && done && err == null) bundle = new AssetBundle(url, data);
+				return bundle;
+			}
+		}
+		public void Dispose() { }
+
+		internal static string Decode(byte[] b)
+		{
+			string s = Encoding.UTF8.GetString(b ?? new byte[0]);
+			return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
+		}
+		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
+		public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
+		public static WWW LoadFromCacheOrDownload(string url, int version) { return LoadFromCacheOrDownload(url, version, 0u); }
+		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url, null, null, Caching.FileFor(url, version)); }
+	}
+
+	/// <summary>A bundle is a downloaded or local file; its contents are not read, so Load gives a blank placeholder of the asked type.</summary>
+	public partial class AssetBundle : Object
+	{
+		readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
+		internal byte[] data;
+		internal AssetBundle() { }
+		internal AssetBundle(string source, byte[] data) { name = source; this.data = data; }
+
+		public Object mainAsset { get { return Load("main"); } }
+		public bool Contains(string name) { return loaded.ContainsKey(name); }
+		public Object Load(string name) { return Load(name, typeof(Object)); }
+		public Object Load(string name, Type type)
+		{
+			string key = type.FullName + "|" + name;
+			Object o;
+			if (!loaded.TryGetValue(key, out o)) loaded[key] = o = Resources.Placeholder(name, type);
+			return o;
+		}
+		public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest(Load(name, type)); }
+		public Object[] LoadAll() { return new Object[0]; }
+		public Object[] LoadAll(Type type) { return new Object[0]; }
+		public void Unload(bool unloadAllLoadedObjects)
+		{
+			if (unloadAllLoadedObjects) foreach (Object o in loaded.Values) if (o is GameObject) Object.DestroyImmediate(o); else if (o != null) o.destroyed = true;
+			loaded.Clear();
+		}
+		public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? new AssetBundle(path, File.ReadAllBytes(path)) : null; }
+	}
+
+	public partial class AssetBundleRequest : AsyncOperation
+	{
+		internal AssetBundleRequest(Object asset) : base(true) { this.asset = asset; }
+		public Object asset { get; private set; }
+	}
+
+	/// <summary>The download cache: files under persistentDataPath/Caching, one per url and version.</summary>
+	public static partial class Caching
+	{
+		public static bool ready { get { return true; } }
+		public static bool enabled { get { return true; } }
+		public static long maximumAvailableDiskSpace { get; set; }
+		public static int expirationDelay { get; set; }
+		static string Folder { get { return Path.Combine(Application.persistentDataPath, "Caching"); } }
+		internal static string FileFor(string url, int version)
+		{
+			byte[] h = SHA1.HashData(Encoding.UTF8.GetBytes(url));
+			return Path.Combine(Folder, Convert.ToHexString(h) + "_" + version);
+		}
+		public static bool IsVersionCached(string url, int version) { return File.Exists(FileFor(url, version)); }
+		public static bool CleanCache()
+		{
+			if (Directory.Exists(Folder)) Directory.Delete(Folder, true);
+			return true;
+		}
+	}
+
+	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, RGBA4444 = 13 }
+	public enum FilterMode { Point, Bilinear, Trilinear }
+	public enum TextureWrapMode { Repeat, Clamp }
+
+	public partial class Texture : Object
+	{
+		public virtual int width { get; set; }
+		public virtual int height { get; set; }
+		public FilterMode filterMode { get; set; }
+		public TextureWrapMode wrapMode { get; set; }
+		public int anisoLevel { get; set; }
+	}
+
+	public partial class Texture2D : Texture
+	{
+		Color[] pixels;
+		byte[] encoded;
+		internal Texture2D() : this(2, 2) { }
+		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
+		{
+			this.width = width; this.height = height; this.format = format;
+			pixels = new Color[Math.Max(0, width * height)];
+		}
+		public TextureFormat format { get; private set; }
+		public bool LoadImage(byte[] data)
+		{
+			encoded = data;
+			int w, h;
+			if (ImageSize(data, out w, out h)) { width = w; height = h; pixels = new Color[w * h]; }
+			return true;
+		}
+		public byte[] EncodeToPNG() { return encoded ?? new byte[0]; }
+		public Color GetPixel(int x, int y) { int i = y * width + x; return i >= 0 && i < pixels.Length ? pixels[i] : Color.clear; }
+		public void SetPixel(int x, int y, Color c) { int i = y * width + x; if (i >= 0 && i < pixels.Length) pixels[i] = c; }
+		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
+		public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
+		public void Apply() { }
+		public void Apply(bool updateMipmaps) { }
+		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
+		/// <summary>Lays the textures out on an even grid; returns each one's rect in 0..1 UV space.</summary>
+		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize, bool makeNoLongerReadable)
+		{
+			int n = textures.Length, cells = Math.Max(1, (int)Math.Ceiling(Math.Sqrt(n)));
+			Rect[] rects = new Rect[n];
+			for (int i = 0; i < n; i++) rects[i] = new Rect((i % cells) / (float)cells, (i / cells) / (float)cells, 1f / cells, 1f / cells);
+			return rects;
+		}
+		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize) { return PackTextures(textures, padding, maximumAtlasSize, false); }
+		public Rect[] PackTextures(Texture2D[] textures, int padding) { return PackTextures(textures, padding, 2048, false); }
+		public bool Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; return true; }
+		internal override void AfterClone() { pixels = (Color[])pixels.Clone(); }
+
+		static bool ImageSize(byte[] d, out int w, out int h)
+		{
+			w = h = 0;
+			if (d == null) return false;
+			if (d.Length >= 24 && d[0] == 0x89 && d[1] == 'P' && d[2] == 'N' && d[3] == 'G') {
+				w = (d[16] << 24) | (d[17] << 16) | (d[18] << 8) | d[19];
+				h = (d[20] << 24) | (d[21] << 16) | (d[22] << 8) | d[23];
+				return true;
+			}
+			for (int i = 2; d.Length > 1 && d[0] == 0xFF && d[1] == 0xD8 && i + 9 < d.Length;) {
+				if (d[i] != 0xFF) return false;
+				byte m = d[i + 1];
+				if (m >= 0xC0 && m <= 0xC3) { h = (d[i + 5] << 8) | d[i + 6]; w = (d[i + 7] << 8) | d[i + 8]; return true; }
+				i += 2 + ((d[i + 2] << 8) | d[i + 3]);
+			}
+			return false;
+		}
+	}
+
+	public partial class Shader : Object
+	{
+		internal static readonly Dictionary<string, Shader> cache = new Dictionary<string, Shader>();
+		internal Shader() { }
+		public static Shader Find(string name)
+		{
+			Shader s;
+			if (!cache.TryGetValue(name, out s)) cache[name] = s = new Shader { name = name };
+			return s;
+		}
+		public bool isSupported { get { return true; } }
+	}
+
+	public partial class Material : Object
+	{
+		Dictionary<string, object> props = new Dictionary<string, object>();
+		internal Material() { }
+		public Material(Shader shader) { this.shader = shader; }
+		public Material(Material source) { shader = source.shader; name = source.name; props = new Dictionary<string, object>(source.props); renderQueue = source.renderQueue; }
+		public Shader shader { get; set; }
+		public int renderQueue { get; set; }
+		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		public Vector2 mainTextureOffset { get; set; }
+		public Vector2 mainTextureScale { get; set; }
+		public bool HasProperty(string p) { return props.ContainsKey(p); }
+		public void SetColor(string p, Color c) { props[p] = c; }
+		public Color GetColor(string p) { object v; return props.TryGetValue(p, out v) && v is Color ? (Color)v : Color.white; }
+		public void SetFloat(string p, float f) { props[p] = f; }
+		public float GetFloat(string p) { object v; return props.TryGetValue(p, out v) && v is float ? (float)v : 0f; }
+		public void SetInt(string p, int i) { props[p] = (float)i; }
+		public int GetInt(string p) { return (int)GetFloat(p); }
+		public void SetVector(string p, Vector4 v4) { props[p] = v4; }
+		public Vector4 GetVector(string p) { object v; return props.TryGetValue(p, out v) && v is Vector4 ? (Vector4)v : Vector4.zero; }
+		public void SetTexture(string p, Texture t) { props[p] = t; }
+		public Texture GetTexture(string p) { object v; return props.TryGetValue(p, out v) ? v as Texture : null; }
+		public void CopyPropertiesFromMaterial(Material m) { props = new Dictionary<string, object>(m.props); }
+		internal override void AfterClone() { props = new Dictionary<string, object>(props); }
+	}
+
+	public partial class Mesh : Object
+	{
+		public Vector3[] vertices { get; set; }
+		public Vector3[] normals { get; set; }
+		public Vector2[] uv { get; set; }
+		public Color[] colors { get; set; }
+		public int[] triangles { get; set; }
+		public Bounds bounds { get; set; }
+		public int vertexCount { get { return vertices != null ? vertices.Length : 0; } }
+		public void Clear() { vertices = normals = null; uv = null; colors = null; triangles = null; }
+		public void RecalculateBounds() { }
+		public void RecalculateNormals() { }
+	}
+
+	public partial class Font : Object
+	{
+		public Material material { get; set; }
+		public bool dynamic { get; set; }
+	}
+
+	public partial class AudioClip : Object
+	{
+		public float length { get; set; }
+		public int samples { get; set; }
+		public int channels { get; set; }
+		public int frequency { get; set; }
+	}
+
+	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+
+	public partial class AnimationClip : Object
+	{
+		public float length { get; set; }
+		public float frameRate { get; set; }
+		public WrapMode wrapMode { get; set; }
+	}
+}

@@ -1,0 +1,290 @@
+// Stands in for Unity's Time, Input, PlayerPrefs, Application, Screen, Debug, SystemInfo and QualitySettings.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+	public static partial class Time
+	{
+		static double now, unscaledNow, fixedNow;
+		static float delta, unscaledDelta;
+		static bool inFixed;
+		static float fixedDelta = 0.02f;
+
+		public static float time { get { return (float)now; } }
+		public static float deltaTime { get { return inFixed ? fixedDelta : delta; } }
+		public static float smoothDeltaTime { get { return delta; } }
+		public static float unscaledTime { get { return (float)unscaledNow; } }
+		public static float unscaledDeltaTime { get { return unscaledDelta; } }
+		public static float realtimeSinceStartup { get { return (float)unscaledNow; } }
+		public static float timeSinceLevelLoad { get { return (float)now; } }
+		public static float fixedTime { get { return (float)fixedNow; } }
+		public static float fixedDeltaTime { get { return fixedDelta; } set { fixedDelta = value; } }
+		public static float maximumDeltaTime { get; set; }
+		public static float timeScale { get; set; }
+		public static int frameCount { get; private set; }
+
+		static Time() { Reset(); }
+
+		internal static void Reset()
+		{
+			now = unscaledNow = fixedNow = 0;
+			delta = unscaledDelta = 0f;
+			inFixed = false;
+			fixedDelta = 0.02f;
+			maximumDeltaTime = 0.3333333f;
+			timeScale = 1f;
+			frameCount = 0;
+		}
+		internal static void BeginFrame(float dt)
+		{
+			frameCount++;
+			unscaledDelta = dt;
+			delta = dt * timeScale;
+			now += delta;
+			unscaledNow += dt;
+		}
+		internal static bool NextFixedStep()
+		{
+			if (fixedDelta > 0f && fixedNow + fixedDelta <= now + 1e-6) { fixedNow += fixedDelta; inFixed = true; return true; }
+			inFixed = false;
+			return false;
+		}
+		internal static void EndFixed() { inFixed = false; }
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public partial struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 rawPosition { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public float deltaTime { get; set; }
+		public int tapCount { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public enum KeyCode
+	{
+		None = 0, Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
+		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Delete = 127,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
+		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt, Menu = 319,
+		Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
+	}
+
+	/// <summary>Input as the host or a test sets it: SetKey, SetMouseButton, SetTouches, mousePosition, acceleration, SetAxis.
+	/// Key and button "down"/"up" edges last until the end of the next Step.</summary>
+	public static partial class Input
+	{
+		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+		static Touch[] touchList = new Touch[0];
+
+		public static Vector3 mousePosition { get; set; }
+		public static Vector3 acceleration { get; set; }
+		public static bool multiTouchEnabled { get; set; }
+		public static string inputString { get; set; }
+		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
+		public static int touchCount { get { return touchList.Length; } }
+		public static Touch GetTouch(int index) { return touchList[index]; }
+		public static bool anyKey { get { return held.Count > 0; } }
+		public static bool anyKeyDown { get { return down.Count > 0; } }
+		public static bool GetKey(KeyCode key) { return held.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
+		public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
+		public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
+		public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
+		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
+		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
+
+		// ---- host / test side ----
+		public static void SetKey(KeyCode key, bool pressed)
+		{
+			if (pressed) { if (held.Add(key)) down.Add(key); }
+			else if (held.Remove(key)) up.Add(key);
+		}
+		public static void SetMouseButton(int button, bool pressed) { SetKey(KeyCode.Mouse0 + button, pressed); }
+		public static void SetTouches(params Touch[] current) { touchList = current != null ? (Touch[])current.Clone() : new Touch[0]; }
+		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
+
+		internal static void EndFrame() { down.Clear(); up.Clear(); }
+		internal static void Reset()
+		{
+			held.Clear(); down.Clear(); up.Clear(); axes.Clear();
+			touchList = new Touch[0];
+			mousePosition = Vector3.zero;
+			acceleration = Vector3.zero;
+			multiTouchEnabled = true;
+			inputString = "";
+		}
+		static Input() { Reset(); }
+	}
+
+	/// <summary>PlayerPrefs kept in PlayerPrefs.json under Application.persistentDataPath, read on first use.</summary>
+	public static partial class PlayerPrefs
+	{
+		class Store
+		{
+			public Dictionary<string, int> ints { get; set; }
+			public Dictionary<string, float> floats { get; set; }
+			public Dictionary<string, string> strings { get; set; }
+		}
+		static Store store;
+
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+		static Store Data
+		{
+			get
+			{
+				if (store != null) return store;
+				if (File.Exists(FilePath)) {
+					try { store = JsonSerializer.Deserialize<Store>(File.ReadAllText(FilePath)); }
+					catch (Exception e) { Debug.LogWarning("PlayerPrefs file unreadable: " + e.Message); }
+				}
+				if (store == null) store = new Store();
+				if (store.ints == null) store.ints = new Dictionary<string, int>();
+				if (store.floats == null) store.floats = new Dictionary<string, float>();
+				if (store.strings == null) store.strings = new Dictionary<string, string>();
+				return store;
+			}
+		}
+		static void Forget(string key) { Data.ints.Remove(key); Data.floats.Remove(key); Data.strings.Remove(key); }
+
+		public static void SetInt(string key, int value) { Forget(key); Data.ints[key] = value; }
+		public static void SetFloat(string key, float value) { Forget(key); Data.floats[key] = value; }
+		public static void SetString(string key, string value) { Forget(key); Data.strings[key] = value; }
+		public static int GetInt(string key) { return GetInt(key, 0); }
+		public static int GetInt(string key, int defaultValue) { int v; return Data.ints.TryGetValue(key, out v) ? v : defaultValue; }
+		public static float GetFloat(string key) { return GetFloat(key, 0f); }
+		public static float GetFloat(string key, float defaultValue) { float v; return Data.floats.TryGetValue(key, out v) ? v : defaultValue; }
+		public static string GetString(string key) { return GetString(key, ""); }
+		public static string GetString(string key, string defaultValue) { string v; return Data.strings.TryGetValue(key, out v) ? v : defaultValue; }
+		public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
+		public static void DeleteKey(string key) { Forget(key); }
+		public static void DeleteAll() { Data.ints.Clear(); Data.floats.Clear(); Data.strings.Clear(); }
+		public static void Save()
+		{
+			Directory.CreateDirectory(Application.persistentDataPath);
+			File.WriteAllText(FilePath, JsonSerializer.Serialize(Data));
+		}
+		internal static void ResetCache() { store = null; }
+	}
+
+	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Spanish = 34, Unknown = 42 }
+
+	/// <summary>Application values; persistentDataPath is settable by the host, OpenURL/Quit/LoadLevel are recorded.</summary>
+	public static partial class Application
+	{
+		static string persistentPath;
+		public static string persistentDataPath
+		{
+			get
+			{
+				if (persistentPath == null) persistentPath = Path.Combine(Path.GetTempPath(), "unity-standin", "persistent");
+				Directory.CreateDirectory(persistentPath);
+				return persistentPath;
+			}
+			set { persistentPath = value; }
+		}
+		public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
+		public static RuntimePlatform platform { get; set; }
+		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
+		public static bool isPlaying { get { return true; } }
+		public static bool runInBackground { get; set; }
+		public static int targetFrameRate { get; set; }
+		public static NetworkReachability internetReachability { get; set; }
+		public static SystemLanguage systemLanguage { get; set; }
+		public static string version { get; set; }
+		public static string unityVersion { get { return "4.6.0f3"; } }
+
+		/// <summary>Recorded calls, for the host and tests.</summary>
+		public static readonly List<string> openedURLs = new List<string>();
+		public static bool quitRequested { get; private set; }
+		public static string loadedLevelName { get; private set; }
+		public static int loadedLevel { get; private set; }
+
+		public static void OpenURL(string url) { openedURLs.Add(url); Debug.Log("Application.OpenURL " + url); }
+		public static void Quit() { quitRequested = true; PlayerPrefs.Save(); }
+		public static void LoadLevel(string name) { loadedLevelName = name; }
+		public static void LoadLevel(int index) { loadedLevel = index; loadedLevelName = index.ToString(); }
+
+		internal static void ResetState()
+		{
+			openedURLs.Clear();
+			quitRequested = false;
+			loadedLevelName = "";
+			loadedLevel = 0;
+			targetFrameRate = -1;
+			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		}
+		static Application()
+		{
+			platform = RuntimePlatform.Android;
+			systemLanguage = SystemLanguage.English;
+			version = "1.0";
+			ResetState();
+		}
+	}
+
+	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
+	public static partial class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+
+	public static partial class Screen
+	{
+		public static int width { get; set; }
+		public static int height { get; set; }
+		public static float dpi { get; set; }
+		public static int sleepTimeout { get; set; }
+		public static bool fullScreen { get; set; }
+		public static ScreenOrientation orientation { get; set; }
+		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+		static Screen() { width = 1280; height = 720; dpi = 320f; sleepTimeout = SleepTimeout.SystemSetting; orientation = ScreenOrientation.LandscapeLeft; }
+	}
+
+	/// <summary>Debug output goes to the console.</summary>
+	public static partial class Debug
+	{
+		public static bool isDebugBuild { get { return true; } }
+		public static void Log(object message) { Console.WriteLine(message); }
+		public static void Log(object message, Object context) { Log(message); }
+		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+		public static void LogWarning(object message, Object context) { LogWarning(message); }
+		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+		public static void LogError(object message, Object context) { LogError(message); }
+		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
+		public static void LogException(Exception exception, Object context) { LogException(exception); }
+		public static void DrawLine(Vector3 start, Vector3 end) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+		public static void DrawRay(Vector3 start, Vector3 dir) { }
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+		public static void Break() { }
+	}
+
+	public static partial class SystemInfo
+	{
+		public static string deviceModel { get { return "StandIn Device"; } }
+		public static string deviceName { get { return "standin"; } }
+		public static string deviceUniqueIdentifier { get { return "standin-device-0001"; } }
+		public static string operatingSystem { get { return "Android OS 4.4.2 / API-19"; } }
+		public static int systemMemorySize { get { return 2048; } }
+	}
+
+	public static partial class QualitySettings
+	{
+		static int level = 3;
+		public static string[] names { get { return new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" }; } }
+		public static int GetQualityLevel() { return level; }
+		public static void SetQualityLevel(int index) { level = index; }
+		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
+	}
+}
