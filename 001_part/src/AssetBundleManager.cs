@@ -54,7 +54,6 @@ public class AssetBundleManager : MonoBehaviour {
 			m_instance = this;
 			DontDestroyOnLoad(gameObject);
 			OnAwake();
-			LocalLoad = false;
 			PlatformDir = "Android";
 		} else {
 			Destroy(gameObject);
@@ -311,6 +310,7 @@ public class AssetBundleManager : MonoBehaviour {
 				
 			}
 			
+			pendingReq = false;
 			GameManager.instance.OnAssetBundleLoadError(bundleName, resourceName);
 			
 			// The error path resets the pending counter to 0 rather than decrementing it.
@@ -415,13 +415,15 @@ public class AssetBundleManager : MonoBehaviour {
 		if(gachaBGDic.ContainsKey(url) == true && gachaBGDic[url] != null) {
 			// dic에 존재
 			Texture2D loaded = gachaBGDic[url];
-			pendingReq = false;
 			result(loaded);
 			
 			yield return null;
 		}
 		else {
 			// dic에 없음. 다운로드
+			while(pendingReq == true) {
+				yield return null;
+			}
 			pendingReq = true;
 			m_numOfPendingRequest++;
 			
@@ -491,15 +493,19 @@ public class AssetBundleManager : MonoBehaviour {
 			
 			loadAssetList.Remove(bundleName);
 			
-			// Only a failed bundle load reaches here. A missing version (0) returns without
-			// calling result.
+			// A failed bundle load reaches here; a missing version (0) gets the same empty result below.
+			result(string.Empty);
+		} else {
+			pendingReq = false;
 			result(string.Empty);
 		}
 	}
 	
 	public IEnumerator LoadAtlasTexture(string bundleName, string resourceName, Action<Texture2D> result) {
-		// This loader does not wait on pendingReq before setting it. It can start while another
-		// load holds the flag.
+		// Waits for pendingReq like the other bundle loaders, so it cannot release another load's flag.
+		while(pendingReq == true) {
+			yield return null;
+		}
 		pendingReq = true;
 		m_numOfPendingRequest++;
 
@@ -533,6 +539,7 @@ public class AssetBundleManager : MonoBehaviour {
 			}
 		}
 		
+		pendingReq = false;
 		GameManager.instance.OnAssetBundleLoadError(bundleName, resourceName);
 		
 		m_numOfPendingRequest = 0;
@@ -582,6 +589,7 @@ public class AssetBundleManager : MonoBehaviour {
 			}
 		}
 		
+		pendingReq = false;
 		GameManager.instance.OnAssetBundleLoadError(bundleName, resourceName);
 		
 		m_numOfPendingRequest = 0;	
@@ -626,6 +634,7 @@ public class AssetBundleManager : MonoBehaviour {
 			}
 		}
 
+		pendingReq = false;
 		GameManager.instance.OnAssetBundleLoadError(bundleName, "Track");
 		
 		m_numOfPendingRequest = 0;
@@ -699,6 +708,8 @@ public class AssetBundleManager : MonoBehaviour {
 		foreach (KeyValuePair<string, object> pair in bundleVersionList)
 		{
 			string url = GetUrl(pair.Key);
+			Dictionary<string, object> entry = pair.Value as Dictionary<string, object>;
+			if (entry == null || !entry.ContainsKey("ver") || !entry.ContainsKey("cache"))	continue;
 			// JSON numbers arrive boxed as long. They must be unboxed as long before narrowing,
 			// because a direct (int) unbox would throw.
 			int ver = (int)(long)((Dictionary<string, object>)pair.Value)["ver"];
@@ -890,6 +901,7 @@ public class AssetBundleManager : MonoBehaviour {
 
 		// A bundle already stored under this key returns without calling result.
 		if (dictAssetBundleRefs.ContainsKey(keyName)) {
+			result(dictAssetBundleRefs[keyName].assetBundle);
 			yield break;
 		}
 		
@@ -941,7 +953,7 @@ public class AssetBundleManager : MonoBehaviour {
 		}
 
 		string url = GetUrl(pair.Key);
-		string keyName = url + pair.Value.ToString();
+		string keyName = url + ((Dictionary<string, object>)pair.Value)["ver"].ToString();
 		
 		bool cache = (bool)((Dictionary<string, object>)pair.Value)["cache"];
 
@@ -992,7 +1004,7 @@ public class AssetBundleManager : MonoBehaviour {
 		string keyName = url + version.ToString();
 		AssetBundleRef abRef = new AssetBundleRef(url, version);
 		abRef.assetBundle = assetBundle;
-		dictAssetBundleRefs.Add(keyName, abRef);
+		dictAssetBundleRefs[keyName] = abRef;
 	}
 	
 	public bool Cacheable(string bundleName) {

@@ -30,10 +30,10 @@ public class BundleData {
 	{
 		List<object> language = fontInfo["Language"] as List<object>;
 		
+		_onComplete = onComplete;
 		
 		WWWDownloader.instance.GetLanguage(language, new WWWDownloader.OnDownloadComplete(OnLanguageDownloaded));
 			
-		_onComplete = onComplete;
 		
 	}
 

@@ -733,7 +733,7 @@ public class CarBaseLogic : MonoBehaviour {
 			if(baseGameLogic == null)
 				baseGameLogic = GameObject.Find("GameLogic").GetComponent<BaseGameLogic>();
 			
-			baseGameLogic.SetCarRaceProgress(nextNavPoint, playerCarLap);
+			baseGameLogic.SetCarRaceProgress(carId, nextNavPoint, playerCarLap);
 		}
 	}
 	
@@ -1196,18 +1196,17 @@ public class CarBaseLogic : MonoBehaviour {
 			else {
 				float accel = GetPartAcceleration();
 				
-				if(carControllerLogic.outputBreak == 1.0f || (GameManager.isAutoDrive && sub_carControllerLogic.outputBreak == 1.0f)) {
-					accel = (brakePower * -1.0f);
-				}
-				
-				// A negative band acceleration, such as the braking value, is clamped to zero
-				// before the slow-down check. This means a brake press while slowing down still
-				// ends up at −brakePower.
+				// A negative band acceleration is clamped to zero before the slow-down check. The
+				// brake comes last, so a brake press always ends up at −brakePower.
 				if(accel < 0.0f) {
 					accel = 0.0f;
 				}
 				else if(isSlowDown) {
 					accel = brakePower * -1.0f;
+				}
+				
+				if(carControllerLogic.outputBreak == 1.0f || (GameManager.isAutoDrive && sub_carControllerLogic.outputBreak == 1.0f)) {
+					accel = (brakePower * -1.0f);
 				}
 				
 				//For AI Speed
@@ -1514,7 +1513,7 @@ public class CarBaseLogic : MonoBehaviour {
 			
 			float sensitivity = 0.5f;
 			
-			if(GameSettings.instance.viewMode == GameSettings.ViewMode.TOP) {
+			if(GameSettings.instance.viewMode == GameSettings.ViewMode.TOP_VIEW) {
 				if(GameSettings.instance.controlMode == GameSettings.ControlMode.WHEEL) {
 					sensitivity = GameSettings.instance.TopWheelSensitivity;
 					topWheelSensMax = GameSettings.instance.topWheelSensitivityMax;
@@ -1646,7 +1645,7 @@ public class CarBaseLogic : MonoBehaviour {
             int propIdx = levelStatTableInfo.GetPropTable(PROP_DEFAULT_NITRO_FULL);  // apply mechanic nitros values
             // Mechanic nitro bonuses raise both the current volume and the maximum, capped at 1.0.
             // The charge bonus uses a scale of 1e-7 per unit.
-            nitroVol._Value = Mathf.Min(nitroVol._Value + (propIdx * 0.01f), 1.0f);
+            nitroVol._Value = Mathf.Min(nitroVol._PlainValue + (propIdx * 0.01f), 1.0f);
             nitroMaxVol = nitroVol._PlainValue;
 
             propIdx = levelStatTableInfo.GetPropTable(PROP_DEFAULT_NITRO_POWER); // apply mechanic nitros values
@@ -1885,7 +1884,7 @@ public class CarBaseLogic : MonoBehaviour {
 
 		if ( oldNextNavPoint != nextNavPoint )
 		{
-		    if(nextNavPoint == 0) lapCounterCurNavPointBased++;
+		    if(nextNavPoint % totalNavPoints == 0) lapCounterCurNavPointBased++;
 			oldNextNavPoint = nextNavPoint;
 		}
 

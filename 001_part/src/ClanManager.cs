@@ -663,22 +663,22 @@ public class ClanManager
 				int num = 0;
 				// Each cached setting is updated only if the answer carries it, so absent keys
 				// keep their local values.
-				if (ans.GetAnswerInfo().GetPropTable(15102, ref num))
+				if (ans.GetAnswerInfo().GetPropTable(15102, out num))
 				{
 					this.mClanPublic = num;
 				}
 				int num2 = 0;
-				if (ans.GetAnswerInfo().GetPropTable(15106, ref num2))
+				if (ans.GetAnswerInfo().GetPropTable(15106, out num2))
 				{
 					this.mClanLimitLevel = num2;
 				}
 				int num3 = 0;
-				if (ans.GetAnswerInfo().GetPropTable(15103, ref num3))
+				if (ans.GetAnswerInfo().GetPropTable(15103, out num3))
 				{
 					this.mClanAggressive = num3;
 				}
 				int num4 = 0;
-				if (ans.GetAnswerInfo().GetPropTable(15142, ref num4))
+				if (ans.GetAnswerInfo().GetPropTable(15142, out num4))
 				{
 					this.mClanBreakUpInSec = num4;
 				}
@@ -710,7 +710,7 @@ public class ClanManager
 				// The callback receives the last-visited time from before this answer, letting the
 				// caller compare it with the stored value just updated.
 				num = RankData.instance.ClanMemberLastVisitedTime;
-				if (ans.GetAnswerInfo().GetPropTable(15136, ref num2))
+				if (ans.GetAnswerInfo().GetPropTable(15136, out num2))
 				{
 					RankData.instance.ClanMemberLastVisitedTime = num2;
 				}
@@ -751,7 +751,7 @@ public class ClanManager
 				this.RefreshClanJoinRequestList();
 				int num3 = 0;
 				num2 = RankData.instance.ClanMemberLastVisitedTime;
-				if (ans.GetAnswerInfo().GetPropTable(15136, ref num3))
+				if (ans.GetAnswerInfo().GetPropTable(15136, out num3))
 				{
 					RankData.instance.ClanMemberLastVisitedTime = num3;
 				}
@@ -839,7 +839,7 @@ public class ClanManager
 			if (result == 1)
 			{
 				int num = -1;
-				ans.GetAnswerInfo().GetPropTable(15110, ref num);
+				ans.GetAnswerInfo().GetPropTable(15110, out num);
 				// Only a returned authority of 3 is copied into mClanAuthority; other returned
 				// values leave the local authority as it was.
 				if (num == 3)

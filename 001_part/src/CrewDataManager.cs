@@ -49,6 +49,7 @@ public class CrewDataManager
 	public CrewDataManager ()
 	{
 		dataMan = DataManager.instance;
+		setMyCrewNo();
 	}
 	
 	
@@ -524,6 +525,7 @@ public class CrewDataManager
 				player_crew_set_info crewSetInfo = new player_crew_set_info(ans.GetCrewSetInfo());
 
 				dataMan.ChangePlayerCrewSetInfo(crewSetInfo);
+				setMyCrewNo();
 			}
 			
 
@@ -697,6 +699,7 @@ public class CrewDataManager
 				}
 				
 				dataMan.ChangePlayerCrewSetInfo(setInfo);
+				setMyCrewNo();
 			}
 			
 

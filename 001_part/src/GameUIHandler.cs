@@ -1568,10 +1568,10 @@ public class GameUIHandler : MonoBehaviour
 
         string key = PracticeManager.instance.GetTrackKeyString();
         int lastRaceTime;
-        int trackNo;
-        int cupNo;   
-        int raceNo;
-        RankData.instance.LoadRaceData(key, out lastRaceTime, out trackNo, out cupNo, out raceNo);
+        int lastCarNo;
+        int lastCarLv;
+        int lastDriverNo;
+        RankData.instance.LoadRaceData(key, out lastRaceTime, out lastCarNo, out lastCarLv, out lastDriverNo);
 
         // A stored time of 0 means no record yet. The ghost and time are saved only when there is
         // no record or the new time is lower.
@@ -1657,8 +1657,8 @@ public class GameUIHandler : MonoBehaviour
                 
                 int newWinCount = answer.GetAnswerInfo().GetPropTable((short)868);
                 
-                // The local win count follows the server only after a win.
-                if(racePosition == 1 && QuickRaceManager.instance.WinCount != newWinCount)
+                // The local win count follows the server after a win and after a loss.
+                if(QuickRaceManager.instance.WinCount != newWinCount)
                 {
                     QuickRaceManager.instance.WinCount = newWinCount;
                 }
@@ -1767,7 +1767,6 @@ public class GameUIHandler : MonoBehaviour
                 DataManager.instance.UpdatePlayerLevelInfo(answer.GetLevelInfo().GetPropTable());
                 DataManager.instance.UpdatePlayerMoneyInfo(answer.GetMoneyInfo().GetPropTable());
                 DataManager.instance.UpdatePlayerCarInfoDic(answer.GetCarTableInfo().GetCarTable());
-                LeagueManager.instance.UpdateLeageuRankTable(rank_table);
                 DailyQuestManager.instance.SetNewQuestTable(answer.GetDailyQuestTableInfo());
 
                 if (Util.IsEmptyRaceTime(newRaceTime))
@@ -1777,7 +1776,7 @@ public class GameUIHandler : MonoBehaviour
 
                 ShowLeagueRaceResult(oldMoney, newMoney, oldCoupon, newCoupon, newRaceTime / 1000.0f, change_rank_condition, race_rank_table, rank_table );
             }
-            else if (result == (int)sc_error_code.PLAYER_RACE_CASUAL_FINISH_E_ALREADY_END_RACE)
+            else if (result == (int)sc_error_code.PLAYER_LEAGUE_RACE_FINISH_E_LEAGUE_END)
             {
                 // The league ended before this race was counted: the server's progress is stored
                 // and league data is reloaded before the end popup.
@@ -2481,7 +2480,7 @@ public class GameUIHandler : MonoBehaviour
         }
         else if (raceMode == RaceMode.Elimination)
         {
-            if (TotalPos.GetComponent<UILabel>().text == racePos.ToString())
+            if (TotalPos.GetComponent<UILabel>().text == "/" + racePos.ToString())
             {
                 remainTimeText.color = Color.red;
                 remainTimeText.text = Localization.Localize("MIG_ELIMINATION_WARNING");

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using tellalix.protocol;
 using System;
+using Common;
 
 public class GarageDataManager
 {
@@ -918,7 +919,7 @@ public class GarageDataManager
 				dataMan.UpdatePlayerCardInfoDic(ans.GetCardTableInfo().GetCardTable());
 				OnComplete (evolveCarNo);
 			} else {
-				errorResult (result);
+				if (errorResult != null) errorResult (result);
 			}
 		});
 	}
@@ -993,9 +994,8 @@ public class GarageDataManager
 					return carList;
 				}
 				foreach (int flt in filterList) {
-					// Only cars whose grade equals maxGrade are kept, even when the filter lists
-					// other grades.
-					if (flt == grade && maxGrade == grade) {
+					// Only cars up to the grade limit maxGrade are kept.
+					if (flt == grade && maxGrade >= grade) {
 						game_car_info info = GetGameCarInfo (checkCarNo);
 						foreach (int spt in specList) {
 							// The break stops at the first matching spec, so a car is added at
@@ -1530,17 +1530,11 @@ public class GarageDataManager
 	{
 		int result = ans.GetResult ();
 		if (result == Def.SERVER_RESULT_SUCCESS) {
-			Dictionary<short, int> ansInfo = new Dictionary<short, int>(ans.GetAnswerInfo ().GetPropTable ());
-			// The title car is set once, and the success event fires once, for each entry in the
-			// answer.
-			foreach (KeyValuePair<short, int> kvp in ansInfo) {
-				dataMan.titleCarNo = kvp.Value;
-				// Events are raised without a null check, so a listener must be subscribed before
-				// any request is sent.
+			dataMan.titleCarNo = ans.GetAnswerInfo ().GetPropTable ((short)555);
+			if (changeTitleCarSuccess != null)
 				changeTitleCarSuccess ();
-			}
 		} else {
-			errorResult (result);
+			if (errorResult != null) errorResult (result);
 		}
 	}
 
@@ -1606,9 +1600,9 @@ public class GarageDataManager
 			
 			dataMan.UpdatePlayerCardInfoDic (ans.GetCardTableInfo ().GetCardTable ());
 
-			breakResultSuccess (itemInfo);
+			if (breakResultSuccess != null) breakResultSuccess (itemInfo);
 		} else {
-			errorResult (result);
+			if (errorResult != null) errorResult (result);
 		}
 	}
 
@@ -1669,9 +1663,9 @@ public class GarageDataManager
 			LineupManager.instance.onload_rain_carNo = ans.GetAnswerInfo ().GetPropTable (Def.PLAYER_REQUEST_RESULT_ONLOAD_RAIN_CARNO);
 			LineupManager.instance.offload_rain_carNo = ans.GetAnswerInfo ().GetPropTable (Def.PLAYER_REQUEST_RESULT_OFFLOAD_RAIN_CARNO);
 			
-			overLimitResultSuccess (mIsUniqueCard);
+			if (overLimitResultSuccess != null) overLimitResultSuccess (mIsUniqueCard);
 		} else {
-			errorResult (result);
+			if (errorResult != null) errorResult (result);
 		}
 	}
 
@@ -1721,9 +1715,9 @@ public class GarageDataManager
 			dataMan.playerCardDictionary.Clear ();
 			dataMan.UpdatePlayerCardInfoDic (ans.GetCardTableInfo ().GetCardTable ());
 
-			compoundResultSuccess (newCardNo);
+			if (compoundResultSuccess != null) compoundResultSuccess (newCardNo);
 		} else {
-			errorResult (result);
+			if (errorResult != null) errorResult (result);
 		}
 	}
 
@@ -1776,10 +1770,10 @@ public class GarageDataManager
 			dataMan.UpdatePlayerCardInfoDic (ans.GetCardTableInfo ().GetCardTable ());
 			
 
-			tuningResultSuccess ();
+			if (tuningResultSuccess != null) tuningResultSuccess ();
 			
 		} else {
-			errorResult (result);
+			if (errorResult != null) errorResult (result);
 		}
 	}
 	
@@ -1815,9 +1809,9 @@ public class GarageDataManager
 			dataMan.playerCardDictionary.Clear();
 			dataMan.UpdatePlayerCardInfoDic (ans.GetCardTableInfo ().GetCardTable ());
 
-			buildCardSuccess ();
+			if (buildCardSuccess != null) buildCardSuccess ();
 		} else {
-			errorResult (result);
+			if (errorResult != null) errorResult (result);
 		}
 	}
 
@@ -1871,9 +1865,9 @@ public class GarageDataManager
 			dataMan.playerCardDictionary.Clear ();
 			dataMan.UpdatePlayerCardInfoDic (ans.GetCardTableInfo ().GetCardTable ());
 
-			sellCardSuccess ();
+			if (sellCardSuccess != null) sellCardSuccess ();
 		} else {
-			errorResult (result);
+			if (errorResult != null) errorResult (result);
 		}
 	}
 
@@ -1910,7 +1904,7 @@ public class GarageDataManager
 				}
 				OnComplete (isRent, nextRentDelta);
 			} else {
-				errorResult (result);
+				if (errorResult != null) errorResult (result);
 			}
 		});
 	}
@@ -1943,9 +1937,9 @@ public class GarageDataManager
 		if (result == Def.SERVER_RESULT_SUCCESS) {
 			dataMan.UpdatePlayerMoneyInfo (ans.GetMoneyInfo ().GetPropTable ());
 			dataMan.UpdatePlayerCarInfoDic (ans.GetCarTableInfo ().GetCarTable ());
-			chargeGasolineSuccess ();
+			if (chargeGasolineSuccess != null) chargeGasolineSuccess ();
 		} else {
-			errorResult (result);
+			if (errorResult != null) errorResult (result);
 		}
 	}
 

@@ -250,7 +250,7 @@ public partial class GarageUIManager : MonoBehaviour
 		// the same track.
 		string key = PracticeManager.instance.GetTrackKeyString();
 		
-		RankData.instance.LoadRaceData(key ,out prevCrewLevel ,out recordTime ,out selectedCarNo ,out selectedCarLevel); 
+		RankData.instance.LoadRaceData(key ,out recordTime ,out selectedCarNo ,out selectedCarLevel ,out prevCrewLevel); 
 		
 		// The ghost table is built here on the device rather than taken from a server answer.
 		// STEP_NO is always 1 for practice.
@@ -258,8 +258,8 @@ public partial class GarageUIManager : MonoBehaviour
 		
 		ghostPlayInfo.SetPropTable(PlayerGhostPlayInfoProp.STEP_NO, 1);
 		ghostPlayInfo.SetPropTable(PlayerGhostPlayInfoProp.RECORD_TIME,recordTime);
-		ghostPlayInfo.SetPropTable(PlayerGhostPlayInfoProp.CAR_LEVEL,selectedCarNo);
-		ghostPlayInfo.SetPropTable(PlayerGhostPlayInfoProp.CREW_LEVEL,selectedCarLevel);
+		ghostPlayInfo.SetPropTable(PlayerGhostPlayInfoProp.CAR_LEVEL,selectedCarLevel);
+		ghostPlayInfo.SetPropTable(PlayerGhostPlayInfoProp.CREW_LEVEL,prevCrewLevel);
 		ghostPlayInfo.SetGhostInfo(RankData.instance.LoadGhostData(key));
 		
 		// A null or empty saved ghost is passed on as it is. Only non-empty stored data is
@@ -365,7 +365,20 @@ public partial class GarageUIManager : MonoBehaviour
 				// already in place while the race is set up.
 				RaceManager.raceServerKey = answer.GetAnswerInfo().GetPropTable(PlayerCupChallengeInfoProp.SERVER_KEY);
 				
-				StartCoroutine(InitCupRace(answer));
+				// The same values the league start takes from its answer.
+				Dictionary<short, player_cup_position_car_info> carDictionary = new Dictionary<short, player_cup_position_car_info>( answer.GetPositionTable() );
+				player_cup_class_rank_table_info rankTable = new player_cup_class_rank_table_info( answer.GetRankTableInfo() );
+				player_ghost_play_table_info ghostPlayInfo = new player_ghost_play_table_info( answer.GetGhostTableInfo() );
+				if( ghostPlayInfo.GetGhostInfo().Length > 0 )
+					ghostPlayInfo.SetGhostInfo( Decompress(ghostPlayInfo.GetGhostInfo()) );
+				int baseEXP = answer.GetAnswerInfo().GetPropTable(PlayerLeagueProp.base_race_exp);
+				int baseGold = answer.GetAnswerInfo().GetPropTable(PlayerLeagueProp.base_race_win_cash);
+				int crewBonus = answer.GetAnswerInfo().GetPropTable(PlayerLeagueProp.hire_card_bonus1);
+				short[] copiedItems = new short[answer.GetGameItems().Length];
+				Array.Copy(answer.GetGameItems(), copiedItems, answer.GetGameItems().Length);
+				game_car_level_stat_info statInfo = new game_car_level_stat_info(answer.GetCarLevelStatInfo());
+				
+				StartCoroutine(InitCupRace(carDictionary, rankTable, ghostPlayInfo, baseEXP, baseGold, crewBonus, copiedItems, statInfo));
 			}
 		}); 
 	}
@@ -443,7 +456,20 @@ public partial class GarageUIManager : MonoBehaviour
 			{
 				RaceManager.raceServerKey = answer.GetAnswerInfo().GetPropTable(GameExpertCupProp.SERVER_KEY);
 				
-				StartCoroutine(InitExpertCupRace(answer));
+				// The same values the league start takes from its answer.
+				Dictionary<short, player_expert_cup_position_car_info> carDictionary = new Dictionary<short, player_expert_cup_position_car_info>( answer.GetPositionTable() );
+				player_expert_cup_class_rank_table_info rankTable = new player_expert_cup_class_rank_table_info( answer.GetRankTableInfo() );
+				player_ghost_play_table_info ghostPlayInfo = new player_ghost_play_table_info( answer.GetGhostTableInfo() );
+				if( ghostPlayInfo.GetGhostInfo().Length > 0 )
+					ghostPlayInfo.SetGhostInfo( Decompress(ghostPlayInfo.GetGhostInfo()) );
+				int baseEXP = answer.GetAnswerInfo().GetPropTable(PlayerLeagueProp.base_race_exp);
+				int baseGold = answer.GetAnswerInfo().GetPropTable(PlayerLeagueProp.base_race_win_cash);
+				int crewBonus = answer.GetAnswerInfo().GetPropTable(PlayerLeagueProp.hire_card_bonus1);
+				short[] copiedItems = new short[answer.GetGameItems().Length];
+				Array.Copy(answer.GetGameItems(), copiedItems, answer.GetGameItems().Length);
+				game_car_level_stat_info statInfo = new game_car_level_stat_info(answer.GetCarLevelStatInfo());
+				
+				StartCoroutine(InitExpertCupRace(carDictionary, rankTable, ghostPlayInfo, baseEXP, baseGold, crewBonus, copiedItems, statInfo));
 			}
 		}); 
 	}

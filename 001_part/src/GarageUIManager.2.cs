@@ -1,15 +1,15 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GameProtocol;
-using CarDefine;
+// using GameProtocol;
+// using CarDefine;
 using tellalix;
 using tellalix.protocol;
 
-using ResultsDefine;
-using ResultDefine;
+// using ResultsDefine;
+// using ResultDefine;
 
-using ClanDefine;
+// using ClanDefine;
 
 public partial class GarageUIManager : MonoBehaviour {
 
@@ -20,6 +20,7 @@ public partial class GarageUIManager : MonoBehaviour {
         // straight into tuning.
         if (GameManager.defaultPath == GameManager.DefaultPath.DEFAULT_PATH_MAIN_CAR_INFO) {
             mSelectCarNo = GarageDataManager.tuningCarNoFromMain;
+            GameManager.defaultPath = GameManager.DefaultPath.DEFAULT_PATH_MAIN;
 
             // ƒXƒNƒƒ[ƒ‹ƒŠƒXƒg‚Ì•`‰æ‚ğÈ—ª
             SelectCar(mSelectCarNo, false);

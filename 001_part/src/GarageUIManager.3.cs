@@ -4,6 +4,7 @@ using WrtSoundEffect;
 
 public partial class GarageUIManager : MonoBehaviour
 {
+#if false // GarageState: the copy in GarageUIManager.11.cs is built
     enum GarageState
     {
         STATE_GARAGE_MAIN,
@@ -16,6 +17,7 @@ public partial class GarageUIManager : MonoBehaviour
         STATE_GARAGE_LIMITOVER,
         STATE_GARAGE_EVOLVE,
     }
+#endif
 
     /// <summary>
     /// 카드 정보 보여주기
@@ -295,8 +297,8 @@ public partial class GarageUIManager : MonoBehaviour
 
         }
 
-        int normalCount = garageDataManager.GetCarCardCount((short)bossCardNo);
-        int bossCount = garageDataManager.GetCarCardCount((short)normalCardNo);
+        int normalCount = garageDataManager.GetCarCardCount((short)normalCardNo);
+        int bossCount = garageDataManager.GetCarCardCount((short)bossCardNo);
 
         UITexture cardPictureTexture = objCardInfo.transform.Find("Texture-Icon").GetComponent<UITexture>();
         string cardPictureID = string.Format("parts_car_{0}", normalCardNo);
@@ -734,6 +736,7 @@ public partial class GarageUIManager : MonoBehaviour
             // When the selected car is itself the boss card, a normal card is spent first and the
             // boss card only as a fallback. For a normal car the order is reversed. The last
             // argument tells StartOverLimiteCar whether the boss card is the one being consumed.
+            // With neither card, OverLimitCar priced a joker card, which is spent instead.
             if (mSelectCarNo == bossCardNo)
             {
                 if (normalCount > 0)
@@ -743,6 +746,10 @@ public partial class GarageUIManager : MonoBehaviour
                 else if (bossCount > 0)
                 {
                     garageDataManager.StartOverLimiteCar(mSelectCarNo, mCost, false, true);
+                }
+                else
+                {
+                    garageDataManager.StartOverLimiteCar(mSelectCarNo, mCost, true, false);
                 }
             }
             else
@@ -754,6 +761,10 @@ public partial class GarageUIManager : MonoBehaviour
                 else if (normalCount > 0)
                 {
                     garageDataManager.StartOverLimiteCar(mSelectCarNo, mCost, false, false);
+                }
+                else
+                {
+                    garageDataManager.StartOverLimiteCar(mSelectCarNo, mCost, true, false);
                 }
             }
         }

@@ -511,10 +511,10 @@ public partial class GarageUIManager : MonoBehaviour
         labelGasSkip.gameObject.SetActive(false);
 
 		// The gasoline help is shown once, and the flag is set after it is shown.
-		if (RankData.instance.IsToolTipShow(RankData.ToolTipShow.TIP.TIP_GASOLINE) == false)
+		if (RankData.instance.IsToolTipShow(RankData.ToolTipShow.TIP.CHARGE_GAS) == false)
 		{
 		 	GameObject.Find("UI Root").GetComponent<MainMenuManager>().uiHelp.Show(UIHelp.HELP_TITLE.GASOLINE_CHARGE);
-			RankData.instance.SetToolTipShow(RankData.ToolTipShow.TIP.TIP_GASOLINE);
+			RankData.instance.SetToolTipShow(RankData.ToolTipShow.TIP.CHARGE_GAS);
 		}
 		
         player_car_info playerCarInfo = garageDataManager.GetPlayerCarInfo(mSelectCarNo);
@@ -712,6 +712,7 @@ public partial class GarageUIManager : MonoBehaviour
             {
                 OpenGarageMenuInRace();
             }
+            isForceOpenGas = false;
         }
     }
 

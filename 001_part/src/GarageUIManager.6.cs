@@ -6,6 +6,7 @@ using tellalix.protocol;
 
 public partial class GarageUIManager : MonoBehaviour
 {
+#if false // GarageState: the copy in GarageUIManager.11.cs is built
 	/// <summary>
 	/// Screen states. Tab toggles, scroll-list reuse and which compound view is shown all depend on
 	/// the current value.
@@ -17,6 +18,7 @@ public partial class GarageUIManager : MonoBehaviour
 		STATE_GARAGE_COMPOUND,
 		STATE_GARAGE_COMPOUND_DETAIL,		
 	};
+#endif
 	
 	public void StartTuning()
 	{

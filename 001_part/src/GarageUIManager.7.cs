@@ -2,10 +2,10 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using tellalix.Logger;
-using tellalix.util;
-using tellalix.cry;
-using tellalix.setting;
+// using tellalix.Logger;
+// using tellalix.util;
+// using tellalix.cry;
+// using tellalix.setting;
 using tellalix.protocol;
 using Facebook.MiniJSON;
 
@@ -416,7 +416,7 @@ public partial class GarageUIManager : MonoBehaviour {
         }
         else {
             if(maxLevelCost == nowLevelCost) {
-                if(overLimit == 0) {
+                if(overLimit > 0) {
                     //限界突破後チューニング可能です
                     popupUIManager.OpenSinglePopup(Localization.Localize("BTN_LABEL_TUNING"), Localization.Localize("POPUP_TUNING_MAXLEVEL_DISABLE_DESC1"), Localization.Localize("OK"), 1);
                 }
@@ -595,6 +595,7 @@ public partial class GarageUIManager : MonoBehaviour {
 
         this.labelPartsCount.text = string.Format("X{0}", possessionCount);
         this.labelSellCount.text  = string.Format("{0}", this.sellCount);
+        this.inputObj.value       = this.labelSellCount.text;
         this.labelSellPrice.text  = string.Format("{0:n0}", mCost * this.sellCount);
 
         this.panelSellPopup.SetActive(true);
@@ -604,11 +605,11 @@ public partial class GarageUIManager : MonoBehaviour {
     {
         // Empty input leaves the previous count unchanged; any other non-numeric text makes
         // Convert.ToInt32 throw.
-        if(this.labelSellCount.text == string.Empty) {
+        if(this.inputObj.value == string.Empty) {
             return;
         }
 
-        int count   = Convert.ToInt32(this.labelSellCount.text);
+        int count   = Convert.ToInt32(this.inputObj.value);
 
         // The count is clamped to 1 through the owned count: owning 5 and typing 9 gives 5, and
         // typing 0 gives 1.

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using PG;
+// using PG;
 using WrtSoundEffect;
 
 public partial class GarageUIManager : MonoBehaviour
@@ -510,7 +510,7 @@ public partial class GarageUIManager : MonoBehaviour
                 popupUIManager.OpenSinglePopup( Localization.Localize("POPUP_TUNING_TITLE"),
                                                 Localization.Localize( "DESC_SELECT_CARD_ERROR" ),
                                                 Localization.Localize( "OK" ),
-                                                (int)CommonPopupUIManager.HelpIndex.HELP_TUNING_TITLE );
+                                                (int)PopupUIManager.HelpIndex.HELP_TUNING_TITLE );
 
             return;
         }

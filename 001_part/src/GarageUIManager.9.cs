@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using tellalix.protocol;
 
-using ControllerEffect;
+// using ControllerEffect;
 using WrtSoundEffect;
 using Party;
 

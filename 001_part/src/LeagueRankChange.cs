@@ -66,6 +66,8 @@ public class LeagueRankChange : MonoBehaviour {
 				currentRow = (int)pair.Value.GetPropTable((Int16)tellalix.protocol.DefineProperty.point);
 			}
 		}
+		// The previous table has been read; the new one replaces it now.
+		LeagueManager.instance.UpdateLeageuRankTable(rankTable);
 		
 		string name = "rank";
 		foreach (KeyValuePair<Int16, tellalix.protocol.player_league_rank_info> pair in lib_temp)

@@ -19,7 +19,7 @@ public class MessageDataManager
 	public delegate void MessageBoxReadAllResultSuccess(game_item_info itemInfo);
 	public event MessageBoxReadAllResultSuccess messageBoxReadAllResultSuccess;
 
-	public delegate void ErrorResult(int errorCode);
+	public delegate void ErrorResult(int errorCode, string popUpTitle = null, string popUpMessage = null);
 	public event ErrorResult errorResult;
 	#endregion
 

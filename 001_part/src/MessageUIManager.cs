@@ -459,7 +459,7 @@ public class MessageUIManager : MonoBehaviour {
             );
              
         }
-        else if(mMessageType == (int)MessageType.ITEM || mMessageType == (int)MessageType.EVENT_ITEM || mMessageType == (int)MessageType.EXCHANGE)
+        else // items, events, exchanges and text: the rewards listed (none for text)
         {
             string rewardStr = string.Empty;
             // Every entry adds one "\n"-prefixed line. An item key with no case is treated as a

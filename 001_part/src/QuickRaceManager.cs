@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.IO;
+using tellalix;
 using tellalix.protocol;
 
 using ICSharpCode.SharpZipLib.BZip2;
@@ -206,10 +207,10 @@ public class QuickRaceManager : MonoBehaviour
                     DataManager.instance.UpdatePlayerCarInfoDic(ans.GetCarTableInfo().GetCarTable());
                     DataManager.instance.UpdatePlayerMoneyInfo(ans.GetMoneyInfo().GetPropTable());
 
-                    int gameMode = ans.GetAnswerInfo().GetPropTable((short)player_answer_info_PropKey.ANSWER_PLAYER_RACE_GAMEMODE);
-                    int trackNo = ans.GetAnswerInfo().GetPropTable((short)player_answer_info_PropKey.ANSWER_PLAYER_RACE_TRACK);
-                    int weather = ans.GetAnswerInfo().GetPropTable((short)player_answer_info_PropKey.ANSWER_PLAYER_RACE_WEATHER);
-                    int lap = ans.GetAnswerInfo().GetPropTable((short)player_answer_info_PropKey.ANSWER_PLAYER_RACE_LAP);
+                    int teamSkillLv = ans.GetAnswerInfo().GetPropTable(prop.team_skill_lv);
+                    int teamSkillDur = ans.GetAnswerInfo().GetPropTable(prop.team_skill_dur);
+                    int teamSkillVol = ans.GetAnswerInfo().GetPropTable(prop.team_skill_vol);
+                    int trackUniqNo = ans.GetAnswerInfo().GetPropTable(prop.track_uniq_no);
                     short[] wing = new short[ans.GetGameItems().Length];
                     Array.Copy(ans.GetGameItems(), wing, ans.GetGameItems().Length);
                     player_ghost_play_table_info ghostInfo = new player_ghost_play_table_info(ans.GetGhostTableInfo());
@@ -228,13 +229,13 @@ public class QuickRaceManager : MonoBehaviour
 
                     RaceManager.instance.InitializeQuickRace   ( 	mSelectCarNo, 
                                                                     ghostInfo, 
-                                                                    trackNo, 
-                                                                    weather, 
-                                                                    lap, 
+                                                                    teamSkillLv, 
+                                                                    teamSkillDur, 
+                                                                    teamSkillVol, 
                                                                     wing, 
                                                                     carLevelStatInfo, 
                                                                     otherInfo, 
-                                                                    gameMode
+                                                                    trackUniqNo
 																);
 				
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using tellalix.protocol;
-using TellalixGame;
 using System.Collections;
 using System;
 using System.IO;
@@ -390,6 +389,8 @@ public class QuickRaceResultHandler : MonoBehaviour
 		// so clicks stay locked. Any other result unlocks clicks again.
 		if (result != 1)
 			clickEnable = true;
+		else
+			BackKeyEventHandler.instance.onBackKeyEvent -= OnBackKey;
 	}	
 	
 	void CloseResultUI()

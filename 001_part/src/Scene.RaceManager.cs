@@ -212,7 +212,7 @@ public class RaceManager : UnityEngine.MonoBehaviour
 			tellalix.protocol.game_car_level_stat_info levelStat = levelStatTable[(Int16)aiLevel];
 			// Opponents in clan missions get an empty name; only InitializeMission and
 			// InitializeSpecialMission draw AI names.
-			raceCarDataTable[k] = new RaceCarData(carNo2, opponentCarInfo,levelStat,0,0,"",aiLevel,driverNo,mechanicNo);
+			raceCarDataTable[k] = new RaceCarData(carNo2, opponentCarInfo,levelStat,driverNo,mechanicNo,"",aiLevel,1,100);
 			
 			opponentstart++;
 			nextPosition++;
@@ -392,7 +392,7 @@ public class RaceManager : UnityEngine.MonoBehaviour
 			Dictionary<Int16,tellalix.protocol.game_car_level_stat_info> levelStatTable = opponentCarInfo.GetLevelStatTableInfo().GetLevelStatTable();
 			tellalix.protocol.game_car_level_stat_info levelStat = levelStatTable[(Int16)aiLevel];
 			// Each opponent takes a unique AI name from the pool built at the start of the method.
-			raceCarDataTable[k] = new RaceCarData(carNo2, opponentCarInfo,levelStat,0,0,GetAIName(),aiLevel,driverNo,mechanicNo);
+			raceCarDataTable[k] = new RaceCarData(carNo2, opponentCarInfo,levelStat,driverNo,mechanicNo,GetAIName(),aiLevel,1,100);
 			
 			opponentstart++;
 			nextPosition++;
@@ -536,7 +536,7 @@ public class RaceManager : UnityEngine.MonoBehaviour
 			// 車情報
 			Dictionary<Int16,tellalix.protocol.game_car_level_stat_info> levelStatTable = opponentCarInfo.GetLevelStatTableInfo().GetLevelStatTable();
 			tellalix.protocol.game_car_level_stat_info levelStat = levelStatTable[(Int16)aiLevel];
-			raceCarDataTable[k] = new RaceCarData(carNo2, opponentCarInfo,levelStat,0,0,GetAIName(),aiLevel,driverNo,mechanicNo);
+			raceCarDataTable[k] = new RaceCarData(carNo2, opponentCarInfo,levelStat,driverNo,mechanicNo,GetAIName(),aiLevel,1,100);
 			
 			opponentstart++;
 			nextPosition++;

@@ -129,7 +129,6 @@ public class ShopUIManager : MonoBehaviour {
         popupUIManager.pushChoosePopupLeftBtn -= PushPopupLeftBtn;
         popupUIManager.pushChoosePopupRightBtn -=PushPopupRightBtn;
 
-        // errorResult is removed here but never added in this class.
         shopMgrInstance.errorResult         -= new ShopDataManager.ErrorResult( ShowErrorResult );
         shopMgrInstance.shopInfoResultSuccess -= new ShopDataManager.ShopInfoResultSuccess( ShowShopList );
 
@@ -430,6 +429,7 @@ public class ShopUIManager : MonoBehaviour {
             popupUIManager.pushChoosePopupLeftBtn += new PopupUIManager.PushChoosePopupLeftBtn(PushPopupLeftBtn);
             popupUIManager.pushChoosePopupRightBtn+= new PopupUIManager.PushChoosePopupRightBtn(PushPopupRightBtn);
 
+            shopMgrInstance.errorResult             += new ShopDataManager.ErrorResult( ShowErrorResult );
             shopMgrInstance.shopInfoResultSuccess   += new ShopDataManager.ShopInfoResultSuccess( ShowShopList );
 
             IABManager.instance.purchaseItemSuccess += new IABManager.PurchaseItemSuccess( ShowProductItemSuccess );

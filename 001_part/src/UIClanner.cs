@@ -291,23 +291,23 @@ public class UIClanner : MonoBehaviour
 						int enemyWinningStreak = enemyClan.GetPropTable((short)15120);
 						string enemyClanName = enemyClan.GetTextTable((short)15107);
 
-						UILabel labelClanName = trPanel.Find("EnemyClan/ClanName/Label").GetComponent<UILabel>();
-						labelClanName.text = enemyClanName;
+						UILabel enemyLabelClanName = trPanel.Find("EnemyClan/ClanName/Label").GetComponent<UILabel>();
+						enemyLabelClanName.text = enemyClanName;
 						
-						UILabel labelClanPoint = trPanel.Find("EnemyClan/ClanPoint/Value").GetComponent<UILabel>();
-						labelClanPoint.text = enemyClanPoint.ToString();
+						UILabel enemyLabelClanPoint = trPanel.Find("EnemyClan/ClanPoint/Value").GetComponent<UILabel>();
+						enemyLabelClanPoint.text = enemyClanPoint.ToString();
 						
-						UILabel labelClanRanking = trPanel.Find("EnemyClan/ClanRanking/Value").GetComponent<UILabel>();
-						labelClanRanking.text = enemyClanRanking == 0 ? "-" : enemyClanRanking.ToString();
+						UILabel enemyLabelClanRanking = trPanel.Find("EnemyClan/ClanRanking/Value").GetComponent<UILabel>();
+						enemyLabelClanRanking.text = enemyClanRanking == 0 ? "-" : enemyClanRanking.ToString();
 
-						UILabel LabelClanWL = trPanel.Find("EnemyClan/ClanRecord/Record").GetComponent<UILabel>();
-						LabelClanWL.text = "[ffbc00]" + enemyClanWin.ToString() + "[-][ffffff]" + Localization.Localize("CLAN_WIN") + "[-] [ffbc00]" + enemyClanLose.ToString() + "[-][ffffff]" + Localization.Localize("CLAN_LOST") + "[-]";
+						UILabel enemyLabelClanWL = trPanel.Find("EnemyClan/ClanRecord/Record").GetComponent<UILabel>();
+						enemyLabelClanWL.text = "[ffbc00]" + enemyClanWin.ToString() + "[-][ffffff]" + Localization.Localize("CLAN_WIN") + "[-] [ffbc00]" + enemyClanLose.ToString() + "[-][ffffff]" + Localization.Localize("CLAN_LOST") + "[-]";
 						
-						UILabel labelClanWinStreak = trPanel.Find("EnemyClan/WinStreak/Value").GetComponent<UILabel>();
-						labelClanWinStreak.text = enemyWinningStreak.ToString();
+						UILabel enemyLabelClanWinStreak = trPanel.Find("EnemyClan/WinStreak/Value").GetComponent<UILabel>();
+						enemyLabelClanWinStreak.text = enemyWinningStreak.ToString();
 
-						UILabel labelGrade = trPanel.Find("EnemyClan/ClanName/Grade").GetComponent<UILabel>();
-						labelGrade.text = (enemyAuthority + 1).ToString();
+						UILabel enemyLabelGrade = trPanel.Find("EnemyClan/ClanName/Grade").GetComponent<UILabel>();
+						enemyLabelGrade.text = (enemyAuthority + 1).ToString();
 
 						trPanel.Find("MatchScore/MyScore").GetComponent<UILabel>().text = clanMgr.mClanMatchPoint.ToString();
 						trPanel.Find("MatchScore/EnemyScore").GetComponent<UILabel>().text = enemyClanPointChange.ToString();
@@ -328,10 +328,10 @@ public class UIClanner : MonoBehaviour
 	
 			// The help for the clan main screen is shown the first time only, and is then marked
 			// as seen.
-			if (RankData.instance.IsToolTipShow(RankData.ToolTipShow.TIP.CLAN_MAIN) == false)
+			if (RankData.instance.IsToolTipShow(RankData.ToolTipShow.TIP.CLAN) == false)
 			{
 				GameObject.Find("UI Root").GetComponent<MainMenuManager>().uiHelp.Show(UIHelp.HELP_TITLE.CLAN_MAIN);
-				RankData.instance.SetToolTipShow(RankData.ToolTipShow.TIP.CLAN_MAIN);
+				RankData.instance.SetToolTipShow(RankData.ToolTipShow.TIP.CLAN);
 			}
 		}
 		else

@@ -662,15 +662,11 @@ public class UIMain : MonoBehaviour
 	        }
 	    }
 
-		// An open pack item makes the shop close. The chain still continues below, and stops at
-		// the isOpenShop check if the shop stays open.
-		for(int i=0; i<packItemObject.Length; i++)
+		// An open shop or pack offer is closed, and that is all this press does.
+		if (shopUIManager.isOpenShop || shopUIManager.uiStarterPack.activeSelf || shopUIManager.uiMonthlyPack.activeSelf)
 		{
-			if (packItemObject[i].activeSelf == true)
-			{
-				shopUIManager.CloseShop();
-				break;
-			}
+			shopUIManager.CloseShop();
+			return;
 		}
 
 	    if (m_goEvaluationPopup.activeInHierarchy == true)
@@ -724,7 +720,7 @@ public class UIMain : MonoBehaviour
 		    }
 		}
 		
-		popupUIManager.OpenChoosePopup(Localization.Localize("QUIT_TITLE"), Localization.Localize("QUIT_DESC"), Localization.Localize("CANCEL"), Localization.Localize("OK"), (int)UIPopupManager.PopupType.POPUP_BACKKEY_APP_QUIT);
+		popupUIManager.OpenChoosePopup(Localization.Localize("QUIT_TITLE"), Localization.Localize("QUIT_DESC"), Localization.Localize("CANCEL"), Localization.Localize("OK"), (int)PopupUIManager.PopupType.POPUP_BACKKEY_APP_QUIT);
 	}
 
 	#region Daily Reward
@@ -1469,6 +1465,11 @@ public class UIMain : MonoBehaviour
 
             if (result == (int)eResultCode.RESULT_OK)
             {
+		        // The server time gap is applied before anything reads Common.Util.timeGap, such
+		        // as the attendance title and the pack close time.
+		        int currentTime = info.GetAnswerInfo().GetPropTable((short)ePlayerInit.DIFF_TIMEGAP);
+                Common.Util.SetTimeGap(currentTime);
+
 				ShopDataManager.packType = info.GetAnswerInfo().GetPropTable((short)ePlayerInit.PACK_TYPE);
 				packExpiredTime = info.GetAnswerInfo().GetPropTable((short)ePlayerInit.PACK_EXPIRED_TIME);
 				
@@ -1479,11 +1480,6 @@ public class UIMain : MonoBehaviour
 					ShopDataManager.starterPackCloseTime = Common.Util.GetCloseTimeFromRemainTime(packExpiredTime);
 				}
 				
-		        // The server time gap is applied before anything reads Common.Util.timeGap, such
-		        // as the attendance title and the pack close time.
-		        int currentTime = info.GetAnswerInfo().GetPropTable((short)ePlayerInit.DIFF_TIMEGAP);
-                Common.Util.SetTimeGap(currentTime);
-
 		        dailyRewardCnt = info.GetAnswerInfo().GetPropTable((short)ePlayerInit.DAILY_SERIAL_COUNT);
 		        achieveCnt = info.GetAnswerInfo().GetPropTable((short)ePlayerInit.ACHIEVE_CNT);
 		        messageCnt = info.GetAnswerInfo().GetPropTable((short)ePlayerInit.MESSAGE_CNT);
@@ -1706,7 +1702,7 @@ public class UIMain : MonoBehaviour
 		{
 			enableClick = false;
 
-			popupUIManager.OpenSinglePopup(Localization.Localize("ERROR_POPUP_TITLE"), Localization.Localize("POPUP_DESC_AD_DISABLE"), Localization.Localize("OK"), (int)UIPopupManager.PopupType.POPUP_AD_DISABLE);
+			popupUIManager.OpenSinglePopup(Localization.Localize("ERROR_POPUP_TITLE"), Localization.Localize("POPUP_DESC_AD_DISABLE"), Localization.Localize("OK"), (int)PopupUIManager.PopupType.POPUP_AD_DISABLE);
 		}
 	}
 
@@ -1727,7 +1723,7 @@ public class UIMain : MonoBehaviour
 		enableClick = false;
 
 		// Only the popup is opened here. Its OK or close handler re-enables clicks.
-		popupUIManager.OpenSinglePopup(Localization.Localize("MSG_TITLE_0"), Localization.Localize("POPUP_DESC_AD_REWARD"), Localization.Localize("OK"), (int)UIPopupManager.PopupType.POPUP_FREE_TROPHY);
+		popupUIManager.OpenSinglePopup(Localization.Localize("MSG_TITLE_0"), Localization.Localize("POPUP_DESC_AD_REWARD"), Localization.Localize("OK"), (int)PopupUIManager.PopupType.POPUP_FREE_TROPHY);
 	}
 
 	void RewardedVideoAdClosedEvent()
@@ -1761,9 +1757,8 @@ public class UIMain : MonoBehaviour
 		{	
 			RefreshPackInfo();
 
-			// reward is filled in polling only when the tutorial is 0. A positive count with the
-			// tutorial still running would reach this loop with a null reward.
-			if(dailyRewardCnt > 0)
+			// reward is filled in polling only when attendance was counted and the tutorial is 0.
+			if(reward != null)
 			{
 				InitDailyReward(dailyRewardCnt);
 
@@ -1847,7 +1842,7 @@ public class UIMain : MonoBehaviour
 	        enableClick = false;
 	        string title = Localization.Localize("ERROR_POPUP_TITLE");
 	        string desc = Localization.Localize("POPUP_MAIN_EVENT_POLLING_ERROR");
-	        popupUIManager.OpenSinglePopup(title, desc, Localization.Localize("OK"), (int)UIPopupManager.PopupType.POPUP_RETRY_MAIN_EVENT_POLLING);
+	        popupUIManager.OpenSinglePopup(title, desc, Localization.Localize("OK"), (int)PopupUIManager.PopupType.POPUP_RETRY_MAIN_EVENT_POLLING);
 	        return;
 	    }
 	}
@@ -2054,13 +2049,13 @@ public class UIMain : MonoBehaviour
             {
                 int sessionStartTime = LeagueManager.instance.leagueInfo.GetPropTable((short)eLeagueProp.LEAGUE_SEASON_NO);
                 int classNo = LeagueManager.instance.classNo;
-                RankData.instance.LeagueRankForMain(sessionStartTime, classNo, targetPlayerNoIndex, curTag, tempOutRank, ref outRank, ref deltaPoint);
+                RankData.instance.LeagueRankForMain(sessionStartTime, classNo, targetPlayerNoIndex, curTag, tempOutRank, out outRank, out deltaPoint);
                 RankData.instance.SerializeLeagueRankForMain();
 
             }
             else if (LeagueManager.instance.LeagueProgress == 2)
             {                
-                RankData.instance.AmateurLeagueRankForMain(targetPlayerNoIndex, tempOutRank, ref deltaPoint);
+                RankData.instance.AmateurLeagueRankForMain(targetPlayerNoIndex, tempOutRank, out deltaPoint);
                 RankData.instance.SerializeAmateurLeagueRankForMain();
             }
 
@@ -2360,7 +2355,7 @@ public class UIMain : MonoBehaviour
 		// then continues to LeagueButtonEffect.
 		if (LeagueManager.instance.LeagueProgress == 0)
 		{
-			popupUIManager.OpenChoosePopup(Localization.Localize("TITLE_LEAGUE"), Localization.Localize("MUI_LEAGUEJOIN_AMA"), Localization.Localize("CANCEL"), Localization.Localize("OK"), (int)UIPopupManager.PopupType.POPUP_LEAGUE_GO_MIGRATION);
+			popupUIManager.OpenChoosePopup(Localization.Localize("TITLE_LEAGUE"), Localization.Localize("MUI_LEAGUEJOIN_AMA"), Localization.Localize("CANCEL"), Localization.Localize("OK"), (int)PopupUIManager.PopupType.POPUP_LEAGUE_GO_MIGRATION);
 		}
 		else
 		{
@@ -2520,7 +2515,7 @@ public class UIMain : MonoBehaviour
 
         enableClick = false;
 		
-        popupUIManager.OpenChoosePopup(Localization.Localize("MAIN_ACCOUNT_LOGOUT_TITLE"), Localization.Localize("MAIN_ACCOUNT_LOGOUT"), Localization.Localize("CANCEL"), Localization.Localize("OK"), (int)UIPopupManager.PopupType.POPUP_LOGOUT);
+        popupUIManager.OpenChoosePopup(Localization.Localize("MAIN_ACCOUNT_LOGOUT_TITLE"), Localization.Localize("MAIN_ACCOUNT_LOGOUT"), Localization.Localize("CANCEL"), Localization.Localize("OK"), (int)PopupUIManager.PopupType.POPUP_LOGOUT);
 	}
 
 	public void onOptionButtonClicked()
@@ -2622,7 +2617,7 @@ public class UIMain : MonoBehaviour
 			return;
 		}
 
-		popupUIManager.OpenSinglePopup(strTitle, strDesc, Localization.Localize("OK"), (int)UIPopupManager.PopupType.POPUP_NOTICE);
+		popupUIManager.OpenSinglePopup(strTitle, strDesc, Localization.Localize("OK"), (int)PopupUIManager.PopupType.POPUP_NOTICE);
 	}
 
 	IEnumerator LoadOption(string bundleName, string assetName)
@@ -2708,7 +2703,7 @@ public class UIMain : MonoBehaviour
 
 	public void OnOkBtn(int popupType)
     {
-        if (popupType == (int)UIPopupManager.PopupType.POPUP_BACKKEY_MAIN_RETRY)
+        if (popupType == (int)PopupUIManager.PopupType.POPUP_BACKKEY_MAIN_RETRY)
         {
             MainMenuManager mainManager = GameObject.Find("UI Root").GetComponent<MainMenuManager>();
             mainManager.OnMainReloading();
@@ -2723,12 +2718,12 @@ public class UIMain : MonoBehaviour
             Resources.UnloadUnusedAssets();
             return;
         }
-        else if (popupType == (int)UIPopupManager.PopupType.POPUP_STORE_LINK)
+        else if (popupType == (int)PopupUIManager.PopupType.POPUP_STORE_LINK)
         {
 			labelPlayerGem.text = string.Format("{0:n0}", playerMgrInstance.GetPlayerStar());
 			labelPlayerCoin.text = string.Format("{0:n0}", playerMgrInstance.GetPlayerCoin());
         }
-        else if (popupType == (int)UIPopupManager.PopupType.POPUP_RETRY_MAIN_EVENT_POLLING)
+        else if (popupType == (int)PopupUIManager.PopupType.POPUP_RETRY_MAIN_EVENT_POLLING)
         {
             // The retry keeps clicks disabled, and the next poll answer decides when to re-enable
             // them.
@@ -2746,27 +2741,27 @@ public class UIMain : MonoBehaviour
 
     public void OnRightBtn(int popupType)
     {
-        if (popupType == (int)UIPopupManager.PopupType.POPUP_LOGOUT)
+        if (popupType == (int)PopupUIManager.PopupType.POPUP_LOGOUT)
         {
             enableClick = false;
             
             CylarixHubPlugin.Logout();
         }
-        else if (popupType == (int)UIPopupManager.PopupType.POPUP_LEAGUE_GO_MIGRATION)
+        else if (popupType == (int)PopupUIManager.PopupType.POPUP_LEAGUE_GO_MIGRATION)
         {
             StartCoroutine(LeagueButtonEffect());
         }
-        else if (popupType == (int)UIPopupManager.PopupType.POPUP_BACKKEY_APP_QUIT)
+        else if (popupType == (int)PopupUIManager.PopupType.POPUP_BACKKEY_APP_QUIT)
         {
             Application.Quit();
         }
-        else if (popupType == (int)UIPopupManager.PopupType.POPUP_LOGIN_FAILED)
+        else if (popupType == (int)PopupUIManager.PopupType.POPUP_LOGIN_FAILED)
         {
             // This path returns without re-enabling clicks, because the screen is being replaced.
             StartCoroutine(LoadUI("UICrewSystem", "CrewSystemMain"));
             return;
         }
-        else if (popupType == (int)UIPopupManager.PopupType.POPUP_GARAGE_POINT_CONFIRM)
+        else if (popupType == (int)PopupUIManager.PopupType.POPUP_GARAGE_POINT_CONFIRM)
         {
             m_goCarInfoAndButtons.GetComponentInChildren<UIMainCarInfo>().StartOverLimit();
             enableClick = true;
@@ -2783,11 +2778,11 @@ public class UIMain : MonoBehaviour
         string desc = string.Format(Localization.Localize("ERROR_CODE"), resultCode);
         if(isBack)
         {
-            popupUIManager.OpenSinglePopup(title, desc, Localization.Localize("OK"), (int)UIPopupManager.PopupType.POPUP_BACKKEY_MAIN_RETRY);
+            popupUIManager.OpenSinglePopup(title, desc, Localization.Localize("OK"), (int)PopupUIManager.PopupType.POPUP_BACKKEY_MAIN_RETRY);
         }
         else
         {
-            popupUIManager.OpenSinglePopup(title, desc, Localization.Localize("OK"), (int)UIPopupManager.PopupType.POPUP_NOTICE);
+            popupUIManager.OpenSinglePopup(title, desc, Localization.Localize("OK"), (int)PopupUIManager.PopupType.POPUP_NOTICE);
         }
     }
 
@@ -2966,7 +2961,7 @@ public class UIMain : MonoBehaviour
 
 		bool isEvaluated = false;
 		bool isRejected = false;
-        RankData.instance.GetIsEvaluatedValue(ref isEvaluated, ref isRejected);
+        RankData.instance.GetIsEvaluatedValue(out isEvaluated, out isRejected);
 
 		// The rating prompt appears only on days without an attendance reward, at or above the
 		// configured level, and only if the player never rated or refused. On reward days, the
@@ -3023,7 +3018,7 @@ public class UIMain : MonoBehaviour
 					m_goEvaluationPopup.SetActive(false);
 					enableClick = false;
 					string msg = Localization.Localize("EVALUATE_ALREADY");
-					popupUIManager.OpenSinglePopup(Localization.Localize("EVALUATE_TITLE"), msg, Localization.Localize("OK"), (int)UIPopupManager.PopupType.POPUP_DIRECT);
+					popupUIManager.OpenSinglePopup(Localization.Localize("EVALUATE_TITLE"), msg, Localization.Localize("OK"), (int)PopupUIManager.PopupType.POPUP_DIRECT);
 				}
 				else
 				{
@@ -3104,7 +3099,7 @@ public class UIMain : MonoBehaviour
 				enableClick = false;
 
 				string msg = Localization.Localize("EVENT_CODE_SUCCESS");
-				popupUIManager.OpenSinglePopup(Localization.Localize("EVENT_CODE"), msg, Localization.Localize("OK"), (int)UIPopupManager.PopupType.POPUP_DIRECT);
+				popupUIManager.OpenSinglePopup(Localization.Localize("EVENT_CODE"), msg, Localization.Localize("OK"), (int)PopupUIManager.PopupType.POPUP_DIRECT);
 				m_plEventCodePopup.gameObject.SetActive(false);
 			}
 			else if (result == (int)eResultCode.RESULT_ERROR_COUPONCODE_EXPIRED)

@@ -22,6 +22,7 @@ public class UIMainCarInfo : MonoBehaviour
     private short    m_carNo;
     private int      m_cost;
     private bool     m_useUniqueCard;
+    private bool     m_useJokerCard;
     private PopupUIManager popupUIManager;
 
     // Use this for initialization
@@ -66,7 +67,7 @@ public class UIMainCarInfo : MonoBehaviour
         }
 
         transform.Find("CarInfo_top").gameObject.SetActive(true);
-        for (int i = 1; i < labelCarSpec.Length; i++)
+        for (int i = 0; i < labelCarSpec.Length; i++)
         {
             labelCarSpec[i].gameObject.SetActive(true);
         }
@@ -367,15 +368,15 @@ public class UIMainCarInfo : MonoBehaviour
         int curActiveSlotIdx        = 0;
         int cardCrewId              = 0;
         tellalix.protocol.game_crew_level_stat_info crewInfo = null;
-        // Key 690 holds the active crew slot. With no active crew, crewInfo stays null and the
-        // cost is computed with a reduction of 0.
+        // Key 690 is the engineer (a crew number); the row of his level in his level stat table
+        // gives the reduction. With no engineer, crewInfo stays null and the reduction is 0.
         foreach (KeyValuePair<short, int> kit in CrewDataManager.instance.playerCrewSetInfo.GetPropTable())
         {
             if (kit.Key == 690 && kit.Value != 0)
             {
                 curActiveSlotIdx = kit.Value;
                 tellalix.protocol.player_crew_info pcInfo = CrewDataManager.instance.playerCrewInfo[(short)curActiveSlotIdx];
-                cardCrewId = pcInfo.GetPropTable(tellalix.protocol.player_crew_info.info.crew_no);
+                cardCrewId = pcInfo.GetPropTable(tellalix.prop.crew_lv);
                 tellalix.protocol.game_crew_info gcInfo = CrewDataManager.instance.gameCrewInfo[(short)curActiveSlotIdx];
                 tellalix.protocol.game_crew_level_stat_table_info lsInfo = gcInfo.GetLevelStatTableInfo();
                 crewInfo =  lsInfo.GetLevelStatTable()[(short)cardCrewId];
@@ -392,8 +393,8 @@ public class UIMainCarInfo : MonoBehaviour
             return;
         }
 
-        // Picks which card is used up. If neither card is held, m_useUniqueCard keeps its previous
-        // value.
+        // Picks which card is used up; with neither card held it is the joker card.
+        m_useUniqueCard = false;
         if (m_carNo == uniqueCarNo)
         {
             if (normalCarCardCnt > 0)
@@ -416,6 +417,7 @@ public class UIMainCarInfo : MonoBehaviour
                 m_useUniqueCard = false;
             }
         }
+        m_useJokerCard = normalCarCardCnt == 0 && uniqueCarCardCnt == 0;
 
         // 승급 가능 카드가 없을 때
         if (enableOverLimitCount == 0)
@@ -509,7 +511,7 @@ public class UIMainCarInfo : MonoBehaviour
     public void StartOverLimit()
     {
         GarageDataManager.instance.overLimitResultSuccess += EndOverLimit;
-        GarageDataManager.instance.StartOverLimiteCar(m_carNo, m_cost, false, m_useUniqueCard);
+        GarageDataManager.instance.StartOverLimiteCar(m_carNo, m_cost, m_useJokerCard, m_useUniqueCard);
     }
 
     void EndOverLimit(bool isUnique)

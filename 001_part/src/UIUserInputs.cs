@@ -218,8 +218,8 @@ public class UIUserInputs : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Auto-drive overrides the chosen control mode; any mode other than TILTWHEEL or ARROW shows
-	/// the slider.
+	/// Auto-drive overrides the chosen control mode; WHEEL shows the wheel, ARROW the
+	/// arrows, and SLIDER the slider.
 	/// </summary>
 	public void SetControlScheme()
 	{
@@ -230,7 +230,7 @@ public class UIUserInputs : MonoBehaviour {
 			goArrow.SetActive(false);
 			goAuto.SetActive(true);
 		}
-		else if(GameSettings.instance.controlMode == GameSettings.ControlMode.TILTWHEEL)
+		else if(GameSettings.instance.controlMode == GameSettings.ControlMode.WHEEL)
 		{
 			go_uiButtonDirectionalWheel.gameObject.SetActive(true);
 			slider.gameObject.SetActive(false);

@@ -7,18 +7,19 @@ namespace tellalix.protocol
 	public class game_car_level_stat_info : IObjectBase
 {
 		/// <summary>
-		/// Keys of propTable_ for the stats shown in the car info panel.
+		/// Keys of propTable_ for the stats shown in the car info panel: the same stats (prop keys) that the
+		/// garage panels read as 449, 450 and 441..446.
 		/// </summary>
 		public static class info
 		{
-			public const short speed_max = 1;
-			public const short horse_power = 2;
-			public const short cornering_speed = 3;
-			public const short steadiness = 4;
-			public const short straight_line = 5;
-			public const short coming_out = 6;
-			public const short uphill_gradient = 7;
-			public const short robust = 8;
+			public const short speed_max = prop.speed3;
+			public const short horse_power = prop.nitro;
+			public const short cornering_speed = prop.grip1;
+			public const short steadiness = prop.grip2;
+			public const short straight_line = prop.grip3;
+			public const short coming_out = prop.accel1;
+			public const short uphill_gradient = prop.accel2;
+			public const short robust = prop.accel3;
 		}
 		public game_car_level_stat_info()
 		{

@@ -13,6 +13,6 @@ namespace tellalix.protocol
         GPE_CAR_ACCEL_ST_LOW = 921,
         GPE_CAR_ACCEL_ST_MID = 922,
         GPE_CAR_ACCEL_ST_HIGH = 923,
-        GPE_CAR_SPEED_MAX = 1,
+        GPE_CAR_SPEED_MAX = 449,
     }
 }

@@ -7,6 +7,23 @@ namespace tellalix.protocol
 {
     public class game_shop_product_info : IObjectBase
     {
+        /// <summary>
+        /// Prop and text keys of a product; the same keys as the limited offer (game_limited_item_info).
+        /// </summary>
+        public enum eGAME_SHOP_PRODUCT_PROP : short
+        {
+            eSPPP_PRODUCT_NO = tellalix.prop.product_no,
+            eSPPP_COST = tellalix.prop.cost_count,
+            eSPPP_ITEM_TYPE = tellalix.prop.buy_no,
+            eSPPP_CAT_DIAMOND = tellalix.prop.buy_count,
+            eSPPP_SALE_PROMOTION_NUM = tellalix.prop.event_bonus_count,
+            eSPPP_BONUS_DIAMOND = tellalix.prop.bonus_count,
+            eSPPP_SALE_PROMOTION_PERCENT = tellalix.prop.sale_bonus,
+            eSPPP_PRODUCT_DESC = tellalix.prop.currency_price,
+            eSPPP_ALIAS = tellalix.prop.store_code,
+            eSPPP_NAME = tellalix.prop.buy_name,
+        }
+
         public game_shop_product_info()
         {
         }

@@ -39,6 +39,7 @@ namespace tellalix.protocol
         public void Clear()
         {
             this.propTable_.Clear();
+            this.textTable_.Clear();
         }
 
         public bool Initialized()
@@ -51,6 +52,9 @@ namespace tellalix.protocol
             int ret = 0;
             ret += sizeof(UInt32);
             ret += (sizeof(Int16) + sizeof(Int32)) * this.propTable_.Count;
+            ret += sizeof(UInt32);
+            foreach (KeyValuePair<Int16, String> p in this.textTable_)
+                ret += sizeof(Int16) + Internal.SizeUnicodeString(p.Value);
             return ret;
         }
 
@@ -81,6 +85,8 @@ namespace tellalix.protocol
 
             foreach (KeyValuePair<Int16, Int32> p in from.GetPropTable())
                 SetPropTable(p.Key, p.Value);
+            foreach (KeyValuePair<Int16, String> p in from.GetTextTable())
+                SetTextTable(p.Key, p.Value);
         }
 
         public bool Serialize(Stream stream)
@@ -94,6 +100,15 @@ namespace tellalix.protocol
                 if (Internal.Serialize(writer, p.Key) == false)
                     return false;
                 if (Internal.Serialize(writer, p.Value) == false)
+                    return false;
+            }
+            if (Internal.Serialize(writer, (UInt32)this.textTable_.Count) == false)
+                return false;
+            foreach (KeyValuePair<Int16, String> p in this.textTable_)
+            {
+                if (Internal.Serialize(writer, p.Key) == false)
+                    return false;
+                if (Internal.SerializeUnicodeString(writer, p.Value) == false)
                     return false;
             }
 
@@ -116,6 +131,19 @@ namespace tellalix.protocol
                 if (Internal.Deserialize(reader, out _value) == false)
                     return false;
                 SetPropTable(_key, _value);
+            }
+            UInt32 _textTableSize = 0;
+            if (Internal.Deserialize(reader, out _textTableSize) == false)
+                return false;
+            for (UInt32 i = 0; i < _textTableSize; ++i)
+            {
+                Int16 _key;
+                if (Internal.Deserialize(reader, out _key) == false)
+                    return false;
+                String _value;
+                if (Internal.DeserializeUnicodeString(reader, out _value) == false)
+                    return false;
+                SetTextTable(_key, _value);
             }
 
             return true;
@@ -146,6 +174,32 @@ namespace tellalix.protocol
             this.propTable_[key] = value;
         }
 
+        public Dictionary<Int16, String> GetTextTable()
+        {
+            return this.textTable_;
+        }
+
+        public bool GetTextTable(Int16 key, out String value)
+        {
+            return this.textTable_.TryGetValue(key, out value);
+        }
+
+        /// <summary>
+        /// A missing key reads as an empty string.
+        /// </summary>
+        public String GetTextTable(Int16 key)
+        {
+            String ret = string.Empty;
+            this.textTable_.TryGetValue(key, out ret);
+            return ret ?? string.Empty;
+        }
+
+        public void SetTextTable(Int16 key, String value)
+        {
+            this.textTable_[key] = value;
+        }
+
         private Dictionary<Int16, Int32> propTable_ = new Dictionary<Int16, Int32>();
+        private Dictionary<Int16, String> textTable_ = new Dictionary<Int16, String>();
     }
 }

@@ -2,6 +2,6 @@ namespace tellalix.protocol
 {
     public enum track_direction_info : short
     {
-        DIRECTION_NORMAL = 0,
+        DIRECTION_NORMAL = 1,
     }
 }

@@ -1,0 +1,12 @@
+/// <summary>
+/// Popup types of the refused race starts.
+/// </summary>
+public enum CloseID
+{
+	LEAGUE_EXIT = 600,
+	CLANMATCH_DEFENCE_NOT_ATTACKED = 601,
+	CLANMATCH_DEFENCE_BANNED = 602,
+	CLANMATCH_RECORD_INVALID_STEP = 603,
+	CLANMATCH_RECORD_BANNED = 604,
+	CLANMISSION_END_MISSION = 605,
+}

@@ -1,0 +1,13 @@
+using tellalix;
+
+/// <summary>
+/// Prop keys of a race's settings (GameCupInfo).
+/// </summary>
+public enum GameCupInfoParamIndex : short
+{
+	TRACK_NO = prop.track_no,
+	LAP_COUNT = prop.lap,
+	WEATHER = prop.weather,
+	OBSTACLE = prop.hurdle,
+	ISREVERSE_TRACK = prop.direction,
+}

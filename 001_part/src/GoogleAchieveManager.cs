@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Reports the achievements the server grants (the answers' google_achieve_no) to Google Play Games. There is
+/// no Play Games service here, so the achievement is only logged.
+/// </summary>
+public static class GoogleAchieveManager
+{
+	public static void SendAchievement(int achieveNo)
+	{
+		Debug.Log("achievement unlocked: " + achieveNo);
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Values of on/off props.
+/// </summary>
+public enum eProperties
+{
+	ENABLE = 1,
+}

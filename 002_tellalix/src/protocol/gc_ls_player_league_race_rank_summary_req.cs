@@ -1,0 +1,135 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using SpringCat;
+using SpringCat.NET.Wave;
+namespace tellalix.protocol
+{
+    /// <summary>
+    /// League summary request: request info and money info.
+    /// </summary>
+    public class gc_ls_player_league_race_rank_summary_req : IObjectBase
+    {
+        private player_request_info requestInfo_ = new player_request_info();
+        private player_money_info moneyInfo_ = new player_money_info();
+        public gc_ls_player_league_race_rank_summary_req()
+        {
+        }
+        public gc_ls_player_league_race_rank_summary_req(gc_ls_player_league_race_rank_summary_req from)
+        {
+            MergeFrom(from);
+        }
+
+        private static TypeInfo gc_ls_player_league_race_rank_summary_reqTypeInfo_ = new TypeInfo(120856001,1,"tellalix.protocol.gc_ls_player_league_race_rank_summary_req");
+        public static TypeInfo StaticTypeInfo()
+        {
+            return gc_ls_player_league_race_rank_summary_reqTypeInfo_;
+        }
+
+        public TypeInfo RuntimeTypeInfo()
+        {
+            return StaticTypeInfo();
+        }
+
+        public IObjectBase NewInstance()
+        {
+            return new gc_ls_player_league_race_rank_summary_req();
+        }
+
+        public IObjectBase Clone()
+        {
+            return new gc_ls_player_league_race_rank_summary_req(this);
+        }
+
+        public void Clear()
+        {
+            requestInfo_.Clear();
+            moneyInfo_.Clear();
+        }
+
+        public bool Initialized()
+        {
+            return true;
+        }
+
+        public int Size()
+        {
+            int size_ = 0;
+            size_ += Internal.Size(requestInfo_);
+            size_ += Internal.Size(moneyInfo_);
+            return size_;
+        }
+
+        public void CopyFrom(IObjectBase from)
+        {
+            CopyFrom((gc_ls_player_league_race_rank_summary_req)from);
+        }
+
+        public void CopyFrom(gc_ls_player_league_race_rank_summary_req from)
+        {
+            if( System.Object.ReferenceEquals(from, this) )
+                return;
+
+            Clear();
+            MergeFrom(from);
+        }
+
+        public void MergeFrom(IObjectBase from)
+        {
+            MergeFrom((gc_ls_player_league_race_rank_summary_req)from);
+        }
+
+        public void MergeFrom(gc_ls_player_league_race_rank_summary_req from)
+        {
+            if( System.Object.ReferenceEquals(from, this) )
+                return;
+
+            SetRequestInfo(from.GetRequestInfo());
+            SetMoneyInfo(from.GetMoneyInfo());
+        }
+
+        public bool Serialize(Stream stream)
+        {
+            BinaryWriter binaryWriter = new BinaryWriter(stream);
+
+            if( !Internal.Serialize(binaryWriter, requestInfo_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, moneyInfo_) )
+                return false;
+
+            return true;
+        }
+
+        public bool Deserialize(Stream stream)
+        {
+            BinaryReader binaryReader = new BinaryReader(stream);
+
+            if( !Internal.Deserialize(binaryReader, requestInfo_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, moneyInfo_) )
+                return false;
+
+            return true;
+        }
+
+        public player_request_info GetRequestInfo()
+        {
+            return requestInfo_;
+        }
+
+        public void SetRequestInfo(player_request_info value)
+        {
+            requestInfo_ = value;
+        }
+
+        public player_money_info GetMoneyInfo()
+        {
+            return moneyInfo_;
+        }
+
+        public void SetMoneyInfo(player_money_info value)
+        {
+            moneyInfo_ = value;
+        }
+    }
+}

@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Threading;
+using Server;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the program as the example host does: the server stand-in on a free loopback port, the setting pointed at
+/// it, a fresh engine and data folder, and the first scene object, GameManager.
+/// </summary>
+public static class GameHost
+{
+    static GameServer server;
+
+    public static GameServer Server
+    {
+        get
+        {
+            if (server == null) { server = new GameServer(); server.Start(0); }
+            return server;
+        }
+    }
+
+    public static void Reset(string serverUrl = null)
+    {
+        EngineLoop.Reset();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", serverUrl ?? Server.BaseUrl);
+        Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+    }
+
+    public static GameManager Start()
+    {
+        return new GameObject("GameManager").AddComponent<GameManager>();
+    }
+
+    /// <summary>Boots to the lobby and fails if it does not get there.</summary>
+    public static void Boot()
+    {
+        Reset();
+        Start();
+        Assert.True(RunUntil(() => LoadMenuManager.instance.currentMenu != null), "the boot did not reach the lobby");
+    }
+
+    /// <summary>Runs frames, giving the loopback requests time to answer, until the condition holds.</summary>
+    public static bool RunUntil(Func<bool> done, int maxFrames = 3000)
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            if (done()) return true;
+            EngineLoop.Step();
+            if (i % 10 == 0) Thread.Sleep(1);
+        }
+        return done();
+    }
+
+    public static void Frames(int n)
+    {
+        RunUntil(() => false, n);
+    }
+}
