@@ -22,6 +22,16 @@ public class AIManager : MonoBehaviour
 		totalNavPoints = Mathf.Min(fastWaypoints.Length, slowWaypoints.Length);
 	}
 
+	/// <summary>
+	/// The track goes with its race: no path is left for the next one.
+	/// </summary>
+	void OnDestroy()
+	{
+		fastWaypoints = new Transform[0];
+		slowWaypoints = new Transform[0];
+		totalNavPoints = 0;
+	}
+
 	static Transform[] Children(Transform parent)
 	{
 		List<Transform> points = new List<Transform>();

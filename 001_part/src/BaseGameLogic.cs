@@ -79,7 +79,7 @@ public class BaseGameLogic : MonoBehaviour
 	bool raceStarted;
 	bool crewSkip;
 	bool stopFixedUpdate;
-	float remainTime;
+	bool startSoundPaused;
 
 	void Awake()
 	{
@@ -134,11 +134,8 @@ public class BaseGameLogic : MonoBehaviour
 		UpdatePositions();
 		gameUIHandler.SetNitro(cars[0].GetRemainingNitro());
 
-		if (raceData.raceMode == RaceMode.TimeExtend && raceData.missionParams.Length > 0) {
-			remainTime = raceData.missionParams[0];
-			gameUIHandler.SetRemainTime(remainTime);
-		}
-		else if (raceData.raceMode != RaceMode.Normal && raceData.raceMode != RaceMode.Boss && raceData.raceMode != RaceMode.Elimination) {
+		// The remain-time label carries the rank warning of the stage modes; the others do not show it.
+		if (raceData.raceMode != RaceMode.Normal && raceData.raceMode != RaceMode.Boss && raceData.raceMode != RaceMode.Elimination) {
 			gameUIHandler.HideRemainTime();
 		}
 
@@ -201,14 +198,6 @@ public class BaseGameLogic : MonoBehaviour
 			return;
 
 		UpdatePositions();
-
-		if (remainTime > 0.0f) {
-			remainTime = Mathf.Max(remainTime - Time.deltaTime, 0.0f);
-			gameUIHandler.SetRemainTime(remainTime);
-			// Out of time: the race ends where the player is.
-			if (remainTime <= 0.0f)
-				FinishPlayer();
-		}
 	}
 
 	void FixedUpdate()
@@ -302,15 +291,27 @@ public class BaseGameLogic : MonoBehaviour
 		return raceData.weather != (int)tellalix.protocol.current_weather_type.WEATHER_TYPE_SUNNY;
 	}
 
+	/// <summary>
+	/// The game is paused: a countdown sound that plays stops until ChangeStartSoundVolume.
+	/// </summary>
 	public void pauseStartSound()
 	{
-		if (startSound.isPlaying)
+		if (startSound.isPlaying) {
 			startSound.Pause();
+			startSoundPaused = true;
+		}
 	}
 
+	/// <summary>
+	/// The countdown sound takes the sound volume setting, and plays on if the pause stopped it.
+	/// </summary>
 	public void ChangeStartSoundVolume()
 	{
 		startSound.volume = GameSettings.instance.GetSoundPlayVol();
+		if (startSoundPaused) {
+			startSoundPaused = false;
+			startSound.Play();
+		}
 	}
 
 	/// <summary>
@@ -454,7 +455,7 @@ public class BaseGameLogic : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The player's race is over (finish line, time out, or a rival's early win): the time, the laps
+	/// The player's race is over (finish line, a rival's early win, or the Bluetooth rival's finish): the time, the laps
 	/// and the order go to the race data and the HUD shows the finish.
 	/// </summary>
 	void FinishPlayer()

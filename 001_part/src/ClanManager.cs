@@ -495,6 +495,7 @@ public class ClanManager
 	{
 		NetSender<gc_ls_player_make_clan_req, gc_ls_player_make_clan_ans> netSender = new NetSender<gc_ls_player_make_clan_req, gc_ls_player_make_clan_ans>();
 		netSender.GetReq().GetTextTable().Add(15107, clanName);
+		netSender.GetReq().GetTextTable().Add(15109, clanWelcome);
 		netSender.GetReq().GetRequestInfo().SetPropTable(366, costCoin);
 		netSender.GetReq().GetRequestInfo().SetPropTable(15102, (int)clanPublic);
 		netSender.GetReq().GetRequestInfo().SetPropTable(15103, (int)clanAgresive);

@@ -119,10 +119,10 @@ public class CollectionScrollList : MonoBehaviour {
 			{
 				for (Transform t = transform; t != null; t = t.parent)
 				{
-					CarCollectionUIManager manager = t.GetComponent<CarCollectionUIManager>();
-					if (manager != null)
+					CarCollectionUIManager[] managers = t.GetComponents<CarCollectionUIManager>();
+					if (managers.Length > 0)
 					{
-						manager.BackEvent();
+						managers[0].BackEvent();
 						break;
 					}
 				}

@@ -77,7 +77,7 @@ public class GameOptionsUIManager : MonoBehaviour {
 	void Start(){
 		inputNickName.onValidate = NameValidate;
 		// The regex is built in Start, so NameValidate must not be called before Start has run.
-		rx = new System.Text.RegularExpressions.Regex(@"^[0-9a-zA-Zᄀ-ᇸㄱ-ㆍ가-힣一-龥Ａ-Ｚａ-ｚｦ-ﾝぁ-ゔァ-ヴー々〆〤ÁÉÍÓÚ-áéíóu-ñÑàâçéèêëîïôûùüÿñæœ\s]*$");
+		rx = new System.Text.RegularExpressions.Regex(@"^[0-9a-zA-Zᄀ-ᇸㄱ-ㆍ가-힣一-龥Ａ-Ｚａ-ｚｦ-ﾝぁ-ゔァ-ヴー々〆〤ÁÉÍÓÚ-áéíóúÑàâçéèêëîïôûùüÿñæœ\s]*$");
 	}
 	
 	/// <summary>

@@ -50,10 +50,10 @@ public class GarageScrollList : MonoBehaviour {
         {
             for (Transform t = transform; t != null; t = t.parent)
             {
-                GarageUIManager manager = t.GetComponent<GarageUIManager>();
-                if (manager != null)
+                GarageUIManager[] managers = t.GetComponents<GarageUIManager>();
+                if (managers.Length > 0)
                 {
-                    return manager;
+                    return managers[0];
                 }
             }
             return null;

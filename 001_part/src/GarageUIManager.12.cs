@@ -31,6 +31,7 @@ public partial class GarageUIManager : MonoBehaviour
 
 		garageScrollList = panelGarageScrollView.transform.Find("Grid").GetComponent<GarageScrollList>();
 		playerCardScrollList = panelPlayerCardScrollView.transform.Find("Grid").GetComponent<GarageScrollList>();
+		CloseSortingMenu();
 
 		// The team of the crew set decides the team skill; the engineer and the manager give bonuses here.
 		crewDataManager.setMyCrewNo();

@@ -11,13 +11,13 @@ public class ItemTrigger : MonoBehaviour {
 	{
 		for (Transform t = transform; t != null; t = t.parent)
 		{
-			GarageUIManager garage = t.GetComponent<GarageUIManager>();
-			if (garage != null)
+			GarageUIManager[] garage = t.GetComponents<GarageUIManager>();
+			if (garage.Length > 0)
 			{
 				if (transform.Find("Toggle").GetComponent<UIToggle>().value)
-					garage.RemoveItem(selectedItemNo);
+					garage[0].RemoveItem(selectedItemNo);
 				else
-					garage.SelectItem(selectedItemNo);
+					garage[0].SelectItem(selectedItemNo);
 				return;
 			}
 		}

@@ -11,10 +11,10 @@ public class SelectPartsItemTrigger : MonoBehaviour {
 	{
 		for (Transform t = transform; t != null; t = t.parent)
 		{
-			GarageUIManager garage = t.GetComponent<GarageUIManager>();
-			if (garage != null)
+			GarageUIManager[] garage = t.GetComponents<GarageUIManager>();
+			if (garage.Length > 0)
 			{
-				garage.RemoveCard(selectedPartNo);
+				garage[0].RemoveCard(selectedPartNo);
 				return;
 			}
 		}

@@ -76,7 +76,8 @@ public class TransitionManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Removes the race scene: every root object that was not there before it came.
+	/// Removes the race scene: every root object that was not there before it came, and the objects that
+	/// hold its behaviours (a track that was laid out before the race goes with it too).
 	/// </summary>
 	private void UnloadRace()
 	{
@@ -85,6 +86,9 @@ public class TransitionManager : MonoBehaviour
 		foreach (Transform t in FindObjectsOfType<Transform>())
 			if (t.parent == null && !m_beforeRace.Contains(t.gameObject))
 				Destroy(t.gameObject);
+		foreach (Type scenePart in new Type[] { typeof(BaseGameLogic), typeof(GameUIHandler), typeof(Spawner), typeof(AIManager) })
+			foreach (UnityEngine.Object part in FindObjectsOfType(scenePart))
+				Destroy(((Component)part).transform.root.gameObject);
 		m_beforeRace = null;
 		GlobalEventController.PauseGame(false);
 		BaseGameLogic.pauseReady = false;

@@ -106,8 +106,8 @@ public class UIClanner : MonoBehaviour
 	
 	/// <summary>
 	/// A result of 1 means success. Any other value opens the error popup. In both cases clicks are
-	/// enabled again, the previous menu is destroyed, and the back handler is registered. Because
-	/// this runs again on reloads, the back handler is added once for each call.
+	/// enabled again, the previous menu is destroyed, and the back handler is registered (once, also
+	/// when this runs again on a reload).
 	/// </summary>
 	public void OnPlayerClan(int result)
 	{		
@@ -342,6 +342,7 @@ public class UIClanner : MonoBehaviour
 		enableClick = true;
 		
 		LoadMenuManager.instance.DestroyBeforeMenu(atlasClan.name);
+		BackKeyEventHandler.instance.onBackKeyEvent -= BackEvent;
 		BackKeyEventHandler.instance.onBackKeyEvent += BackEvent;
 	}
 
@@ -942,7 +943,7 @@ public class UIClanner : MonoBehaviour
 	/// <summary>
 	/// RESTART goes back to the main screen and RETRY reloads this screen. The two no-reward types
 	/// only re-enable clicks. Any other type requests the clan data again, and OnPlayerClan then
-	/// enables clicks. The branches that return early leave the popup callbacks registered.
+	/// enables clicks.
 	/// </summary>
 	public void OnOkBtn(int popupType)
 	{
@@ -968,6 +969,7 @@ public class UIClanner : MonoBehaviour
 		}
 		else
 		{
+			RemovePopupDelegate();
 			clanMgr.RequestPlayerClan(OnPlayerClan);	
 			return;		
 		}

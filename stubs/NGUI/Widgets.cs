@@ -86,6 +86,6 @@ public class UIPanel : UIRect
 
 public class UIAtlas : MonoBehaviour
 {
-	[SerializeField] Material material;
+	[SerializeField] Material material = new Material(Shader.Find("Unlit/Transparent Colored"));
 	public Material spriteMaterial { get { return material; } set { material = value; } }
 }

@@ -23,6 +23,11 @@ namespace Server
         Seed seed;
         Dictionary<uint, Type> typesById;
 
+        /// <summary>The result a test sets for an answer class by name; unset, 1.</summary>
+        public readonly Dictionary<string, int> Results = new Dictionary<string, int>();
+        /// <summary>The requests read so far, for a test to look at.</summary>
+        public readonly List<IObjectBase> Requests = new List<IObjectBase>();
+
         public int Port { get; private set; }
         public string BaseUrl { get; private set; }
 
@@ -148,9 +153,16 @@ namespace Server
 
             IObjectBase ans = (IObjectBase)Activator.CreateInstance(ansType);
             seed.Fill(ans, null);
+            int result = 1;
+            lock (Requests)
+            {
+                Requests.Add(req);
+                Results.TryGetValue(ansType.Name, out result);
+                if (!Results.ContainsKey(ansType.Name)) result = 1;
+            }
             MethodInfo setResult = ansType.GetMethod("SetResult");
             if (setResult != null)
-                setResult.Invoke(ans, new object[] { Seed.ConvertNumber(1, setResult.GetParameters()[0].ParameterType) });
+                setResult.Invoke(ans, new object[] { Seed.ConvertNumber(result, setResult.GetParameters()[0].ParameterType) });
             MethodInfo getMoney = reqType.GetMethod("GetMoneyInfo", Type.EmptyTypes);
             MethodInfo setMoney = getMoney == null ? null : ansType.GetMethod("SetMoneyInfo", new Type[] { getMoney.ReturnType });
             if (setMoney != null)

@@ -197,9 +197,28 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
 					bool serialized = (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), true);
 					if (!serialized || f.IsInitOnly) continue;
+					if (f.FieldType.IsArray && f.GetValue(mb) == null) {
+						Type et = f.FieldType.GetElementType();
+						if (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et)) {
+							Array arr = Array.CreateInstance(et, 8);
+							for (int ai = 0; ai < 8; ai++) {
+								GameObject ph = GameObject.MakePlaceholder(f.Name + "_" + ai, go.inScene);
+								ph.placeholderDepth = go.placeholderDepth + 1;
+								ph.transform.SetParent(go.transform, false);
+								arr.SetValue(et == typeof(GameObject) ? (object)ph : ph.GetComponent(et), ai);
+							}
+							f.SetValue(mb, arr);
+						}
+						continue;
+					}
 					bool isGo = f.FieldType == typeof(GameObject);
 					if (!isGo && !typeof(Component).IsAssignableFrom(f.FieldType)) continue;
 					if ((Object)f.GetValue(mb) != null) continue;
+					if (!isGo) {
+						Component up = null;
+						for (Transform a = go.transform; a != null && up == null; a = a.parent) { Component[] cs = a.gameObject.GetComponents(f.FieldType); if (cs.Length > 0) up = cs[0]; }
+						if (up != null && typeof(MonoBehaviour).IsAssignableFrom(f.FieldType)) { f.SetValue(mb, up); continue; }
+					}
 					Transform child = go.transform.FindExisting(f.Name);
 					if (child == null) {
 						GameObject ph = GameObject.MakePlaceholder(f.Name, go.inScene);

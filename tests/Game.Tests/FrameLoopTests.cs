@@ -33,7 +33,6 @@ public class FrameLoopTests
         GameHost.Boot();
         UIMain main = LoadMenuManager.instance.currentMenu.GetComponent<UIMain>();
         MiniGestureRecognizer gesture = main.m_rotateMgr;
-        gesture.m_mainMgr = main;
         GameHost.Frames(2);
         float start = gesture.transform.localRotation.eulerAngles.y;
 

@@ -27,6 +27,8 @@ public static class GameHost
     public static void Reset(string serverUrl = null)
     {
         EngineLoop.Reset();
+        lock (Server.Requests) { Server.Requests.Clear(); Server.Results.Clear(); }
+        IABManager.answerPaid = false;
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", serverUrl ?? Server.BaseUrl);
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
     }
