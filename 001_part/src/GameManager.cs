@@ -130,7 +130,8 @@ public class GameManager : MonoBehaviour
 				Debug.LogWarning("GameManager: no manager class " + name);
 				continue;
 			}
-			GameObject go = new GameObject(name);
+			// The scene held these objects with their art; under the stand-in engine that is a placeholder.
+			GameObject go = GameObject.Find(name);
 			DontDestroyOnLoad(go);
 			go.AddComponent(type);
 			m_managers[name] = go;

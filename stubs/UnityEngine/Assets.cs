@@ -369,7 +369,7 @@ namespace UnityEngine
 	{
 		public Vector3[] vertices { get; set; }
 		public Vector3[] normals { get; set; }
-		public Vector2[] uv { get; set; }
+		public Vector2[] uv { get; set; } = new Vector2[0];
 		public Color[] colors { get; set; }
 		public int[] triangles { get; set; }
 		public Bounds bounds { get; set; }

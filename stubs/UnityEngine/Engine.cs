@@ -196,12 +196,14 @@ namespace UnityEngine
 			for (Type t = mb.GetType(); t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) {
 					bool serialized = (f.IsPublic && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), true);
-					if (!serialized || f.IsInitOnly) continue;
+					if (!serialized || f.IsInitOnly || f.IsDefined(typeof(HideInInspector), true)) continue;
 					if (f.FieldType.IsArray && f.GetValue(mb) == null) {
 						Type et = f.FieldType.GetElementType();
-						if (et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et)) {
+						bool asset = !(et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et));
+						if (!asset || (typeof(Object).IsAssignableFrom(et) && !et.IsAbstract)) {
 							Array arr = Array.CreateInstance(et, 8);
 							for (int ai = 0; ai < 8; ai++) {
+								if (asset) { arr.SetValue(Resources.Placeholder(f.Name + "_" + ai, et), ai); continue; }
 								GameObject ph = GameObject.MakePlaceholder(f.Name + "_" + ai, go.inScene);
 								ph.placeholderDepth = go.placeholderDepth + 1;
 								ph.transform.SetParent(go.transform, false);

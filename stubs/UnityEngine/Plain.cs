@@ -283,7 +283,8 @@ namespace UnityEngine
 	public partial class Collider : Component
 	{
 		public bool enabled = true, isTrigger;
-		public PhysicMaterial material { get; set; }
+		PhysicMaterial mat;
+		public PhysicMaterial material { get { if (mat == null) mat = new PhysicMaterial(); return mat; } set { mat = value; } }
 		public PhysicMaterial sharedMaterial { get { return material; } set { material = value; } }
 		public Rigidbody attachedRigidbody { get { return go.GetComponentInParent<Rigidbody>(); } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
