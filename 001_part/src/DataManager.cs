@@ -165,7 +165,8 @@ public class DataManager
 	/// <summary>
 	/// Takes the game tables of gc_ls_game_table_ans (the login answer carries none). allCarList gets the normal
 	/// car numbers (last digit CARD_TYPE_NORMAL) of the car table, in order; gameCrewOpenLvTable the levels at
-	/// which the driver (1), mechanic, engineer and manager open.
+	/// which the driver (1), mechanic, engineer and manager open. The stage, special mission and cup tables go
+	/// to StageManager, CupManager and ExpertCupManager.
 	/// </summary>
 	public void SetGameTables(gc_ls_game_table_ans ans)
 	{
@@ -198,11 +199,20 @@ public class DataManager
 		gameScoutTableInfo = new GameScoutTableInfo();
 		foreach (KeyValuePair<short, game_scout_info> kv in ans.GetScoutTable())
 			gameScoutTableInfo.SetScoutTable(kv.Key, kv.Value);
+
+		StageManager.instance.raceTable = ans.GetStageRaceTableInfo();
+		StageManager.instance.racePosTable = ans.GetStageRacePositionTableInfo();
+		StageManager.instance.raceConTable = ans.GetStageRaceConditionTableInfo();
+		StageManager.instance.specialMissionTable = ans.GetMissionTableInfo();
+		StageManager.instance.specialMissionRacePosTable = ans.GetMissionRacePositionTableInfo();
+		StageManager.instance.specialMissionRaceConTable = ans.GetMissionRaceConditionTableInfo();
+		CupManager.instance.CupClassInfo = ans.GetCupClassTableInfo();
+		ExpertCupManager.instance.CupClassInfo = ans.GetExpertCupClassTableInfo();
 	}
 
 	/// <summary>
 	/// Takes the player's tables of gc_ls_player_table_ans (the login answer carries none): the whole garage,
-	/// every card, the crew and the crew team.
+	/// every card, the crew and the crew team; the stage tables go to StageManager.
 	/// </summary>
 	public void SetPlayerTables(gc_ls_player_table_ans ans)
 	{
@@ -213,6 +223,8 @@ public class DataManager
 		UpdatePlayerCardInfoDic(ans.GetCardTableInfo().GetCardTable());
 		ChangePlayerCrewTable(ans.GetCrewTableInfo());
 		ChangePlayerCrewSetInfo(ans.GetCrewSetInfo());
+		StageManager.instance.player_stage_table = ans.GetStageTableInfo();
+		StageManager.instance.player_stage_current_table = ans.GetStageCurTableInfo();
 	}
 
 	private static Dictionary<short, GameTableInfo> ToTableInfo(Dictionary<short, Dictionary<short, int>> rows)

@@ -297,7 +297,6 @@ public partial class GarageUIManager : MonoBehaviour
 		RemoveAllDelegate();
 		garageScrollList.RemoveScrollList();
 		playerCardScrollList.RemoveScrollList();
-		GameManager.isGarageMode = false;
 		StartCoroutine(LoadMenuManager.instance.LoadUI("UIMain", "Main", gameObject, atlasGarageV2));
 	}
 	#endregion

@@ -67,6 +67,9 @@ namespace UnityEngine
 
 	internal static partial class Engine
 	{
+		/// <summary>How many placeholders fill an array field that the missing scene would have filled.</summary>
+		const int PlaceholderArrayLength = 20;
+
 		internal static readonly List<GameObject> scene = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
@@ -201,8 +204,8 @@ namespace UnityEngine
 						Type et = f.FieldType.GetElementType();
 						bool asset = !(et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et));
 						if (!asset || (typeof(Object).IsAssignableFrom(et) && !et.IsAbstract)) {
-							Array arr = Array.CreateInstance(et, 8);
-							for (int ai = 0; ai < 8; ai++) {
+							Array arr = Array.CreateInstance(et, PlaceholderArrayLength);
+							for (int ai = 0; ai < PlaceholderArrayLength; ai++) {
 								if (asset) { arr.SetValue(Resources.Placeholder(f.Name + "_" + ai, et), ai); continue; }
 								GameObject ph = GameObject.MakePlaceholder(f.Name + "_" + ai, go.inScene);
 								ph.placeholderDepth = go.placeholderDepth + 1;
@@ -561,6 +564,8 @@ namespace UnityEngine
 			if (phHit != null) return phHit;
 			GameObject ph;
 			if (placeholders.TryGetValue(name, out ph) && !ph.destroyed) return ph;
+			// A copy is made by code (Instantiate), never held by a scene: one that was not made is missing.
+			if (parts[parts.Length - 1].EndsWith("(Clone)")) return null;
 			// Not found: the object belongs to a scene that is not written. Make it (or the missing part of its path).
 			GameObject root = scene.Find(g => !g.destroyed && g.name == parts[0] && g.transform.parentTransform == null && g.activeSelf)
 				?? scene.Find(g => !g.destroyed && g.name == parts[0] && g.transform.parentTransform == null);
@@ -599,7 +604,7 @@ namespace UnityEngine
 				if (part.Length == 0) continue;
 				Transform next = cur.FindExisting(part);
 				if (next == null) {
-					if (!create) return null;
+					if (!create || part.EndsWith("(Clone)")) return null;
 					GameObject ph = GameObject.MakePlaceholder(part, cur.go.inScene);
 					ph.placeholderDepth = cur.go.placeholderDepth;
 					ph.layer = cur.go.layer;

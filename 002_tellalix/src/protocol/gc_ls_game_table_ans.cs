@@ -9,7 +9,9 @@ namespace tellalix.protocol
     /// configTable: configuration values by prop key. carTable, crewTable, crewLevelTable, playerLevelTable,
     /// trackTable, scoutTable: by car, crew, crew level, player level, track and scout number. cardTable,
     /// carLevelTable, gasolineTable: prop rows by card number, car level and car grade. trackPoolTableInfo:
-    /// the quick race track pool.
+    /// the quick race track pool. stageRace*, missionTableInfo, missionRace*: the mission (stage) and special
+    /// mission races, their grids and conditions by race number. cupClassTableInfo, expertCupClassTableInfo: the
+    /// cup classes.
     /// </summary>
     public class gc_ls_game_table_ans : IObjectBase
     {
@@ -26,6 +28,14 @@ namespace tellalix.protocol
         private Dictionary<short, game_crew_info> crewTable_ = new Dictionary<short, game_crew_info>();
         private Dictionary<short, game_crew_level_info> crewLevelTable_ = new Dictionary<short, game_crew_level_info>();
         private Dictionary<short, game_scout_info> scoutTable_ = new Dictionary<short, game_scout_info>();
+        private game_stage_race_table_info stageRaceTableInfo_ = new game_stage_race_table_info();
+        private game_stage_race_position_table_info stageRacePositionTableInfo_ = new game_stage_race_position_table_info();
+        private game_stage_race_condition_table_info stageRaceConditionTableInfo_ = new game_stage_race_condition_table_info();
+        private game_mission_table_info missionTableInfo_ = new game_mission_table_info();
+        private game_stage_race_position_table_info missionRacePositionTableInfo_ = new game_stage_race_position_table_info();
+        private game_stage_race_condition_table_info missionRaceConditionTableInfo_ = new game_stage_race_condition_table_info();
+        private game_cup_class_table_info cupClassTableInfo_ = new game_cup_class_table_info();
+        private game_expert_cup_class_table_info expertCupClassTableInfo_ = new game_expert_cup_class_table_info();
         public gc_ls_game_table_ans()
         {
         }
@@ -73,6 +83,14 @@ namespace tellalix.protocol
             crewTable_.Clear();
             crewLevelTable_.Clear();
             scoutTable_.Clear();
+            stageRaceTableInfo_.Clear();
+            stageRacePositionTableInfo_.Clear();
+            stageRaceConditionTableInfo_.Clear();
+            missionTableInfo_.Clear();
+            missionRacePositionTableInfo_.Clear();
+            missionRaceConditionTableInfo_.Clear();
+            cupClassTableInfo_.Clear();
+            expertCupClassTableInfo_.Clear();
         }
 
         public bool Initialized()
@@ -114,6 +132,14 @@ namespace tellalix.protocol
             size_ += sizeof(uint);
             foreach (KeyValuePair<short, game_scout_info> p in scoutTable_)
                 size_ += sizeof(short) + Internal.Size(p.Value);
+            size_ += Internal.Size(stageRaceTableInfo_);
+            size_ += Internal.Size(stageRacePositionTableInfo_);
+            size_ += Internal.Size(stageRaceConditionTableInfo_);
+            size_ += Internal.Size(missionTableInfo_);
+            size_ += Internal.Size(missionRacePositionTableInfo_);
+            size_ += Internal.Size(missionRaceConditionTableInfo_);
+            size_ += Internal.Size(cupClassTableInfo_);
+            size_ += Internal.Size(expertCupClassTableInfo_);
             return size_;
         }
 
@@ -167,6 +193,14 @@ namespace tellalix.protocol
                 SetCrewLevelTable(p.Key, p.Value);
             foreach (KeyValuePair<short, game_scout_info> p in from.GetScoutTable())
                 SetScoutTable(p.Key, p.Value);
+            SetStageRaceTableInfo(from.GetStageRaceTableInfo());
+            SetStageRacePositionTableInfo(from.GetStageRacePositionTableInfo());
+            SetStageRaceConditionTableInfo(from.GetStageRaceConditionTableInfo());
+            SetMissionTableInfo(from.GetMissionTableInfo());
+            SetMissionRacePositionTableInfo(from.GetMissionRacePositionTableInfo());
+            SetMissionRaceConditionTableInfo(from.GetMissionRaceConditionTableInfo());
+            SetCupClassTableInfo(from.GetCupClassTableInfo());
+            SetExpertCupClassTableInfo(from.GetExpertCupClassTableInfo());
         }
 
         /// <summary>
@@ -293,6 +327,22 @@ namespace tellalix.protocol
                 if( !Internal.Serialize(binaryWriter, p.Value) )
                     return false;
             }
+            if( !Internal.Serialize(binaryWriter, stageRaceTableInfo_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, stageRacePositionTableInfo_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, stageRaceConditionTableInfo_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, missionTableInfo_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, missionRacePositionTableInfo_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, missionRaceConditionTableInfo_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, cupClassTableInfo_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, expertCupClassTableInfo_) )
+                return false;
 
             return true;
         }
@@ -473,6 +523,22 @@ namespace tellalix.protocol
                     return false;
                 SetScoutTable(key, value);
             }
+            if( !Internal.Deserialize(binaryReader, stageRaceTableInfo_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, stageRacePositionTableInfo_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, stageRaceConditionTableInfo_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, missionTableInfo_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, missionRacePositionTableInfo_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, missionRaceConditionTableInfo_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, cupClassTableInfo_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, expertCupClassTableInfo_) )
+                return false;
 
             return true;
         }
@@ -655,6 +721,86 @@ namespace tellalix.protocol
         public void SetScoutTable(short key, game_scout_info value)
         {
             scoutTable_[key] = value;
+        }
+
+        public game_stage_race_table_info GetStageRaceTableInfo()
+        {
+            return stageRaceTableInfo_;
+        }
+
+        public void SetStageRaceTableInfo(game_stage_race_table_info value)
+        {
+            stageRaceTableInfo_ = value;
+        }
+
+        public game_stage_race_position_table_info GetStageRacePositionTableInfo()
+        {
+            return stageRacePositionTableInfo_;
+        }
+
+        public void SetStageRacePositionTableInfo(game_stage_race_position_table_info value)
+        {
+            stageRacePositionTableInfo_ = value;
+        }
+
+        public game_stage_race_condition_table_info GetStageRaceConditionTableInfo()
+        {
+            return stageRaceConditionTableInfo_;
+        }
+
+        public void SetStageRaceConditionTableInfo(game_stage_race_condition_table_info value)
+        {
+            stageRaceConditionTableInfo_ = value;
+        }
+
+        public game_mission_table_info GetMissionTableInfo()
+        {
+            return missionTableInfo_;
+        }
+
+        public void SetMissionTableInfo(game_mission_table_info value)
+        {
+            missionTableInfo_ = value;
+        }
+
+        public game_stage_race_position_table_info GetMissionRacePositionTableInfo()
+        {
+            return missionRacePositionTableInfo_;
+        }
+
+        public void SetMissionRacePositionTableInfo(game_stage_race_position_table_info value)
+        {
+            missionRacePositionTableInfo_ = value;
+        }
+
+        public game_stage_race_condition_table_info GetMissionRaceConditionTableInfo()
+        {
+            return missionRaceConditionTableInfo_;
+        }
+
+        public void SetMissionRaceConditionTableInfo(game_stage_race_condition_table_info value)
+        {
+            missionRaceConditionTableInfo_ = value;
+        }
+
+        public game_cup_class_table_info GetCupClassTableInfo()
+        {
+            return cupClassTableInfo_;
+        }
+
+        public void SetCupClassTableInfo(game_cup_class_table_info value)
+        {
+            cupClassTableInfo_ = value;
+        }
+
+        public game_expert_cup_class_table_info GetExpertCupClassTableInfo()
+        {
+            return expertCupClassTableInfo_;
+        }
+
+        public void SetExpertCupClassTableInfo(game_expert_cup_class_table_info value)
+        {
+            expertCupClassTableInfo_ = value;
         }
     }
 }

@@ -5,8 +5,8 @@ using SpringCat.NET.Wave;
 namespace tellalix.protocol
 {
     /// <summary>
-    /// Answer to gc_ls_player_table_req: the player's cars, cards, crew and crew team, which the login
-    /// answer does not carry.
+    /// Answer to gc_ls_player_table_req: the player's cars, cards, crew and crew team, and the player's stage
+    /// tables (stageTableInfo by stage, stageCurTableInfo by race), which the login answer does not carry.
     /// </summary>
     public class gc_ls_player_table_ans : IObjectBase
     {
@@ -17,6 +17,8 @@ namespace tellalix.protocol
         private player_card_table_info cardTableInfo_ = new player_card_table_info();
         private player_crew_table_info crewTableInfo_ = new player_crew_table_info();
         private player_crew_set_info crewSetInfo_ = new player_crew_set_info();
+        private player_stage_table_info stageTableInfo_ = new player_stage_table_info();
+        private player_stage_current_table_info stageCurTableInfo_ = new player_stage_current_table_info();
         public gc_ls_player_table_ans()
         {
         }
@@ -58,6 +60,8 @@ namespace tellalix.protocol
             cardTableInfo_.Clear();
             crewTableInfo_.Clear();
             crewSetInfo_.Clear();
+            stageTableInfo_.Clear();
+            stageCurTableInfo_.Clear();
         }
 
         public bool Initialized()
@@ -75,6 +79,8 @@ namespace tellalix.protocol
             size_ += Internal.Size(cardTableInfo_);
             size_ += Internal.Size(crewTableInfo_);
             size_ += Internal.Size(crewSetInfo_);
+            size_ += Internal.Size(stageTableInfo_);
+            size_ += Internal.Size(stageCurTableInfo_);
             return size_;
         }
 
@@ -112,6 +118,8 @@ namespace tellalix.protocol
             SetCardTableInfo(from.GetCardTableInfo());
             SetCrewTableInfo(from.GetCrewTableInfo());
             SetCrewSetInfo(from.GetCrewSetInfo());
+            SetStageTableInfo(from.GetStageTableInfo());
+            SetStageCurTableInfo(from.GetStageCurTableInfo());
         }
 
         /// <summary>
@@ -134,6 +142,10 @@ namespace tellalix.protocol
             if( !Internal.Serialize(binaryWriter, crewTableInfo_) )
                 return false;
             if( !Internal.Serialize(binaryWriter, crewSetInfo_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, stageTableInfo_) )
+                return false;
+            if( !Internal.Serialize(binaryWriter, stageCurTableInfo_) )
                 return false;
 
             return true;
@@ -159,6 +171,10 @@ namespace tellalix.protocol
             if( !Internal.Deserialize(binaryReader, crewTableInfo_) )
                 return false;
             if( !Internal.Deserialize(binaryReader, crewSetInfo_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, stageTableInfo_) )
+                return false;
+            if( !Internal.Deserialize(binaryReader, stageCurTableInfo_) )
                 return false;
 
             return true;
@@ -232,6 +248,26 @@ namespace tellalix.protocol
         public void SetCrewSetInfo(player_crew_set_info value)
         {
             crewSetInfo_ = value;
+        }
+
+        public player_stage_table_info GetStageTableInfo()
+        {
+            return stageTableInfo_;
+        }
+
+        public void SetStageTableInfo(player_stage_table_info value)
+        {
+            stageTableInfo_ = value;
+        }
+
+        public player_stage_current_table_info GetStageCurTableInfo()
+        {
+            return stageCurTableInfo_;
+        }
+
+        public void SetStageCurTableInfo(player_stage_current_table_info value)
+        {
+            stageCurTableInfo_ = value;
         }
     }
 }
