@@ -22,6 +22,7 @@ public static class Program
             new GameObject("GameManager").AddComponent<GameManager>();
             for (int i = 0; i < 3000 && (LoadMenuManager.instance == null || LoadMenuManager.instance.currentMenu == null); i++)
                 Frames(1);
+            Frames(300);
             Console.WriteLine("booted; type: send PATH METHOD [ARG] | frames N | show PATH | quit");
 
             string line;
@@ -50,6 +51,7 @@ public static class Program
     static void Send(string path, string method, string arg)
     {
         GameObject target = GameObject.Find(path);
+        if (target == null) { Console.WriteLine("no " + path); return; }
         if (arg == null) target.SendMessage(method, SendMessageOptions.DontRequireReceiver);
         else target.SendMessage(method, arg, SendMessageOptions.DontRequireReceiver);
         Frames(30);
@@ -68,6 +70,7 @@ public static class Program
     static void Show(string path)
     {
         GameObject root = GameObject.Find(path);
+        if (root == null) { Console.WriteLine("no " + path); return; }
         foreach (UILabel label in root.GetComponentsInChildren<UILabel>())
             Console.WriteLine(label.gameObject.name + ": " + label.text);
     }
