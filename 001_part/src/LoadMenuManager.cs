@@ -13,18 +13,19 @@ using System.Collections.Generic;
 public class LoadMenuManager : MonoBehaviour
 {
 	/// <summary>
-	/// The behaviour that runs each menu prefab, by "bundle/asset". Types are looked up by name, so a screen
-	/// whose class is not in the build loads as a bare prefab.
+	/// The behaviours each menu prefab holds, by "bundle/asset": the screen's own first, then "child/path:Type" for
+	/// those on its parts. Types are looked up by name, so a screen whose class is not in the build loads as a
+	/// bare prefab.
 	/// </summary>
-	private static readonly Dictionary<string, string> menuBehaviours = new Dictionary<string, string>() {
-		{ "UIMain/Main", "UIMain" },
-		{ "UIDualGarage/DualGarage", "GarageUIManager" },
-		{ "UICarCollection/CarCollection", "CarCollectionUIManager" },
-		{ "UIClan/Clanner", "UIClanner" },
-		{ "UIClan/ClanMember", "UIClanMember" },
-		{ "Message/Message", "MessageUIManager" },
-		{ "UIGacha/Gacha", "GachaUIManager" },
-		{ "UIBlueTooth/BlueTooth", "UIBlueToothMain" },
+	private static readonly Dictionary<string, string[]> menuBehaviours = new Dictionary<string, string[]>() {
+		{ "UIMain/Main", new[] { "UIMain" } },
+		{ "UIDualGarage/DualGarage", new[] { "GarageUIManager" } },
+		{ "UICarCollection/CarCollection", new[] { "CarCollectionUIManager" } },
+		{ "UIClan/Clanner", new[] { "UIClanner" } },
+		{ "UIClan/ClanMember", new[] { "UIClanMember" } },
+		{ "Message/Message", new[] { "MessageUIManager" } },
+		{ "UIGacha/Gacha", new[] { "GachaUIManager" } },
+		{ "UIBlueTooth/BlueTooth", new[] { "UIBlueToothMain" } },
 	};
 
 	private static LoadMenuManager m_instance;
@@ -97,11 +98,15 @@ public class LoadMenuManager : MonoBehaviour
 		menu.name = assetName + "(Clone)";
 		m_currentMenu = menu;
 
-		string typeName;
-		if (menuBehaviours.TryGetValue(bundleName + "/" + assetName, out typeName)) {
-			Type type = typeof(LoadMenuManager).Assembly.GetType(typeName);
-			if (type != null && menu.GetComponent(type) == null)
-				menu.AddComponent(type);
+		string[] typeNames;
+		if (menuBehaviours.TryGetValue(bundleName + "/" + assetName, out typeNames)) {
+			foreach (string entry in typeNames) {
+				int colon = entry.IndexOf(':');
+				GameObject holder = colon < 0 ? menu : menu.transform.Find(entry.Substring(0, colon)).gameObject;
+				Type type = typeof(LoadMenuManager).Assembly.GetType(entry.Substring(colon + 1));
+				if (type != null && holder.GetComponent(type) == null)
+					holder.AddComponent(type);
+			}
 		}
 
 		HideLoadingProgress();
