@@ -153,6 +153,14 @@ public class UIHelp : MonoBehaviour {
 		}
 	}
 
+	/// <summary>
+	/// A help icon whose target is this popup sends its title here.
+	/// </summary>
+	public void OnHelp(HELP_TITLE helpTitle)
+	{
+		Show(helpTitle);
+	}
+
 	void Show()
 	{
 		labelPage.text = currentPage + "/" + maxPage;
