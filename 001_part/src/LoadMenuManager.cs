@@ -18,7 +18,7 @@ public class LoadMenuManager : MonoBehaviour
 	/// bare prefab.
 	/// </summary>
 	private static readonly Dictionary<string, string[]> menuBehaviours = new Dictionary<string, string[]>() {
-		{ "UIMain/Main", new[] { "UIMain" } },
+		{ "UIMain/Main", new[] { "UIMain", "m_goQuickStart:UIMainQuickRace", "m_goCarInfoAndButtons:UIMainCarInfo" } },
 		{ "UIDualGarage/DualGarage", new[] { "GarageUIManager" } },
 		{ "UICarCollection/CarCollection", new[] { "CarCollectionUIManager" } },
 		{ "UIClan/Clanner", new[] { "UIClanner" } },

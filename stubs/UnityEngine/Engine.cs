@@ -576,7 +576,10 @@ namespace UnityEngine
 			Transform cur = root.transform;
 			for (int i = 1; i < parts.Length; i++) {
 				Transform next = cur.FindExisting(parts[i]);
-				if (next == null) next = FindChild(cur, parts[i], true);
+				if (next == null) {
+					next = FindChild(cur, parts[i], true);
+					if (next == null) return null;
+				}
 				else if (i == parts.Length - 1 && !next.go.placeholder && !next.go.activeSelf) return null;
 				cur = next;
 			}

@@ -29,6 +29,11 @@ public static class GameHost
         EngineLoop.Reset();
         lock (Server.Requests) { Server.Requests.Clear(); Server.Results.Clear(); }
         IABManager.answerPaid = false;
+        // A fresh program holds no mode flag or pause of an earlier test's race.
+        foreach (System.Reflection.FieldInfo flag in typeof(GameManager).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+            if (flag.Name.StartsWith("isPlay")) flag.SetValue(null, false);
+        BaseGameLogic.pauseReady = false;
+        GlobalEventController.isGamePaused = false;
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", serverUrl ?? Server.BaseUrl);
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
     }

@@ -29,9 +29,11 @@ public class LobbyTests
 
     /// <summary>Boots, hides what the lobby prefab holds hidden (the engine's placeholders start active) and waits
     /// until the polling chain has run.</summary>
-    static UIMain BootLobby()
+    static UIMain BootLobby(int tutorial = 0)
     {
         GameHost.Boot();
+        // The login took the seed player's step; a test may give another before the lobby's Start reads it.
+        if (tutorial != 0) DataManager.instance.tutorial = tutorial;
         UIMain main = Main();
         ShopUIManager shop = GameObject.Find("Panel-Shop").GetComponent<ShopUIManager>();
         foreach (GameObject hidden in new[] { main.m_goPanelDailyReward, main.m_goDailyRewardPopup, main.m_goEvaluationPopup,
@@ -59,6 +61,38 @@ public class LobbyTests
         string[] days = main.m_goPanelDailyReward.GetComponentsInChildren<UILabel>().Where(l => l.name == "Label_day_cnt").Select(l => l.text).ToArray();
         Assert.Equal(new[] { "1", "2", "3", "4", "5", "6", "7" }, days);
         Assert.True(main.m_goPanelDailyReward.activeSelf);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void APlayerAtTutorialStep3IsGuidedThroughTheLobbySteps()
+    {
+        UIMain main = BootLobby(3);
+        Assert.True(main.panelTutorial.gameObject.activeSelf);
+        Assert.Equal(101, GameManager.tutorialIndex);
+        Assert.True(main.tutorialCharacter[1].activeSelf);
+        Assert.False(main.m_goPanelDailyReward.activeSelf);
+
+        // The guide icon's fade calls ShowFirstTutorial; the line types out and the step moves on to 105.
+        main.ShowFirstTutorial();
+        Assert.True(GameHost.RunUntil(() => main.labelTutorial.text == "TUTODIAL_101"));
+        Assert.Equal(105, GameManager.tutorialIndex);
+        Assert.True(main.tutorialObject[0].activeSelf);
+
+        // A tap fades the background; the fade calls BrightOpenBG, which shows line 105 by the other character.
+        main.SkipTutorialComment();
+        main.BrightOpenBG();
+        Assert.True(GameHost.RunUntil(() => main.labelTutorial.text == "TUTODIAL_105"));
+        Assert.True(main.tutorialCharacter[0].activeSelf && !main.tutorialCharacter[1].activeSelf);
+
+        // The next tap shows line 106, which slides the mid buttons out (their tween waits disabled, as the code
+        // expects) and points at the mission button.
+        main.m_twMidButtons.enabled = false;
+        main.m_twMidButtons.tweenFactor = 0f;
+        main.SkipTutorialComment();
+        Assert.True(GameHost.RunUntil(() => main.labelTutorial.text == "TUTODIAL_106"));
+        Assert.True(main.tutorialObject[1].activeSelf);
+        Assert.True(GameHost.RunUntil(() => main.m_twMidButtons.tweenFactor == 1f));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -210,10 +244,10 @@ public class LobbyTests
         after.SetTableInfo(1, moved);
         DailyQuestManager.instance.SetNewQuestTable(after);
 
-        // The result screen's prefab (missing art) holds the floating list; the result handler calls it.
-        GameObject result = main.transform.Find("QuickRaceResult").gameObject;
-        FloatingUIDailyQuest floating = result.transform.Find("FloatingDailyQuest").gameObject.AddComponent<FloatingUIDailyQuest>();
-        result.GetComponentInChildren<FloatingUIDailyQuest>().ShowDailyQuest();
+        // The race result panel (missing art) holds the floating list; QuickRaceResultHandler reaches it from there.
+        GameObject resultPanel = main.transform.Find("ResultPanel").gameObject;
+        FloatingUIDailyQuest floating = resultPanel.GetComponentInChildren<FloatingUIDailyQuest>();
+        floating.ShowDailyQuest();
         GameHost.Frames(2);
 
         Assert.True(floating.gameObject.activeSelf);
@@ -227,6 +261,7 @@ public class LobbyTests
     {
         UIMain main = BootLobby();
         UIHelp help = GameObject.Find("UI Root").GetComponent<MainMenuManager>().uiHelp;
+        // No code names the object that holds a help icon, and its title is set on the prefab: the icon is added here.
         GameObject icon = main.transform.Find("HelpIcon").gameObject;
         HelpIconEventThrow iconThrow = icon.AddComponent<HelpIconEventThrow>();
         iconThrow.helpTitle = UIHelp.HELP_TITLE.GARAGE;
@@ -326,6 +361,7 @@ public class LobbyTests
     public void LimitShopShowsTheOfferAndAnUnpaidBuyClosesIt()
     {
         UIMain main = BootLobby();
+        // No code holds the limited shop or calls OpenLimiteShop: it is added here and opened as a caller would.
         LimitShopUIManager limit = main.transform.Find("LimitShop").gameObject.AddComponent<LimitShopUIManager>();
         GameHost.Frames(1);
         var offer = new game_limited_item_info();
@@ -349,10 +385,8 @@ public class LobbyTests
     public void QuickRaceButtonAsksForARace()
     {
         UIMain main = BootLobby();
-        GameObject panel = main.transform.Find("QuickRace").gameObject;
-        panel.AddComponent<UIMainQuickRace>();
         GameHost.Frames(2);
-        panel.SendMessage("OnStartQuickRace");
+        main.m_goQuickStart.SendMessage("OnStartQuickRace");
         Assert.True(GameHost.RunUntil(() => Sent<gc_ls_player_race_casual_start_req>().Count == 1));
     }
 

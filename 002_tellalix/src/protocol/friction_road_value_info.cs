@@ -2,6 +2,6 @@ namespace tellalix.protocol
 {
     public enum friction_road_value_info : short
     {
-        RAODINFO_ONROAD = 0,
+        RAODINFO_ONROAD = 1,
     }
 }
