@@ -213,6 +213,7 @@ public class CarCollectionUIManager : MonoBehaviour {
 	void InitCarCollectionUIManager()
 	{
 		InitInstance();
+		CloseSortingMenu();
 
 		mIsEnableKey = false;
 		garageDataManager.RequestCollectionList(ShowCollectionList);

@@ -250,6 +250,7 @@ public partial class GarageUIManager : MonoBehaviour
 		// the same track.
 		string key = PracticeManager.instance.GetTrackKeyString();
 		
+		RankData.instance.LoadPracticeData();
 		RankData.instance.LoadRaceData(key ,out recordTime ,out selectedCarNo ,out selectedCarLevel ,out prevCrewLevel); 
 		
 		// The ghost table is built here on the device rather than taken from a server answer.

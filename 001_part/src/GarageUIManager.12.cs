@@ -129,6 +129,15 @@ public partial class GarageUIManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// A garage destroyed without leaving it (a re-login reloads everything) stops listening too: the data
+	/// managers outlive it.
+	/// </summary>
+	void OnDestroy()
+	{
+		RemoveAllDelegate();
+	}
+
+	/// <summary>
 	/// Empties the car detail: name, stats, type icons and hint icons.
 	/// </summary>
 	private void InitCarValue()

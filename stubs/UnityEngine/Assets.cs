@@ -98,11 +98,14 @@ namespace UnityEngine
 		public override string ToString() { return text; }
 	}
 
-	/// <summary>WWW over real HTTP (HttpClient) and file:// URLs; runs in the background and is a yield instruction.</summary>
+	/// <summary>WWW over real HTTP (HttpClient) and file:// URLs; runs in the background and is a yield instruction.
+	/// Asked whether it is done, it waits for the answer (up to 30 s), so that frame counts do not hang on the
+	/// machine's speed.</summary>
 	public partial class WWW : IDisposable
 	{
 		static readonly HttpClient http = new HttpClient();
 		volatile bool done;
+		Task fetch;
 		byte[] data;
 		string err;
 		AssetBundle bundle;
@@ -118,7 +121,7 @@ namespace UnityEngine
 		{
 			this.url = url;
 			responseHeaders = new Dictionary<string, string>();
-			Task.Run(() => Fetch(postData, headers, cacheFile));
+			fetch = Task.Run(() => Fetch(postData, headers, cacheFile));
 		}
 
 		async Task Fetch(byte[] postData, Dictionary<string, string> headers, string cacheFile)
@@ -161,7 +164,7 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isDone { get { return done; } }
+		public bool isDone { get { if (!done) fetch.Wait(TimeSpan.FromSeconds(30)); return done; } }
 		public float progress { get { return done ? 1f : 0f; } }
 		public float uploadProgress { get { return done ? 1f : 0f; } }
 		public int bytesDownloaded { get { return done && data != null ? data.Length : 0; } }

@@ -5,9 +5,10 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The race modes from the lobby or the garage to their result screens. The race loop cannot yet bring a car over
-/// the line under the stand-in engine, so each race is finished through the calls BaseGameLogic makes at the line
-/// (the player's place to GameUIHandler.UpdateRacePosition, then GameUIHandler.RaceFinished).
+/// The race modes from the lobby or the garage to their result screens. The garage is opened as the missing mode
+/// screens would open it (GameManager's mode and the managers' selections set), its start pressed, the track laid
+/// out as in RaceTests, and the player driven over the line by lap triggers (CarBaseLogic.SetCarRaceProgress), or,
+/// in the first tests, by the calls BaseGameLogic makes at the line.
 /// </summary>
 public class RaceModeTests
 {
@@ -78,9 +79,238 @@ public class RaceModeTests
         Assert.Equal("RUI_MISSION_SUCCESS", result.GetComponentsInChildren<UILabel>().First(l => l.name == "labelResult").text);
     }
 
-    static GarageUIManager OpenRaceGarage(GameManager.RaceMode mode)
+    [Fact]
+    public void PracticeKeepsTheBestTimeThroughRankDataAndOffersRetryOnlyWhenNotBeaten()
+    {
+        OpenRaceGarage(GameManager.RaceMode.RACE_PRACTICE).StartRace();
+        PracticeResultHandler first = DriveToTheLine<PracticeResultHandler>(30);
+        int best = Best(PracticeManager.instance.GetTrackKeyString());
+        Assert.Equal((int)(RaceManager.instance.raceData.raceTime[0]._PlainValue * 1000), best);
+        Assert.True(first.m_goHeaderSuccess.activeSelf);
+        Assert.False(first.m_spRetryButton.gameObject.activeSelf);
+        first.OnOkButtonClicked();
+        Assert.True(GameHost.RunUntil(() => LoadMenuManager.instance.currentMenu != null && LoadMenuManager.instance.currentMenu.GetComponent<UIMain>() != null));
+
+        // A slower run against the kept ghost: not beaten, the record stays and Retry is offered.
+        GarageFromLobby(GameManager.RaceMode.RACE_PRACTICE).StartRace();
+        Assert.True(GameHost.RunUntil(() => RaceManager.instance.raceData.ghostPlayTable.GetPropTable(PlayerGhostPlayInfoProp.RECORD_TIME) == best));
+        PracticeResultHandler second = DriveToTheLine<PracticeResultHandler>(90);
+        Assert.True(second.m_goHeaderFail.activeSelf);
+        Assert.True(second.m_spRetryButton.gameObject.activeSelf);
+        Assert.Equal(Common.Util.RaceTimeToString(best), second.m_lbLastRaceTime.text);
+        Assert.Equal(best, Best(PracticeManager.instance.GetTrackKeyString()));
+        second.OnRetryButtonClicked();
+        Assert.True(GameHost.RunUntil(() => GameManager.isRaceRetry && UnityEngine.Object.FindObjectOfType<BaseGameLogic>() == null));
+    }
+
+    [Fact]
+    public void BestTimesAreKeptPerTrackWeatherAndDirectionAndOutliveTheLobbysUnload()
     {
         GameHost.Boot();
+        PracticeManager practice = PracticeManager.instance;
+        practice.trackNo = 901; practice.weather = (int)current_weather_type.WEATHER_TYPE_SUNNY; practice.direction = (int)track_direction_info.DIRECTION_NORMAL;
+        string sunny = practice.GetTrackKeyString();
+        practice.weather = 2;
+        string rain = practice.GetTrackKeyString();
+        practice.weather = (int)current_weather_type.WEATHER_TYPE_SUNNY; practice.direction = 2;
+        string reverse = practice.GetTrackKeyString();
+        practice.direction = (int)track_direction_info.DIRECTION_NORMAL;
+        Assert.Equal(3, new[] { sunny, rain, reverse }.Distinct().Count());
+
+        RankData.instance.LoadPracticeData();
+        RankData.instance.SavePracticeData(sunny + "t", new byte[] { 1, 2, 3 }, 81234, 1011, 1, 0);
+        RankData.instance.UnloadPracticeData();
+        RankData.instance.LoadPracticeData();
+        Assert.Equal(81234, Best(sunny + "t"));
+        Assert.Equal(new byte[] { 1, 2, 3 }, RankData.instance.LoadGhostData(sunny + "t"));
+        Assert.Equal(0, Best(rain + "t"));
+    }
+
+    [Fact]
+    public void LeagueRaceShowsTheResultThenTheRaceBoardThenThePointsBoard()
+    {
+        OpenRaceGarage(GameManager.RaceMode.RACE_LEAGUE, () => LeagueManager.instance.selectTrackNo = 1).StartRace();
+        Assert.True(GameHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<BaseGameLogic>() != null && BaseGameLogic.pauseReady));
+        RaceData race = RaceManager.instance.raceData;
+        Assert.Equal(new[] { "Player", "Ace", "Blue" }, race.raceCarData.Select(c => c.userName).ToArray());
+        Assert.Equal(1, Sent<gc_ls_player_league_race_start_req>().GetRequestInfo().GetPropTable(PlayerLeagueProp.trackno));
+
+        LeagueResultHandler result = DriveToTheLine<LeagueResultHandler>(10);
+        Assert.Equal(5102, Sent<gc_ls_player_league_race_finish_v2_req>().GetRequestInfo().GetPropTable(732));
+        result.OnNextButtonClicked();
+        LeagueRaceRankChange board = WaitFor<LeagueRaceRankChange>();
+        Assert.False(result.gameObject.activeSelf);
+        Assert.Contains(board.GetComponentsInChildren<UILabel>(), l => l.name == "Label_name" && l.text == "Player");
+        board.OnNextButtonClicked();
+        // Condition 4 (the seed's answer) goes on to the league's points board.
+        LeagueRankChange points = WaitFor<LeagueRankChange>();
+        Assert.Contains(points.GetComponentsInChildren<UILabel>(), l => l.name == "Label_name" && l.text == "Ace");
+        Assert.Equal("12", points.transform.Find("rank1/Label_point").GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void ALeagueThatEndedDuringTheRaceReloadsTheLeagueAndSaysSo()
+    {
+        GarageUIManager garage = OpenRaceGarage(GameManager.RaceMode.RACE_LEAGUE, () => LeagueManager.instance.selectTrackNo = 1);
+        GameHost.Server.Results["gc_ls_player_league_race_finish_v2_ans"] = (int)sc_error_code.PLAYER_LEAGUE_RACE_FINISH_E_LEAGUE_END;
+        garage.StartRace();
+        Assert.True(GameHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<BaseGameLogic>() != null && BaseGameLogic.pauseReady));
+        int summaries = Count<gc_ls_player_league_race_rank_summary_req>();
+        Drive(10);
+        Assert.True(GameHost.RunUntil(() => PopupShows("LUI_LEAGUE_END")));
+        Assert.Equal(summaries + 1, Count<gc_ls_player_league_race_rank_summary_req>());
+        Assert.False(GameManager.isPlayLeague);
+        Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<LeagueResultHandler>(), r => r.gameObject.activeInHierarchy);
+    }
+
+    [Fact]
+    public void CupRaceSendsTheCupFinishAndShowsTheCupResult()
+    {
+        OpenRaceGarage(GameManager.RaceMode.RACE_CHALLENGE, () => { CupManager.instance.SelectClassNo = 1; CupManager.instance.RemainChance[1] = 3; }).StartRace();
+        CupResultHandler result = DriveToTheLine<CupResultHandler>(10);
+        Assert.Equal(903, RaceManager.instance.raceData.trackNo);
+        Assert.Equal(5105, Sent<gc_ls_player_cup_race_finish_v3_req>().GetRequestInfo().GetPropTable(732));
+        Assert.Equal("1", result.m_lbRank.text);
+        Assert.Equal(Common.Util.RaceTimeToString(84000), result.m_lbLastRaceTime.text);
+    }
+
+    [Fact]
+    public void ExpertCupRaceSendsTheExpertFinishAndShowsTheCupResult()
+    {
+        OpenRaceGarage(GameManager.RaceMode.RACE_EXPERT_CHALLENGE, () => { ExpertCupManager.instance.SelectClassNo = 1; ExpertCupManager.instance.RemainChance[1] = 3; }).StartRace();
+        CupResultHandler result = DriveToTheLine<CupResultHandler>(10);
+        Assert.Equal(904, RaceManager.instance.raceData.trackNo);
+        Assert.Equal(5106, Sent<gc_ls_player_expert_cup_race_finish_req>().GetRequestInfo().GetPropTable(732));
+        Assert.Null(Sent<gc_ls_player_cup_race_finish_v3_req>());
+        Assert.Equal("1", result.m_lbRank.text);
+    }
+
+    [Fact]
+    public void ACupThatEndedDuringTheRaceLeavesTheClassAndSaysSo()
+    {
+        GarageUIManager garage = OpenRaceGarage(GameManager.RaceMode.RACE_CHALLENGE, () => { CupManager.instance.SelectClassNo = 1; CupManager.instance.RemainChance[1] = 3; });
+        GameHost.Server.Results["gc_ls_player_cup_race_finish_v3_ans"] = 23204;
+        garage.StartRace();
+        Drive(10);
+        Assert.True(GameHost.RunUntil(() => PopupShows("CUI_POPUP_INVALID_CUP_NO")));
+        Assert.Equal(-1, CupManager.instance.SelectClassNo);
+        Assert.False(GameManager.isPlayChallenge);
+    }
+
+    [Fact]
+    public void SpecialMissionShowsTheRankListThenTheMissionResult()
+    {
+        GarageUIManager garage = OpenRaceGarage(GameManager.RaceMode.RACE_SPECIAL_MISSION, () => StageManager.instance.selectedSpecialMissionNo = 1);
+        garage.StartRace();
+        Assert.True(GameHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<BaseGameLogic>() != null && BaseGameLogic.pauseReady));
+        Assert.Equal(902, RaceManager.instance.raceData.trackNo);
+        Assert.Equal(5104, RaceManager.raceServerKey);
+        GameUIHandler hud = UnityEngine.Object.FindObjectOfType<GameUIHandler>();
+        Drive(10);
+        Assert.True(GameHost.RunUntil(() => hud.goMissionRank.activeSelf));
+        hud.OnMissionRankNextButtonClicked();
+        MissionResultHandler result = WaitFor<MissionResultHandler>();
+        Assert.Equal(1, Sent<gc_ls_player_mission_race_finish_req>().GetRequestInfo().GetPropTable(363));
+        Assert.Equal("RUI_MISSION_SUCCESS", result.GetComponentsInChildren<UILabel>().First(l => l.name == "labelResult").text);
+    }
+
+    [Fact]
+    public void AnExpiredSpecialMissionSendsThePlayerBackToTheSpecialMissionMenu()
+    {
+        GarageUIManager garage = OpenRaceGarage(GameManager.RaceMode.RACE_SPECIAL_MISSION, () => StageManager.instance.selectedSpecialMissionNo = 1);
+        GameHost.Server.Results["gc_ls_player_mission_race_finish_ans"] = (int)sc_error_code.PLAYER_MISSION_RACE_FINISH_E_MISSION_EXPIRED;
+        garage.StartRace();
+        Assert.True(GameHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<BaseGameLogic>() != null && BaseGameLogic.pauseReady));
+        GameUIHandler hud = UnityEngine.Object.FindObjectOfType<GameUIHandler>();
+        Drive(10);
+        Assert.True(GameHost.RunUntil(() => hud.goMissionRank.activeSelf));
+        hud.OnMissionRankNextButtonClicked();
+        Assert.True(GameHost.RunUntil(() => PopupShows("SUI_POPUP_INVALID_MISSION_NO")));
+        Assert.True(GameManager.goToSpecialMissionMain);
+        Assert.False(GameManager.isPlaySpecialMission);
+    }
+
+    [Fact]
+    public void ClanMissionRaceShowsTheClanMissionResultAgainstTheConditionTime()
+    {
+        OpenRaceGarage(GameManager.RaceMode.RACE_CLAN_MISSION, () =>
+        {
+            ClanMissionManager clan = ClanMissionManager.instance;
+            clan.mSelectMissionNo = 1;
+            clan.mRaceInfo = new game_clan_mission_race_info();
+            clan.mRaceInfo.SetPropTable(308, 901);
+            clan.mRaceInfo.SetPropTable(357, 3);
+            clan.mRaceInfo.SetPropTable(361, 90000);
+        }).StartRace();
+        ClanMissionResultHandler result = DriveToTheLine<ClanMissionResultHandler>(10);
+        Assert.Equal(1, Sent<gc_ls_player_clan_mission_race_start_req>().GetRequestInfo().GetPropTable(PlayerCountryInfoProp.MISSION_NO));
+        Assert.Equal(5107, Sent<gc_ls_player_clan_mission_race_finish_req>().GetRequestInfo().GetPropTable(732));
+        Assert.True(result.m_goHeaderSuccess.activeSelf);
+        Assert.Equal("300", result.m_lbGainCoinValue.text);
+        Assert.Equal(Common.Util.RaceTimeToString(90000), result.m_lbConditionRaceTime.text);
+    }
+
+    [Theory]
+    [InlineData(GameManager.RaceMode.RACE_CLAN_MATCH_ATTACK, RaceMode.ClanAttack, typeof(gc_ls_player_clan_match_attack_race_finish_req), typeof(ClanAttackResultHandler))]
+    [InlineData(GameManager.RaceMode.RACE_CLAN_MATCH_DEFENCE, RaceMode.ClanDefence, typeof(gc_ls_player_clan_match_defence_race_finish_req), typeof(ClanDefenceResultHandler))]
+    [InlineData(GameManager.RaceMode.RACE_CLAN_MATCH_RECORD, RaceMode.ClanRecord, typeof(gc_ls_player_clan_match_record_race_finish_req), typeof(ClanRecordResultHandler))]
+    public void ClanMatchRaceSendsItsFinishAndShowsItsResult(GameManager.RaceMode mode, RaceMode raceMode, Type finish, Type screen)
+    {
+        // The clan screen's match record answer holds the race the match is run on.
+        GarageUIManager garage = OpenRaceGarage(mode, () => { bool got = false; ClanManager.instance.RequestPlayerClanMatchRecord(r => got = true); Assert.True(GameHost.RunUntil(() => got)); });
+        garage.StartRace();
+        Assert.True(GameHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<BaseGameLogic>() != null && BaseGameLogic.pauseReady));
+        Assert.Equal(raceMode, RaceManager.instance.raceData.raceMode);
+        Assert.Equal(101, RaceManager.instance.raceData.trackNo);
+        Drive(10);
+        Assert.True(GameHost.RunUntil(() => UnityEngine.Object.FindObjectsOfType(screen).Cast<MonoBehaviour>().Any(s => s.gameObject.activeInHierarchy)));
+        lock (GameHost.Server.Requests)
+            Assert.Single(GameHost.Server.Requests, r => finish.IsInstanceOfType(r));
+    }
+
+    [Fact]
+    public void BlueToothRaceWaitsForTheRivalsStartAndFinishAndShowsBothTimes()
+    {
+        GarageUIManager garage = OpenRaceGarage(GameManager.RaceMode.RACE_BLUETOOTH);
+        // The host's side, as the Bluetooth lobby leaves it: the local network up, one guest, this car's view id.
+        Network.InitializeServer(1, 0, false);
+        NetworkGameManager net = NetworkGameManager.instance;
+        net.otherPlayerCounter = 1;
+        net.SetLocalNetwork("host", null);
+        NetworkViewID rival = Network.AllocateViewID();
+        garage.StartRace();
+        GameHost.Frames(30);
+        Assert.Null(UnityEngine.Object.FindObjectOfType<BaseGameLogic>());
+
+        // The guest's RPCs as they reach the host.
+        net.OnStartRaceClicked(rival, 2011, 0, 3, 0, "Guest");
+        net.OnCountDownStart();
+        Assert.True(GameHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<BaseGameLogic>() != null && BaseGameLogic.pauseReady));
+        Assert.Equal(RaceMode.BlueTooth, RaceManager.instance.raceData.raceMode);
+        Assert.Equal("Guest", RaceManager.instance.raceData.raceCarData[1].userName);
+        net.SetRaceStartTime(rival, 0f);
+        Drive(10);
+        GameHost.Frames(120);
+        Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<BlueToothResultHandler>(), r => r.gameObject.activeInHierarchy);
+
+        net.OnRaceFinished(rival, 95000f);
+        BlueToothResultHandler result = WaitFor<BlueToothResultHandler>();
+        Assert.Equal("Guest", result.m_lbRivalName.text);
+        Assert.Equal(Common.Util.RaceTimeToString(95000), result.m_lbRivalRaceTime.text);
+        Assert.Equal(Common.Util.RaceTimeToString((int)(RaceManager.instance.raceData.raceTime[0]._PlainValue * 1000)), result.m_lbPlayerRaceTime.text);
+    }
+
+    static GarageUIManager OpenRaceGarage(GameManager.RaceMode mode, Action modeScreen = null)
+    {
+        GameHost.Boot();
+        if (modeScreen != null) modeScreen();
+        return GarageFromLobby(mode);
+    }
+
+    /// <summary>What the mode screen does from the lobby: sets the mode and opens the race garage; the track is laid out.</summary>
+    static GarageUIManager GarageFromLobby(GameManager.RaceMode mode)
+    {
+        LayOutTrack();
         GameManager.raceMode = mode;
         GameManager.isGarageMode = false;
         StageManager.instance.raceNo = 1;
@@ -91,6 +321,52 @@ public class RaceModeTests
         Assert.True(GameHost.RunUntil(() => (garage = UnityEngine.Object.FindObjectOfType<GarageUIManager>()) != null));
         GameHost.Frames(60);
         return garage;
+    }
+
+    /// <summary>Waits for GO, drives the given frames and crosses the line on each lap's trigger.</summary>
+    static void Drive(int frames)
+    {
+        Assert.True(GameHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<BaseGameLogic>() != null && BaseGameLogic.pauseReady));
+        GameHost.Frames(frames);
+        CarBaseLogic car = GameObject.Find("Car0").GetComponent<CarBaseLogic>();
+        for (int lap = 2; lap <= RaceManager.instance.raceData.numOfLap._PlainValue + 1; lap++)
+            car.SetCarRaceProgress("0;" + lap);
+    }
+
+    static T DriveToTheLine<T>(int frames) where T : MonoBehaviour
+    {
+        Drive(frames);
+        return WaitFor<T>();
+    }
+
+    static void LayOutTrack()
+    {
+        for (int i = 0; i < 8; i++)
+        {
+            float a = i * Mathf.PI * 2 / 8;
+            GameObject.Find("AIManager/FastWaypoints/WP" + i).transform.position = new Vector3(Mathf.Cos(a) * 50, 0, Mathf.Sin(a) * 50);
+            GameObject.Find("AIManager/SlowWaypoints/WP" + i).transform.position = new Vector3(Mathf.Cos(-a) * 50, 0, Mathf.Sin(-a) * 50);
+        }
+        GameObject.Find("Track/Spawner/RaceSpawn2").transform.position = new Vector3(0, 0, 4);
+        if (GameObject.Find("Track").GetComponent<TrackGround>() == null) GameObject.Find("Track").AddComponent<TrackGround>();
+    }
+
+    static int Best(string key)
+    {
+        int time, carNo, carLv, driverNo;
+        RankData.instance.LoadRaceData(key, out time, out carNo, out carLv, out driverNo);
+        return time;
+    }
+
+    static bool PopupShows(string text)
+    {
+        return UnityEngine.Object.FindObjectsOfType<UILabel>().Any(l => l.name == "Label-Desc" && l.text == text && l.gameObject.activeInHierarchy);
+    }
+
+    static int Count<T>()
+    {
+        lock (GameHost.Server.Requests)
+            return GameHost.Server.Requests.OfType<T>().Count();
     }
 
     /// <summary>What BaseGameLogic does when the player crosses the line in the given place (0 = first).</summary>
@@ -126,6 +402,6 @@ public class RaceModeTests
     static T Sent<T>()
     {
         lock (GameHost.Server.Requests)
-            return GameHost.Server.Requests.OfType<T>().Last();
+            return GameHost.Server.Requests.OfType<T>().LastOrDefault();
     }
 }
