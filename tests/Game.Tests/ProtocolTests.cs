@@ -56,6 +56,29 @@ public class ProtocolTests
     }
 
     [Fact]
+    public void AnswersWithATableOfInfosAndANestedListRoundTrip()
+    {
+        var tune = new gc_ls_player_car_tune_ans();
+        var car = new player_car_info();
+        car.SetPropTable(tellalix.prop.car_lv, 6);
+        tune.GetCarTableInfo().SetCarTable(2011, car);
+        var members = new gc_ls_player_clan_member_list_ans();
+        var member = new clan_member_info();
+        member.SetPlayerNo(3);
+        member.SetTextTable(tellalix.prop.nickname, "OFFICER");
+        members.GetListInfo().SetClanMemberList(new[] { new clan_member_info(), member });
+
+        var tuneBack = Read<gc_ls_player_car_tune_ans>(Bytes(tune));
+        var membersBack = Read<gc_ls_player_clan_member_list_ans>(Bytes(members));
+
+        Assert.Equal(6, tuneBack.GetCarTableInfo().GetCarTable()[2011].GetPropTable(tellalix.prop.car_lv));
+        clan_member_info[] list = membersBack.GetListInfo().GetClanMemberList();
+        Assert.Equal(2, list.Length);
+        Assert.Equal(3, list[1].GetPlayerNo());
+        Assert.Equal("OFFICER", list[1].GetTextTable(tellalix.prop.nickname));
+    }
+
+    [Fact]
     public void ShortReadFails()
     {
         var answer = new gc_ls_player_login_ans();
