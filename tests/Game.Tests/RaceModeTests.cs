@@ -310,7 +310,7 @@ public class RaceModeTests
     /// <summary>What the mode screen does from the lobby: sets the mode and opens the race garage; the track is laid out.</summary>
     static GarageUIManager GarageFromLobby(GameManager.RaceMode mode)
     {
-        LayOutTrack();
+        GameHost.LayOutTrack();
         GameManager.raceMode = mode;
         GameManager.isGarageMode = false;
         StageManager.instance.raceNo = 1;
@@ -337,18 +337,6 @@ public class RaceModeTests
     {
         Drive(frames);
         return WaitFor<T>();
-    }
-
-    static void LayOutTrack()
-    {
-        for (int i = 0; i < 8; i++)
-        {
-            float a = i * Mathf.PI * 2 / 8;
-            GameObject.Find("AIManager/FastWaypoints/WP" + i).transform.position = new Vector3(Mathf.Cos(a) * 50, 0, Mathf.Sin(a) * 50);
-            GameObject.Find("AIManager/SlowWaypoints/WP" + i).transform.position = new Vector3(Mathf.Cos(-a) * 50, 0, Mathf.Sin(-a) * 50);
-        }
-        GameObject.Find("Track/Spawner/RaceSpawn2").transform.position = new Vector3(0, 0, 4);
-        if (GameObject.Find("Track").GetComponent<TrackGround>() == null) GameObject.Find("Track").AddComponent<TrackGround>();
     }
 
     static int Best(string key)

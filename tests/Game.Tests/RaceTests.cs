@@ -315,30 +315,10 @@ public class RaceTests
     static UIMainQuickRace LobbyWithATrack()
     {
         GameHost.Boot();
-        LayOutTrack();
+        GameHost.LayOutTrack();
         UIMainQuickRace quick = LoadMenuManager.instance.currentMenu.GetComponent<UIMain>().m_goQuickStart.GetComponent<UIMainQuickRace>();
         GameHost.Frames(30);
         return quick;
-    }
-
-    /// <summary>
-    /// The track scene's objects: the fast path round a ring of radius 50 and the slow one the other way, the second
-    /// grid slot beside the first, the scene's corners and the minimap's corners.
-    /// </summary>
-    static void LayOutTrack()
-    {
-        for (int i = 0; i < 8; i++)
-        {
-            float a = i * Mathf.PI * 2 / 8;
-            GameObject.Find("AIManager/FastWaypoints/WP" + i).transform.position = new Vector3(Mathf.Cos(a) * 50, 0, Mathf.Sin(a) * 50);
-            GameObject.Find("AIManager/SlowWaypoints/WP" + i).transform.position = new Vector3(Mathf.Cos(-a) * 50, 0, Mathf.Sin(-a) * 50);
-        }
-        GameObject.Find("Track/Spawner/RaceSpawn2").transform.position = new Vector3(0, 0, 4);
-        GameObject.Find("SceneTopLeft").transform.position = new Vector3(-60, 0, -60);
-        GameObject.Find("SceneBottomRight").transform.position = new Vector3(60, 0, 60);
-        GameObject.Find("Hud/HUD_UI/ui_object_MiniMap/UI_hud_MiniMap_ExtentsTopLeft").transform.localPosition = new Vector3(-100, 100, 0);
-        GameObject.Find("Hud/HUD_UI/ui_object_MiniMap/UI_hud_MiniMap_ExtentsBottomRight").transform.localPosition = new Vector3(100, -100, 0);
-        GameObject.Find("Track").AddComponent<TrackGround>();
     }
 
     static CarBaseLogic Car(int i)
@@ -350,22 +330,5 @@ public class RaceTests
     {
         lock (GameHost.Server.Requests)
             return GameHost.Server.Requests.OfType<T>().LastOrDefault();
-    }
-}
-
-/// <summary>The track's ground under the cars (the stand-in's ground ray hits nothing); counts the physics steps.</summary>
-public class TrackGround : MonoBehaviour
-{
-    public int fixedSteps;
-
-    void LateUpdate()
-    {
-        foreach (CarBaseLogic car in FindObjectsOfType<CarBaseLogic>())
-            car.carGrounded = true;
-    }
-
-    void FixedUpdate()
-    {
-        fixedSteps++;
     }
 }
