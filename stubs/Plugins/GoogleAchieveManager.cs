@@ -1,3 +1,4 @@
+// Stands in for the Google Play Games achievements bridge: there is no Play Games service here, so an unlocked achievement is only logged.
 using UnityEngine;
 
 /// <summary>
