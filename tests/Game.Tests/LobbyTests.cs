@@ -10,7 +10,7 @@ using Xunit;
 /// </summary>
 public class LobbyTests
 {
-    static UIMain Main() { return LoadMenuManager.instance.currentMenu.GetComponent<UIMain>(); }
+    static UIMain Lobby() { return LoadMenuManager.instance.currentMenu.GetComponent<UIMain>(); }
 
     static PopupUIManager Popup() { return GameObject.Find("Panel-Popup").GetComponent<PopupUIManager>(); }
 
@@ -34,7 +34,7 @@ public class LobbyTests
         GameHost.Boot();
         // The login took the seed player's step; a test may give another before the lobby's Start reads it.
         if (tutorial != 0) DataManager.instance.tutorial = tutorial;
-        UIMain main = Main();
+        UIMain main = Lobby();
         ShopUIManager shop = GameObject.Find("Panel-Shop").GetComponent<ShopUIManager>();
         foreach (GameObject hidden in new[] { main.m_goPanelDailyReward, main.m_goDailyRewardPopup, main.m_goEvaluationPopup,
             main.m_plEventCodePopup.gameObject, main.m_dqDailyQuest.gameObject, main.panelTutorialEx.gameObject, main.panelTutorial.gameObject, main.m_goCarInfoAndButtons, main.m_goMoreButtonGroup, shop.uiDefault, shop.uiStarterPack, shop.uiMonthlyPack, shop.uiMonthlyPackInfo })
