@@ -25,6 +25,8 @@ namespace Server
 
         /// <summary>The result a test sets for an answer class by name; unset, 1.</summary>
         public readonly Dictionary<string, int> Results = new Dictionary<string, int>();
+        /// <summary>When a test sets it, answers go out packed in a gc_compressed_ans (4-byte size, then BZip2).</summary>
+        public bool Compress;
         /// <summary>The requests read so far, for a test to look at.</summary>
         public readonly List<IObjectBase> Requests = new List<IObjectBase>();
 
@@ -172,6 +174,20 @@ namespace Server
             output.Write(BitConverter.GetBytes(ans.RuntimeTypeInfo().Id), 0, 4);
             ans.Serialize(output);
             status = 200;
+            return Compress ? Packed(output.ToArray()) : output.ToArray();
+        }
+
+        static byte[] Packed(byte[] answer)
+        {
+            MemoryStream data = new MemoryStream();
+            data.Write(BitConverter.GetBytes(answer.Length), 0, 4);
+            using (var bzip = new ICSharpCode.SharpZipLib.BZip2.BZip2OutputStream(data) { IsStreamOwner = false })
+                bzip.Write(answer, 0, answer.Length);
+            var packed = new tellalix.protocol.gc_compressed_ans();
+            packed.SetData(data.ToArray());
+            MemoryStream output = new MemoryStream();
+            output.Write(BitConverter.GetBytes(packed.RuntimeTypeInfo().Id), 0, 4);
+            packed.Serialize(output);
             return output.ToArray();
         }
 

@@ -28,6 +28,7 @@ public static class GameHost
     {
         EngineLoop.Reset();
         lock (Server.Requests) { Server.Requests.Clear(); Server.Results.Clear(); }
+        Server.Compress = false;
         IABManager.answerPaid = false;
         // A fresh program holds no mode flag or pause of an earlier test's race.
         foreach (System.Reflection.FieldInfo flag in typeof(GameManager).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))

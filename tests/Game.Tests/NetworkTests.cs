@@ -21,6 +21,20 @@ public class NetworkTests
     }
 
     [Fact]
+    public void ACompressedAnswerIsUnpackedBeforeTheCallback()
+    {
+        GameHost.Boot();
+        GameHost.Server.Compress = true;
+        int result = 0;
+
+        ClanManager.instance.RequestPlayerClan(r => result = r);
+
+        Assert.True(GameHost.RunUntil(() => result != 0));
+        Assert.Equal(1, result);
+        Assert.Equal("STAND-IN CLAN", ClanManager.instance.mClanName);
+    }
+
+    [Fact]
     public void ARequestToAnAddressWhereNothingListensReachesTheErrorHandler()
     {
         GameHost.Boot();
