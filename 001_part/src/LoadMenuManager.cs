@@ -5,29 +5,13 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Swaps the menu screens. LoadUI puts the new menu (prefab assetName of bundleName) next to the one that asked
-/// for it, under the UI camera, and adds the screen's behaviour, whose Start then builds the screen. The menu
+/// for it, under the UI camera; the prefab's screen behaviour then builds the screen in its Start. The menu
 /// that asked stays until the new one calls DestroyBeforeMenu, so a screen can still retry its first request
 /// on the old one; DestroyBeforeMenu then removes it and releases its atlas texture unless the new menu uses
 /// the same atlas.
 /// </summary>
 public class LoadMenuManager : MonoBehaviour
 {
-	/// <summary>
-	/// The behaviours each menu prefab holds, by "bundle/asset": the screen's own first, then "child/path:Type" for
-	/// those on its parts. Types are looked up by name, so a screen whose class is not in the build loads as a
-	/// bare prefab.
-	/// </summary>
-	private static readonly Dictionary<string, string[]> menuBehaviours = new Dictionary<string, string[]>() {
-		{ "UIMain/Main", new[] { "UIMain", "m_goQuickStart:UIMainQuickRace", "m_goCarInfoAndButtons:UIMainCarInfo" } },
-		{ "UIDualGarage/DualGarage", new[] { "GarageUIManager" } },
-		{ "UICarCollection/CarCollection", new[] { "CarCollectionUIManager" } },
-		{ "UIClan/Clanner", new[] { "UIClanner" } },
-		{ "UIClan/ClanMember", new[] { "UIClanMember" } },
-		{ "Message/Message", new[] { "MessageUIManager" } },
-		{ "UIGacha/Gacha", new[] { "GachaUIManager" } },
-		{ "UIBlueTooth/BlueTooth", new[] { "UIBlueToothMain" } },
-	};
-
 	private static LoadMenuManager m_instance;
 
 	public static LoadMenuManager instance
@@ -97,17 +81,6 @@ public class LoadMenuManager : MonoBehaviour
 		GameObject menu = NGUITools.AddChild(parent.gameObject, prefab);
 		menu.name = assetName + "(Clone)";
 		m_currentMenu = menu;
-
-		string[] typeNames;
-		if (menuBehaviours.TryGetValue(bundleName + "/" + assetName, out typeNames)) {
-			foreach (string entry in typeNames) {
-				int colon = entry.IndexOf(':');
-				GameObject holder = colon < 0 ? menu : menu.transform.Find(entry.Substring(0, colon)).gameObject;
-				Type type = typeof(LoadMenuManager).Assembly.GetType(entry.Substring(colon + 1));
-				if (type != null && holder.GetComponent(type) == null)
-					holder.AddComponent(type);
-			}
-		}
 
 		HideLoadingProgress();
 	}

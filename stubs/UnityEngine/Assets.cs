@@ -10,11 +10,13 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	/// <summary>Resources.Load from the folder in Resources.rootPath (set by the host). A missing asset is a blank
-	/// placeholder of the asked type (a prefab is a placeholder GameObject), the same one on each load.</summary>
+	/// <summary>Resources.Load from the folder in Resources.rootPath (the player's "Resources" folder beside the program
+	/// unless the host sets another). A missing asset is a blank placeholder of the asked type (a prefab is a
+	/// placeholder GameObject), the same one on each load. A prefab whose art is missing may be described by a
+	/// NAME.prefab text file: one behaviour a line, "Type" on the prefab itself or "child/path:Type" on a part.</summary>
 	public static partial class Resources
 	{
-		public static string rootPath { get; set; }
+		public static string rootPath { get; set; } = Directory.Exists(Path.Combine(AppContext.BaseDirectory, "Resources")) ? Path.Combine(AppContext.BaseDirectory, "Resources") : null;
 		static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 		static readonly string[] textExt = { ".txt", ".json", ".bytes", ".xml", ".csv", ".html", ".htm", ".yaml" };
 		static readonly string[] imageExt = { ".png", ".jpg", ".jpeg", ".tga", ".psd" };
@@ -60,6 +62,8 @@ namespace UnityEngine
 			foreach (string f in Directory.GetFiles(dir, name + ".*")) {
 				string ext = Path.GetExtension(f).ToLowerInvariant();
 				if (Path.GetFileNameWithoutExtension(f) != name) continue;
+				if (ext == ".prefab" && type.IsAssignableFrom(typeof(GameObject)))
+					return Prefab(name, File.ReadAllLines(f));
 				if (Array.IndexOf(textExt, ext) >= 0 && type.IsAssignableFrom(typeof(TextAsset)))
 					return new TextAsset(File.ReadAllBytes(f)) { name = name };
 				if (Array.IndexOf(imageExt, ext) >= 0 && type.IsAssignableFrom(typeof(Texture2D))) {
@@ -71,6 +75,25 @@ namespace UnityEngine
 					return new AudioClip { name = name };
 			}
 			return null;
+		}
+
+		/// <summary>A placeholder prefab holding the behaviours its description names, found by type name.</summary>
+		static GameObject Prefab(string name, string[] lines)
+		{
+			GameObject prefab = GameObject.MakePlaceholder(name, false);
+			foreach (string line in lines) {
+				string entry = line.Trim();
+				if (entry.Length == 0 || entry.StartsWith("#")) continue;
+				int colon = entry.IndexOf(':');
+				string typeName = entry.Substring(colon + 1).Trim();
+				Type type = null;
+				foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+					if ((type = a.GetType(typeName)) != null) break;
+				if (type == null) { Debug.LogWarning("prefab " + name + ": no behaviour " + typeName); continue; }
+				Transform holder = colon < 0 ? prefab.transform : Engine.FindChild(prefab.transform, entry.Substring(0, colon).Trim(), true);
+				if (holder.gameObject.GetComponents(type).Length == 0) holder.gameObject.AddComponent(type);
+			}
+			return prefab;
 		}
 
 		/// <summary>A blank asset of the asked type for art that is not there.</summary>

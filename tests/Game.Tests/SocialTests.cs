@@ -226,6 +226,25 @@ public class SocialTests
     }
 
     [Fact]
+    public void AnExchangeClaimPlaysTheCarRevealAndTheMailboxAnswersAfterIt()
+    {
+        GameObject message = OpenMailbox();
+        MessageUIManager ui = message.GetComponent<MessageUIManager>();
+        ui.OpenExchangeMessage();
+        Assert.True(GameHost.RunUntil(() => ui.mIsEnableKey && Rows(message).Length > 0));
+
+        Rows(message)[0].gameObject.SendMessage("OnClick");
+        PressOkWhenShown();
+        CarAnimationManager reveal = null;
+        Assert.True(GameHost.RunUntil(() => (reveal = UnityEngine.Object.FindObjectOfType<CarAnimationManager>()) != null));
+        Assert.False(ui.mIsEnableKey);
+
+        GameHost.Frames(5);
+        reveal.CloseUI();
+        Assert.True(GameHost.RunUntil(() => ui.mIsEnableKey));
+    }
+
+    [Fact]
     public void ATextMessageCanBeClaimedAndTheMailboxStillAnswers()
     {
         GameObject message = OpenMailbox();
