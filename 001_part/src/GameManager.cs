@@ -50,13 +50,12 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The managers that the scenes held, made once in Awake, each on its own persistent object. Looked up by
-	/// name, so one whose class is not in the build is left out.
+	/// The managers that the scenes held, made once in Awake, each on its own persistent object.
 	/// </summary>
-	private static readonly string[] persistentManagers = {
-		"GameSettings", "AssetBundleManager", "RequestErrorHandler", "LoadMenuManager", "TransitionManager",
-		"BackKeyEventHandler", "LineupManager", "QuickRaceManager", "PracticeManager", "RaceManager",
-		"NetworkGameManager",
+	private static readonly Type[] persistentManagers = {
+		typeof(GameSettings), typeof(AssetBundleManager), typeof(RequestErrorHandler), typeof(LoadMenuManager),
+		typeof(TransitionManager), typeof(BackKeyEventHandler), typeof(LineupManager), typeof(QuickRaceManager),
+		typeof(PracticeManager), typeof(RaceManager), typeof(NetworkGameManager),
 	};
 
 	private const int clientVersion = 85;
@@ -124,17 +123,12 @@ public class GameManager : MonoBehaviour
 		m_instance = this;
 		DontDestroyOnLoad(gameObject);
 
-		foreach (string name in persistentManagers) {
-			Type type = typeof(GameManager).Assembly.GetType(name);
-			if (type == null) {
-				Debug.LogWarning("GameManager: no manager class " + name);
-				continue;
-			}
+		foreach (Type type in persistentManagers) {
 			// The scene held these objects with their art; under the stand-in engine that is a placeholder.
-			GameObject go = GameObject.Find(name);
+			GameObject go = GameObject.Find(type.Name);
 			DontDestroyOnLoad(go);
 			go.AddComponent(type);
-			m_managers[name] = go;
+			m_managers[type.Name] = go;
 		}
 	}
 
