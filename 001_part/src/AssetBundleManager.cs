@@ -54,6 +54,7 @@ public class AssetBundleManager : MonoBehaviour {
 			m_instance = this;
 			DontDestroyOnLoad(gameObject);
 			OnAwake();
+			LocalLoad = false;
 			PlatformDir = "Android";
 		} else {
 			Destroy(gameObject);
@@ -708,8 +709,6 @@ public class AssetBundleManager : MonoBehaviour {
 		foreach (KeyValuePair<string, object> pair in bundleVersionList)
 		{
 			string url = GetUrl(pair.Key);
-			Dictionary<string, object> entry = pair.Value as Dictionary<string, object>;
-			if (entry == null || !entry.ContainsKey("ver") || !entry.ContainsKey("cache"))	continue;
 			// JSON numbers arrive boxed as long. They must be unboxed as long before narrowing,
 			// because a direct (int) unbox would throw.
 			int ver = (int)(long)((Dictionary<string, object>)pair.Value)["ver"];
@@ -899,7 +898,7 @@ public class AssetBundleManager : MonoBehaviour {
 		
 		string keyName = url + version.ToString();
 
-		// A bundle already stored under this key returns without calling result.
+		// A bundle already stored under this key is handed back as it is.
 		if (dictAssetBundleRefs.ContainsKey(keyName)) {
 			result(dictAssetBundleRefs[keyName].assetBundle);
 			yield break;

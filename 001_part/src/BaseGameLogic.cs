@@ -69,6 +69,7 @@ public class BaseGameLogic : MonoBehaviour
 
 	int totalCars;
 	CarBaseLogic[] cars = new CarBaseLogic[0];
+	CarLapCounterHandler[] lapCounters = new CarLapCounterHandler[0];
 	int[] carNav;
 	int[] carLap;
 	int finishedCount;
@@ -119,10 +120,12 @@ public class BaseGameLogic : MonoBehaviour
 		if (raceData.ghostCarNo > 0)
 			totalCars--;
 		cars = new CarBaseLogic[totalCars];
+		lapCounters = new CarLapCounterHandler[totalCars];
 		carNav = new int[totalCars];
 		carLap = new int[totalCars];
 		for (int i = 0; i < totalCars; i++) {
 			cars[i] = raceData.raceCarData[i].carGO.GetComponent<CarBaseLogic>();
+			lapCounters[i] = cars[i].transform.Find("LogicCollider").GetComponent<CarLapCounterHandler>();
 			carLap[i] = 1;
 			cars[i].initialiseCarData();
 			gameUIHandler.LinkCarToMiniMap(i, cars[i].transform, i == 0);
@@ -225,10 +228,23 @@ public class BaseGameLogic : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A car's lap counter passed a checkpoint: nav point nav on lap lap (1 = the first lap). A lap above
-	/// the race's laps means the car crossed the finish line.
+	/// A car's lap counter passed a checkpoint: nav point nav on lap lap (1 = the first lap). The car is the one
+	/// whose lap counter now stands there while the race still has it elsewhere.
 	/// </summary>
-	public void SetCarRaceProgress(int carId, int nav, int lap)
+	public void SetCarRaceProgress(int nav, int lap)
+	{
+		for (int carId = 0; carId < lapCounters.Length; carId++) {
+			if (lapCounters[carId].IsAt(nav, lap) && (carNav[carId] != nav || carLap[carId] != lap)) {
+				SetCarRaceProgress(carId, nav, lap);
+				return;
+			}
+		}
+	}
+
+	/// <summary>
+	/// A lap above the race's laps means the car crossed the finish line.
+	/// </summary>
+	void SetCarRaceProgress(int carId, int nav, int lap)
 	{
 		if (carId < 0 || carId >= totalCars || !raceStarted || raceData.finishedPosition[carId] > -1)
 			return;

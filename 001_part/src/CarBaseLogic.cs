@@ -733,7 +733,7 @@ public class CarBaseLogic : MonoBehaviour {
 			if(baseGameLogic == null)
 				baseGameLogic = GameObject.Find("GameLogic").GetComponent<BaseGameLogic>();
 			
-			baseGameLogic.SetCarRaceProgress(carId, nextNavPoint, playerCarLap);
+			baseGameLogic.SetCarRaceProgress(nextNavPoint, playerCarLap);
 		}
 	}
 	

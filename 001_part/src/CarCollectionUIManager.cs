@@ -213,7 +213,6 @@ public class CarCollectionUIManager : MonoBehaviour {
 	void InitCarCollectionUIManager()
 	{
 		InitInstance();
-		CloseSortingMenu();
 
 		mIsEnableKey = false;
 		garageDataManager.RequestCollectionList(ShowCollectionList);

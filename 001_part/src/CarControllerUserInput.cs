@@ -603,17 +603,18 @@ public class CarControllerUserInput : CarControllerLogic
 		{
 			if(GameSettings.instance.viewMode == GameSettings.ViewMode.BEHIND_VIEW)
 			{
-				outputSteering = (slider.value - 0.5f) * 2 * sliderControllerSensitivityEdge10;
+				outputSteering = (0f - (1.0f - slider.value) * sliderControllerSensitivityEdge10);
 			}
 			else
 			{
-				outputSteering = (slider.value - 0.5f) * 2 * sliderControllerSensitivity;
+				outputSteering = (0f - (1.0f - slider.value) * sliderControllerSensitivity);
 			}
 		}
 		else
 		{
-			// The left side mirrors the right: 0.4 gives -0.2 times the sensitivity.
-			outputSteering = (slider.value - 0.5f) * 2 * sliderControllerSensitivity;
+			// The left side scales by 1 - value, not its distance from centre, so 0.4 gives -0.6
+			// times the sensitivity.
+			outputSteering = (0f - (1.0f - slider.value) * sliderControllerSensitivity);
 		}
 	}
 	/// <summary>

@@ -22,6 +22,14 @@ public class CarLapCounterHandler : MonoBehaviour
 		lastNav = 0;
 	}
 
+	/// <summary>
+	/// True when the car's last checkpoint is nav point nav on lap lap.
+	/// </summary>
+	public bool IsAt(int nav, int lap)
+	{
+		return lastNav == nav && this.lap == lap;
+	}
+
 	void OnTriggerEnter(Collider other)
 	{
 		if (carBaseLogic == null || !other.name.StartsWith(checkpointName))

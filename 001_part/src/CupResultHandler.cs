@@ -4,7 +4,7 @@ using tellalix.protocol;
 
 /// <summary>
 /// Result screen of a cup or expert cup race: the rank, this race's time against the best time (seconds), the
-/// experience bar, coins and the limited item. The cup's rank table and rank-change condition are kept with it.
+/// experience bar, coins and the limited item.
 /// </summary>
 public class CupResultHandler : MonoBehaviour
 {
@@ -20,9 +20,6 @@ public class CupResultHandler : MonoBehaviour
 	public GameObject m_goNewRecord = null;
 
 	private bool clickEnable = false;
-	private int m_changeRankCondition = 0;
-	private player_cup_class_rank_table_info m_rankTable = null;
-	private player_expert_cup_class_rank_table_info m_expertRankTable = null;
 
 	void Start()
 	{
@@ -43,8 +40,7 @@ public class CupResultHandler : MonoBehaviour
 	                      player_cup_class_rank_table_info rankTable, int changeRankCondition,
 	                      game_limited_item_info limitedItemInfo, game_item_info limitedItemDetailInfo)
 	{
-		m_rankTable = new player_cup_class_rank_table_info(rankTable);
-		ShowResult(raceRank, raceTime, lastRaceTime, oldLv, newLv, oldExp, newExp, preNextGaugeMaxExp, newGaugeMaxExp, coin, changeRankCondition, limitedItemInfo);
+		ShowResult(raceRank, raceTime, lastRaceTime, oldLv, newLv, oldExp, newExp, preNextGaugeMaxExp, newGaugeMaxExp, coin, limitedItemInfo);
 	}
 
 	public void SetExpertResult(int raceRank, float raceTime, float lastRaceTime, int oldLv, int newLv, int oldExp, int newExp,
@@ -52,18 +48,15 @@ public class CupResultHandler : MonoBehaviour
 	                            player_expert_cup_class_rank_table_info rankTable, int changeRankCondition,
 	                            game_limited_item_info limitedItemInfo, game_item_info limitedItemDetailInfo)
 	{
-		m_expertRankTable = new player_expert_cup_class_rank_table_info(rankTable);
-		ShowResult(raceRank, raceTime, lastRaceTime, oldLv, newLv, oldExp, newExp, preNextGaugeMaxExp, newGaugeMaxExp, coin, changeRankCondition, limitedItemInfo);
+		ShowResult(raceRank, raceTime, lastRaceTime, oldLv, newLv, oldExp, newExp, preNextGaugeMaxExp, newGaugeMaxExp, coin, limitedItemInfo);
 	}
 
 	/// <summary>
 	/// Times come in seconds. A best time of 0 means none yet; a time below the best is a new record.
 	/// </summary>
 	void ShowResult(int raceRank, float raceTime, float lastRaceTime, int oldLv, int newLv, int oldExp, int newExp,
-	                int levelStartExp, int nextLevelExp, int coin, int changeRankCondition, game_limited_item_info limitedItemInfo)
+	                int levelStartExp, int nextLevelExp, int coin, game_limited_item_info limitedItemInfo)
 	{
-		m_changeRankCondition = changeRankCondition;
-
 		m_lbRank.text = raceRank.ToString();
 		m_lbCurrentRaceTime.text = Common.Util.RaceTimeToString((int)(raceTime * 1000));
 		m_lbLastRaceTime.text = Common.Util.RaceTimeToString((int)(lastRaceTime * 1000));

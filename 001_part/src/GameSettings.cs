@@ -346,7 +346,6 @@ public class GameSettings : MonoBehaviour
 		PlayerPrefs.SetInt("TrackDownload", isShowTrackDownloadNewBtn ? 1 : 0);
 		PlayerPrefs.SetInt("ExTutorial1", isExTutorial1 ? 1 : 0);
 		PlayerPrefs.SetInt("ExTutorial2", isExTutorial2 ? 1 : 0);
-		PlayerPrefs.Save();
 	}
 
 	public void Initialise()

@@ -1568,10 +1568,10 @@ public class GameUIHandler : MonoBehaviour
 
         string key = PracticeManager.instance.GetTrackKeyString();
         int lastRaceTime;
-        int lastCarNo;
-        int lastCarLv;
-        int lastDriverNo;
-        RankData.instance.LoadRaceData(key, out lastRaceTime, out lastCarNo, out lastCarLv, out lastDriverNo);
+        int trackNo;
+        int cupNo;   
+        int raceNo;
+        RankData.instance.LoadRaceData(key, out lastRaceTime, out trackNo, out cupNo, out raceNo);
 
         // A stored time of 0 means no record yet. The ghost and time are saved only when there is
         // no record or the new time is lower.
@@ -1767,6 +1767,7 @@ public class GameUIHandler : MonoBehaviour
                 DataManager.instance.UpdatePlayerLevelInfo(answer.GetLevelInfo().GetPropTable());
                 DataManager.instance.UpdatePlayerMoneyInfo(answer.GetMoneyInfo().GetPropTable());
                 DataManager.instance.UpdatePlayerCarInfoDic(answer.GetCarTableInfo().GetCarTable());
+                LeagueManager.instance.UpdateLeageuRankTable(rank_table);
                 DailyQuestManager.instance.SetNewQuestTable(answer.GetDailyQuestTableInfo());
 
                 if (Util.IsEmptyRaceTime(newRaceTime))
@@ -1776,7 +1777,7 @@ public class GameUIHandler : MonoBehaviour
 
                 ShowLeagueRaceResult(oldMoney, newMoney, oldCoupon, newCoupon, newRaceTime / 1000.0f, change_rank_condition, race_rank_table, rank_table );
             }
-            else if (result == (int)sc_error_code.PLAYER_LEAGUE_RACE_FINISH_E_LEAGUE_END)
+            else if (result == (int)sc_error_code.PLAYER_RACE_CASUAL_FINISH_E_ALREADY_END_RACE)
             {
                 // The league ended before this race was counted: the server's progress is stored
                 // and league data is reloaded before the end popup.

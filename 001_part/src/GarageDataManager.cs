@@ -919,7 +919,7 @@ public class GarageDataManager
 				dataMan.UpdatePlayerCardInfoDic(ans.GetCardTableInfo().GetCardTable());
 				OnComplete (evolveCarNo);
 			} else {
-				if (errorResult != null) errorResult (result);
+				errorResult (result);
 			}
 		});
 	}
@@ -1530,11 +1530,17 @@ public class GarageDataManager
 	{
 		int result = ans.GetResult ();
 		if (result == Def.SERVER_RESULT_SUCCESS) {
-			dataMan.titleCarNo = ans.GetAnswerInfo ().GetPropTable ((short)555);
-			if (changeTitleCarSuccess != null)
+			Dictionary<short, int> ansInfo = new Dictionary<short, int>(ans.GetAnswerInfo ().GetPropTable ());
+			// The title car is set once, and the success event fires once, for each entry in the
+			// answer.
+			foreach (KeyValuePair<short, int> kvp in ansInfo) {
+				dataMan.titleCarNo = kvp.Value;
+				// Events are raised without a null check, so a listener must be subscribed before
+				// any request is sent.
 				changeTitleCarSuccess ();
+			}
 		} else {
-			if (errorResult != null) errorResult (result);
+			errorResult (result);
 		}
 	}
 
@@ -1600,9 +1606,9 @@ public class GarageDataManager
 			
 			dataMan.UpdatePlayerCardInfoDic (ans.GetCardTableInfo ().GetCardTable ());
 
-			if (breakResultSuccess != null) breakResultSuccess (itemInfo);
+			breakResultSuccess (itemInfo);
 		} else {
-			if (errorResult != null) errorResult (result);
+			errorResult (result);
 		}
 	}
 
@@ -1663,9 +1669,9 @@ public class GarageDataManager
 			LineupManager.instance.onload_rain_carNo = ans.GetAnswerInfo ().GetPropTable (Def.PLAYER_REQUEST_RESULT_ONLOAD_RAIN_CARNO);
 			LineupManager.instance.offload_rain_carNo = ans.GetAnswerInfo ().GetPropTable (Def.PLAYER_REQUEST_RESULT_OFFLOAD_RAIN_CARNO);
 			
-			if (overLimitResultSuccess != null) overLimitResultSuccess (mIsUniqueCard);
+			overLimitResultSuccess (mIsUniqueCard);
 		} else {
-			if (errorResult != null) errorResult (result);
+			errorResult (result);
 		}
 	}
 
@@ -1715,9 +1721,9 @@ public class GarageDataManager
 			dataMan.playerCardDictionary.Clear ();
 			dataMan.UpdatePlayerCardInfoDic (ans.GetCardTableInfo ().GetCardTable ());
 
-			if (compoundResultSuccess != null) compoundResultSuccess (newCardNo);
+			compoundResultSuccess (newCardNo);
 		} else {
-			if (errorResult != null) errorResult (result);
+			errorResult (result);
 		}
 	}
 
@@ -1770,10 +1776,10 @@ public class GarageDataManager
 			dataMan.UpdatePlayerCardInfoDic (ans.GetCardTableInfo ().GetCardTable ());
 			
 
-			if (tuningResultSuccess != null) tuningResultSuccess ();
+			tuningResultSuccess ();
 			
 		} else {
-			if (errorResult != null) errorResult (result);
+			errorResult (result);
 		}
 	}
 	
@@ -1809,9 +1815,9 @@ public class GarageDataManager
 			dataMan.playerCardDictionary.Clear();
 			dataMan.UpdatePlayerCardInfoDic (ans.GetCardTableInfo ().GetCardTable ());
 
-			if (buildCardSuccess != null) buildCardSuccess ();
+			buildCardSuccess ();
 		} else {
-			if (errorResult != null) errorResult (result);
+			errorResult (result);
 		}
 	}
 
@@ -1865,9 +1871,9 @@ public class GarageDataManager
 			dataMan.playerCardDictionary.Clear ();
 			dataMan.UpdatePlayerCardInfoDic (ans.GetCardTableInfo ().GetCardTable ());
 
-			if (sellCardSuccess != null) sellCardSuccess ();
+			sellCardSuccess ();
 		} else {
-			if (errorResult != null) errorResult (result);
+			errorResult (result);
 		}
 	}
 
@@ -1904,7 +1910,7 @@ public class GarageDataManager
 				}
 				OnComplete (isRent, nextRentDelta);
 			} else {
-				if (errorResult != null) errorResult (result);
+				errorResult (result);
 			}
 		});
 	}
@@ -1937,9 +1943,9 @@ public class GarageDataManager
 		if (result == Def.SERVER_RESULT_SUCCESS) {
 			dataMan.UpdatePlayerMoneyInfo (ans.GetMoneyInfo ().GetPropTable ());
 			dataMan.UpdatePlayerCarInfoDic (ans.GetCarTableInfo ().GetCarTable ());
-			if (chargeGasolineSuccess != null) chargeGasolineSuccess ();
+			chargeGasolineSuccess ();
 		} else {
-			if (errorResult != null) errorResult (result);
+			errorResult (result);
 		}
 	}
 

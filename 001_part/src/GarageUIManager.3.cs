@@ -736,7 +736,6 @@ public partial class GarageUIManager : MonoBehaviour
             // When the selected car is itself the boss card, a normal card is spent first and the
             // boss card only as a fallback. For a normal car the order is reversed. The last
             // argument tells StartOverLimiteCar whether the boss card is the one being consumed.
-            // With neither card, OverLimitCar priced a joker card, which is spent instead.
             if (mSelectCarNo == bossCardNo)
             {
                 if (normalCount > 0)
@@ -746,10 +745,6 @@ public partial class GarageUIManager : MonoBehaviour
                 else if (bossCount > 0)
                 {
                     garageDataManager.StartOverLimiteCar(mSelectCarNo, mCost, false, true);
-                }
-                else
-                {
-                    garageDataManager.StartOverLimiteCar(mSelectCarNo, mCost, true, false);
                 }
             }
             else
@@ -761,10 +756,6 @@ public partial class GarageUIManager : MonoBehaviour
                 else if (normalCount > 0)
                 {
                     garageDataManager.StartOverLimiteCar(mSelectCarNo, mCost, false, false);
-                }
-                else
-                {
-                    garageDataManager.StartOverLimiteCar(mSelectCarNo, mCost, true, false);
                 }
             }
         }

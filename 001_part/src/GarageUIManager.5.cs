@@ -466,17 +466,17 @@ public partial class GarageUIManager : MonoBehaviour
         mSelectCarGrade = GarageDataManager.GetCarGrade((short)mSelectCarNo);
 
         // At or above max level the request is refused and returns before any screen change, so
-        // the current panel stays as it is. DESC1 (tuning after a limit break) is used only when the
-        // car has over-limit slots and not all are used yet; otherwise DESC2 (max level) is used.
+        // the current panel stays as it is. DESC2 is used only when the car has over-limit slots
+        // and not all are used yet; otherwise DESC1 is used.
         if (calLv >= maxLv)
         {
             if (mSelectCarTotalOverLimitCount != 0 && mSelectCarTotalOverLimitCount > mSelectCarCurOverLimitCount)
             {
-                popupUIManager.OpenSinglePopup(Localization.Localize("POPUP_TUNING_TITLE"), Localization.Localize("POPUP_TUNING_MAXLEVEL_DISABLE_DESC1"), Localization.Localize("OK"), (int)PopupUIManager.POPUP_TYPE.NONE);
+                popupUIManager.OpenSinglePopup(Localization.Localize("POPUP_TUNING_TITLE"), Localization.Localize("POPUP_TUNING_MAXLEVEL_DISABLE_DESC2"), Localization.Localize("OK"), (int)PopupUIManager.POPUP_TYPE.NONE);
             }
             else
             {
-                popupUIManager.OpenSinglePopup(Localization.Localize("POPUP_TUNING_TITLE"), Localization.Localize("POPUP_TUNING_MAXLEVEL_DISABLE_DESC2"), Localization.Localize("OK"), (int)PopupUIManager.POPUP_TYPE.NONE);
+                popupUIManager.OpenSinglePopup(Localization.Localize("POPUP_TUNING_TITLE"), Localization.Localize("POPUP_TUNING_MAXLEVEL_DISABLE_DESC1"), Localization.Localize("OK"), (int)PopupUIManager.POPUP_TYPE.NONE);
             }
             
             return;

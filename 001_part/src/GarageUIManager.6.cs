@@ -404,9 +404,9 @@ public partial class GarageUIManager : MonoBehaviour
 		cost.text = String.Format("{0:n0}", mCost );
 
 		
-		// The loop runs over the three compound slots; compoundObj and compoundCardTypeObj must be
-		// at least that long.
-		for (int i = 0; i < compoundTypeArray.Length; i++)
+		// The loop runs to compoundCardTypeObj.Length. compoundObj, compoundTypeArray and
+		// compoundCardNoArray must be at least that long, and 3 is the size the other loops use.
+		for (int i = 0; i < compoundCardTypeObj.Length; i++)
 		{
 			NGUITools.SetActive(compoundCardTypeObj[i], false);
 			compoundTypeArray[i] = -1;

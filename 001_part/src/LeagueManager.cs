@@ -13,13 +13,10 @@ using Common;
 public class LeagueManager
 {
 	/// <summary>
-	/// LeagueProgress values: not joined, league season running, amateur league, season closed (tournament).
+	/// LeagueProgress values: season closed (tournament).
 	/// </summary>
 	public enum Progress
 	{
-		NONE = 0,
-		LEAGUE = 1,
-		AMATEUR = 2,
 		TOURNAMENT = 3,
 	}
 
@@ -48,6 +45,10 @@ public class LeagueManager
 	public int selectTrackNo;
 	public player_league_info leagueInfo = new player_league_info();
 	public player_league_rank_table_info league_rank_table = new player_league_rank_table_info();
+	/// <summary>
+	/// The rank table as it was before the last race result replaced it (the points board compares the two).
+	/// </summary>
+	public player_league_rank_table_info previous_league_rank_table = new player_league_rank_table_info();
 	public Dictionary<short, game_league_race_info> leagueRaceInfo = new Dictionary<short, game_league_race_info>();
 
 	/// <summary>
@@ -139,6 +140,7 @@ public class LeagueManager
 
 	public void UpdateLeageuRankTable(player_league_rank_table_info rankTable)
 	{
+		previous_league_rank_table = league_rank_table;
 		league_rank_table = new player_league_rank_table_info(rankTable);
 	}
 }

@@ -53,7 +53,7 @@ public class LeagueRankChange : MonoBehaviour {
 			}
 		}
 		
-		Dictionary<Int16, tellalix.protocol.player_league_rank_info> previous_lib_temp = LeagueManager.instance.league_rank_table.GetLeagueRankTable();
+		Dictionary<Int16, tellalix.protocol.player_league_rank_info> previous_lib_temp = LeagueManager.instance.previous_league_rank_table.GetLeagueRankTable();
 		int currentRow = 0;
 		foreach (KeyValuePair<Int16, tellalix.protocol.player_league_rank_info> pair in previous_lib_temp)
 		{
@@ -66,8 +66,6 @@ public class LeagueRankChange : MonoBehaviour {
 				currentRow = (int)pair.Value.GetPropTable((Int16)tellalix.protocol.DefineProperty.point);
 			}
 		}
-		// The previous table has been read; the new one replaces it now.
-		LeagueManager.instance.UpdateLeageuRankTable(rankTable);
 		
 		string name = "rank";
 		foreach (KeyValuePair<Int16, tellalix.protocol.player_league_rank_info> pair in lib_temp)

@@ -459,7 +459,7 @@ public class MessageUIManager : MonoBehaviour {
             );
              
         }
-        else // items, events, exchanges and text: the rewards listed (none for text)
+        else if(mMessageType == (int)MessageType.ITEM || mMessageType == (int)MessageType.EVENT_ITEM || mMessageType == (int)MessageType.EXCHANGE || mMessageType == (int)MessageType.TEXT)
         {
             string rewardStr = string.Empty;
             // Every entry adds one "\n"-prefixed line. An item key with no case is treated as a

@@ -5,13 +5,6 @@ using UnityEngine;
 /// </summary>
 public class ParticleEvent : MonoBehaviour
 {
-	public void PlayParticles(int index)
-	{
-		ParticleSystem[] particles = GetComponentsInChildren<ParticleSystem>(true);
-		if (index < particles.Length)
-			particles[index].Play();
-	}
-
 	public void StopParticles(int index)
 	{
 		ParticleSystem[] particles = GetComponentsInChildren<ParticleSystem>(true);

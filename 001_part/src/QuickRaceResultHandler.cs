@@ -1,5 +1,6 @@
 using UnityEngine;
 using tellalix.protocol;
+// using TellalixGame;
 using System.Collections;
 using System;
 using System.IO;

@@ -23,11 +23,8 @@ public class Spawner : MonoBehaviour
 		//No need Ghost car to count total car, because ghost is instanciated after that.
 		if(RaceManager.instance.raceData.ghostCarNo > 0) totalCars--;
 		
-		// Without a mockup in the settings, the car prefab comes from the resources, beside the cars' data.
 		if(GameSettings.instance.carMockupPrefab != null)
 			carPrefab=GameSettings.instance.carMockupPrefab;
-		else
-			carPrefab=Resources.Load("Car/CarMockup") as GameObject;
 		
 		// The grid has eight slots each way; Find returns null for a missing child, which only
 		// fails later when that slot is used.

@@ -662,11 +662,16 @@ public class UIMain : MonoBehaviour
 	        }
 	    }
 
-		// An open shop or pack offer is closed, and that is all this press does.
-		if (shopUIManager.isOpenShop || shopUIManager.uiStarterPack.activeSelf || shopUIManager.uiMonthlyPack.activeSelf)
+		// An open pack item makes an open shop or pack offer close. The chain still continues below,
+		// and stops at the shop check if one was open before this press.
+		bool wasShopOpen = shopUIManager.isOpenShop || shopUIManager.uiStarterPack.activeSelf || shopUIManager.uiMonthlyPack.activeSelf;
+		for(int i=0; i<packItemObject.Length; i++)
 		{
-			shopUIManager.CloseShop();
-			return;
+			if (wasShopOpen && packItemObject[i].activeSelf == true)
+			{
+				shopUIManager.CloseShop();
+				break;
+			}
 		}
 
 	    if (m_goEvaluationPopup.activeInHierarchy == true)
@@ -690,7 +695,7 @@ public class UIMain : MonoBehaviour
 			return;
 		}
 
-		if (shopUIManager.isOpenShop)
+		if (wasShopOpen)
 			return;
 
 	    if (m_goDailyRewardPopup.activeInHierarchy == true)

@@ -22,7 +22,6 @@ public class UIMainCarInfo : MonoBehaviour
     private short    m_carNo;
     private int      m_cost;
     private bool     m_useUniqueCard;
-    private bool     m_useJokerCard;
     private PopupUIManager popupUIManager;
 
     // Use this for initialization
@@ -67,7 +66,7 @@ public class UIMainCarInfo : MonoBehaviour
         }
 
         transform.Find("CarInfo_top").gameObject.SetActive(true);
-        for (int i = 0; i < labelCarSpec.Length; i++)
+        for (int i = 1; i < labelCarSpec.Length; i++)
         {
             labelCarSpec[i].gameObject.SetActive(true);
         }
@@ -393,8 +392,8 @@ public class UIMainCarInfo : MonoBehaviour
             return;
         }
 
-        // Picks which card is used up; with neither card held it is the joker card.
-        m_useUniqueCard = false;
+        // Picks which card is used up. If neither card is held, m_useUniqueCard keeps its previous
+        // value.
         if (m_carNo == uniqueCarNo)
         {
             if (normalCarCardCnt > 0)
@@ -417,7 +416,6 @@ public class UIMainCarInfo : MonoBehaviour
                 m_useUniqueCard = false;
             }
         }
-        m_useJokerCard = normalCarCardCnt == 0 && uniqueCarCardCnt == 0;
 
         // 승급 가능 카드가 없을 때
         if (enableOverLimitCount == 0)
@@ -511,7 +509,7 @@ public class UIMainCarInfo : MonoBehaviour
     public void StartOverLimit()
     {
         GarageDataManager.instance.overLimitResultSuccess += EndOverLimit;
-        GarageDataManager.instance.StartOverLimiteCar(m_carNo, m_cost, m_useJokerCard, m_useUniqueCard);
+        GarageDataManager.instance.StartOverLimiteCar(m_carNo, m_cost, false, m_useUniqueCard);
     }
 
     void EndOverLimit(bool isUnique)

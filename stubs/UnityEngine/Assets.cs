@@ -13,7 +13,8 @@ namespace UnityEngine
 	/// <summary>Resources.Load from the folder in Resources.rootPath (the player's "Resources" folder beside the program
 	/// unless the host sets another). A missing asset is a blank placeholder of the asked type (a prefab is a
 	/// placeholder GameObject), the same one on each load. A prefab whose art is missing may be described by a
-	/// NAME.prefab text file: one behaviour a line, "Type" on the prefab itself or "child/path:Type" on a part.</summary>
+	/// NAME.prefab text file: one behaviour a line, "Type" on the prefab itself or "child/path:Type" on a part;
+	/// "-child/path" holds that part inactive, "field[N]" gives an inspector array of the behaviours N entries.</summary>
 	public static partial class Resources
 	{
 		public static string rootPath { get; set; } = Directory.Exists(Path.Combine(AppContext.BaseDirectory, "Resources")) ? Path.Combine(AppContext.BaseDirectory, "Resources") : null;
@@ -83,7 +84,12 @@ namespace UnityEngine
 			GameObject prefab = GameObject.MakePlaceholder(name, false);
 			foreach (string line in lines) {
 				string entry = line.Trim();
-				if (entry.Length == 0 || entry.StartsWith("#")) continue;
+				if (entry.EndsWith("]")) Engine.arrayLengths[entry.Substring(0, entry.IndexOf('['))] = int.Parse(entry.Substring(entry.IndexOf('[') + 1).TrimEnd(']'));
+			}
+			foreach (string line in lines) {
+				string entry = line.Trim();
+				if (entry.Length == 0 || entry.StartsWith("#") || entry.EndsWith("]")) continue;
+				if (entry.StartsWith("-")) { Engine.FindChild(prefab.transform, entry.Substring(1), true).gameObject.SetActive(false); continue; }
 				int colon = entry.IndexOf(':');
 				string typeName = entry.Substring(colon + 1).Trim();
 				Type type = null;
@@ -93,6 +99,7 @@ namespace UnityEngine
 				Transform holder = colon < 0 ? prefab.transform : Engine.FindChild(prefab.transform, entry.Substring(0, colon).Trim(), true);
 				if (holder.gameObject.GetComponents(type).Length == 0) holder.gameObject.AddComponent(type);
 			}
+			Engine.arrayLengths.Clear();
 			return prefab;
 		}
 

@@ -69,6 +69,8 @@ namespace UnityEngine
 	{
 		/// <summary>How many placeholders fill an array field that the missing scene would have filled.</summary>
 		const int PlaceholderArrayLength = 20;
+		/// <summary>Array lengths that the prefab being described gives by field name.</summary>
+		internal static readonly Dictionary<string, int> arrayLengths = new Dictionary<string, int>();
 
 		internal static readonly List<GameObject> scene = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -204,8 +206,10 @@ namespace UnityEngine
 						Type et = f.FieldType.GetElementType();
 						bool asset = !(et == typeof(GameObject) || typeof(Component).IsAssignableFrom(et));
 						if (!asset || (typeof(Object).IsAssignableFrom(et) && !et.IsAbstract)) {
-							Array arr = Array.CreateInstance(et, PlaceholderArrayLength);
-							for (int ai = 0; ai < PlaceholderArrayLength; ai++) {
+							int length;
+							if (!arrayLengths.TryGetValue(f.Name, out length)) length = PlaceholderArrayLength;
+							Array arr = Array.CreateInstance(et, length);
+							for (int ai = 0; ai < length; ai++) {
 								if (asset) { arr.SetValue(Resources.Placeholder(f.Name + "_" + ai, et), ai); continue; }
 								GameObject ph = GameObject.MakePlaceholder(f.Name + "_" + ai, go.inScene);
 								ph.placeholderDepth = go.placeholderDepth + 1;

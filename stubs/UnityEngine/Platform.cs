@@ -158,9 +158,10 @@ namespace UnityEngine
 		}
 		static void Forget(string key) { Data.ints.Remove(key); Data.floats.Remove(key); Data.strings.Remove(key); }
 
-		public static void SetInt(string key, int value) { Forget(key); Data.ints[key] = value; }
-		public static void SetFloat(string key, float value) { Forget(key); Data.floats[key] = value; }
-		public static void SetString(string key, string value) { Forget(key); Data.strings[key] = value; }
+		// Each change is written to the file as it is set, so a run that ends without Save keeps its values.
+		public static void SetInt(string key, int value) { Forget(key); Data.ints[key] = value; Save(); }
+		public static void SetFloat(string key, float value) { Forget(key); Data.floats[key] = value; Save(); }
+		public static void SetString(string key, string value) { Forget(key); Data.strings[key] = value; Save(); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { int v; return Data.ints.TryGetValue(key, out v) ? v : defaultValue; }
 		public static float GetFloat(string key) { return GetFloat(key, 0f); }
@@ -168,8 +169,8 @@ namespace UnityEngine
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { string v; return Data.strings.TryGetValue(key, out v) ? v : defaultValue; }
 		public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
-		public static void DeleteKey(string key) { Forget(key); }
-		public static void DeleteAll() { Data.ints.Clear(); Data.floats.Clear(); Data.strings.Clear(); }
+		public static void DeleteKey(string key) { Forget(key); Save(); }
+		public static void DeleteAll() { Data.ints.Clear(); Data.floats.Clear(); Data.strings.Clear(); Save(); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);

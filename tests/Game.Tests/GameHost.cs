@@ -88,6 +88,13 @@ public static class GameHost
         GameObject.Find("Hud/HUD_UI/ui_object_MiniMap/UI_hud_MiniMap_ExtentsBottomRight").transform.localPosition = new Vector3(100, -100, 0);
         GameObject.Find("Track").AddComponent<TrackGround>();
     }
+
+    /// <summary>Car number car crosses the track's lap triggers in order, each named LapCounter and its nav point (0 = the line).</summary>
+    public static void Cross(int car, params int[] navs)
+    {
+        foreach (int nav in navs)
+            GameObject.Find("Car" + car + "/LogicCollider").SendMessage("OnTriggerEnter", GameObject.Find("Track/LapCounter" + nav).GetComponent<BoxCollider>());
+    }
 }
 
 /// <summary>The track's ground under the cars (the stand-in's ground ray hits nothing); counts the physics steps.</summary>

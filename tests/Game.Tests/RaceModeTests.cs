@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>
 /// The race modes from the lobby or the garage to their result screens. The garage is opened as the missing mode
 /// screens would open it (GameManager's mode and the managers' selections set), its start pressed, the track laid
-/// out as in RaceTests, and the player driven over the line by lap triggers (CarBaseLogic.SetCarRaceProgress), or,
+/// out as in RaceTests, and the player driven over the line by lap triggers (GameHost.Cross), or,
 /// in the first tests, by the calls BaseGameLogic makes at the line.
 /// </summary>
 public class RaceModeTests
@@ -152,7 +152,7 @@ public class RaceModeTests
     public void ALeagueThatEndedDuringTheRaceReloadsTheLeagueAndSaysSo()
     {
         GarageUIManager garage = OpenRaceGarage(GameManager.RaceMode.RACE_LEAGUE, () => LeagueManager.instance.selectTrackNo = 1);
-        GameHost.Server.Results["gc_ls_player_league_race_finish_v2_ans"] = (int)sc_error_code.PLAYER_LEAGUE_RACE_FINISH_E_LEAGUE_END;
+        GameHost.Server.Results["gc_ls_player_league_race_finish_v2_ans"] = (int)sc_error_code.PLAYER_RACE_CASUAL_FINISH_E_ALREADY_END_RACE;
         garage.StartRace();
         Assert.True(GameHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<BaseGameLogic>() != null && BaseGameLogic.pauseReady));
         int summaries = Count<gc_ls_player_league_race_rank_summary_req>();
@@ -328,9 +328,8 @@ public class RaceModeTests
     {
         Assert.True(GameHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<BaseGameLogic>() != null && BaseGameLogic.pauseReady));
         GameHost.Frames(frames);
-        CarBaseLogic car = GameObject.Find("Car0").GetComponent<CarBaseLogic>();
         for (int lap = 2; lap <= RaceManager.instance.raceData.numOfLap._PlainValue + 1; lap++)
-            car.SetCarRaceProgress("0;" + lap);
+            GameHost.Cross(0, 1, 0);
     }
 
     static T DriveToTheLine<T>(int frames) where T : MonoBehaviour

@@ -7,8 +7,8 @@ using Xunit;
 /// <summary>
 /// A quick race from the lobby's button through the race loop: countdown, driving, HUD, pause, laps, finish and the
 /// way back. The track is laid out as its scene would hold it. What the stand-in engine cannot carry is done as the
-/// track would do it: TrackGround keeps the cars on the ground, and the tests call CarBaseLogic.SetCarRaceProgress as
-/// a lap trigger does. The cars are put back on their spawn point 6 s after GO (no ground ray hits), so each test
+/// track would do it: TrackGround keeps the cars on the ground, and the tests send a car's lap counter the
+/// track's lap triggers (GameHost.Cross). The cars are put back on their spawn point 6 s after GO (no ground ray hits), so each test
 /// drives within that time.
 /// </summary>
 public class RaceTests
@@ -179,9 +179,9 @@ public class RaceTests
     {
         GameUIHandler hud = StartQuickRace();
         GameHost.Frames(30);
-        foreach (string progress in new[] { "0;2", "0;3", "0;4" }) Car(1).SetCarRaceProgress(progress);
+        GameHost.Cross(1, 1, 0, 1, 0, 1, 0);
         GameHost.Frames(30);
-        foreach (string progress in new[] { "0;2", "0;3", "0;4" }) Car(0).SetCarRaceProgress(progress);
+        GameHost.Cross(0, 1, 0, 1, 0, 1, 0);
 
         RaceData race = RaceManager.instance.raceData;
         Assert.Equal(new[] { 1, 0 }, race.finishedPosition);
@@ -229,19 +229,19 @@ public class RaceTests
         // On the grid, with no progress yet, the start position decides.
         Assert.Equal((race.startPosition[0] + 1).ToString(), hud.CurrentPos.text);
 
-        Car(1).SetCarRaceProgress("3;1");
-        Car(0).SetCarRaceProgress("2;1");
+        GameHost.Cross(1, 3);
+        GameHost.Cross(0, 2);
         Assert.Equal("2", hud.CurrentPos.text);
-        Car(0).SetCarRaceProgress("5;1");
+        GameHost.Cross(0, 5);
         Assert.Equal("1", hud.CurrentPos.text);
         Assert.Equal(1, Car(1).racePosition);
         // A new lap beats any nav point of the lap before.
-        Car(1).SetCarRaceProgress("0;2");
+        GameHost.Cross(1, 0);
         Assert.Equal("2", hud.CurrentPos.text);
         Assert.Equal(0, Car(1).racePosition);
         // A car that finished stays ahead of one that is further round but still racing.
-        Car(1).SetCarRaceProgress("0;4");
-        Car(0).SetCarRaceProgress("9;3");
+        GameHost.Cross(1, 1, 0, 1, 0);
+        GameHost.Cross(0, 0, 1, 0, 9);
         Assert.Equal("2", hud.CurrentPos.text);
         Assert.Equal(-1, race.finishedPosition[0]);
     }
@@ -284,22 +284,22 @@ public class RaceTests
         BaseGameLogic logic = Object.FindObjectOfType<BaseGameLogic>();
         UILabel laps = hud.ui_object_LapCounter.GetComponent<UILabel>();
 
-        Car(0).SetCarRaceProgress("7;1");
+        GameHost.Cross(0, 7);
         Assert.Equal("1/3", laps.text);
-        Car(0).SetCarRaceProgress("0;2");
+        GameHost.Cross(0, 0);
         Assert.Equal("2/3", laps.text);
         Assert.False(logic.IsFinalLap(0));
-        Car(0).SetCarRaceProgress("0;3");
+        GameHost.Cross(0, 1, 0);
         Assert.Equal("3/3", laps.text);
         Assert.True(logic.IsFinalLap(0));
         Assert.False(logic.raceFinished);
 
-        Car(0).SetCarRaceProgress("0;4");
+        GameHost.Cross(0, 1, 0);
         Assert.True(logic.raceFinished);
         Assert.Equal(3, RaceManager.instance.raceData.racedLap._PlainValue);
         Assert.Equal(0, RaceManager.instance.raceData.finishedPosition[0]);
         // Progress after the finish changes nothing.
-        Car(0).SetCarRaceProgress("0;5");
+        GameHost.Cross(0, 1, 0);
         Assert.Equal("3/3", laps.text);
     }
 
