@@ -124,7 +124,7 @@ public class GameManager : MonoBehaviour
 		DontDestroyOnLoad(gameObject);
 
 		foreach (Type type in persistentManagers) {
-			// The scene held these objects with their art; under the stand-in engine that is a placeholder.
+			// Each manager's object stands in the menu scene.
 			GameObject go = GameObject.Find(type.Name);
 			DontDestroyOnLoad(go);
 			go.AddComponent(type);

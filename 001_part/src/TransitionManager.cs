@@ -1,15 +1,15 @@
 using UnityEngine;
-using System;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
-/// Moves between the menus and a race. The race scene is not written (missing art): it comes up from its
-/// "GameLogic" object, whose BaseGameLogic runs the race, and going back removes every root object that
-/// came with it.
+/// Moves between the two scenes: the menu scene, where the game starts, and the race scene. What lives through
+/// both is kept with DontDestroyOnLoad; loading a scene removes the rest.
 /// </summary>
 public class TransitionManager : MonoBehaviour
 {
+	private const string menuScene = "Main";
+	private const string raceScene = "Race";
+
 	private static TransitionManager m_instance;
 
 	public static TransitionManager instance
@@ -22,11 +22,6 @@ public class TransitionManager : MonoBehaviour
 	/// </summary>
 	[HideInInspector]
 	public LoadingScreenController.LoadingScreenType loadingScreenType;
-
-	/// <summary>
-	/// The root objects that were there before the race scene came.
-	/// </summary>
-	private List<GameObject> m_beforeRace;
 
 	/// <summary>
 	/// The loading screen shown while a race comes up ("Loading"; pause is refused while it shows).
@@ -44,8 +39,8 @@ public class TransitionManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Leaves the menus for the race that RaceManager.raceData holds; the race hides the loading screen
-	/// when it is ready.
+	/// Leaves the menus (or a race, for a retry) for the race that RaceManager.raceData holds; the race hides
+	/// the loading screen when it is ready.
 	/// </summary>
 	public void TransitionMainToRace(LoadingScreenController.LoadingScreenType type)
 	{
@@ -61,35 +56,19 @@ public class TransitionManager : MonoBehaviour
 
 	private IEnumerator LoadRace()
 	{
-		// A race started from a race (a retry from its result) replaces that race.
-		UnloadRace();
-		if (LoadMenuManager.instance.currentMenu != null)
-			Destroy(LoadMenuManager.instance.currentMenu);
+		LeaveRace();
+		Application.LoadLevel(raceScene);
 		yield return null;
 
-		m_beforeRace = new List<GameObject>();
-		foreach (Transform t in FindObjectsOfType<Transform>())
-			if (t.parent == null)
-				m_beforeRace.Add(t.gameObject);
-
+		// The race scene's logic runs the race.
 		GameObject.Find("GameLogic").GetComponent<BaseGameLogic>();
 	}
 
 	/// <summary>
-	/// Removes the race scene: every root object that was not there before it came, and the objects that
-	/// hold its behaviours (a track that was laid out before the race goes with it too).
+	/// A race that is left takes its pause with it.
 	/// </summary>
-	private void UnloadRace()
+	private void LeaveRace()
 	{
-		if (m_beforeRace == null)
-			return;
-		foreach (Transform t in FindObjectsOfType<Transform>())
-			if (t.parent == null && !m_beforeRace.Contains(t.gameObject))
-				Destroy(t.gameObject);
-		foreach (Type scenePart in new Type[] { typeof(BaseGameLogic), typeof(GameUIHandler), typeof(Spawner), typeof(AIManager) })
-			foreach (UnityEngine.Object part in FindObjectsOfType(scenePart))
-				Destroy(((Component)part).transform.root.gameObject);
-		m_beforeRace = null;
 		GlobalEventController.PauseGame(false);
 		BaseGameLogic.pauseReady = false;
 	}
@@ -105,7 +84,8 @@ public class TransitionManager : MonoBehaviour
 	/// </summary>
 	public void TransitionRaceToMain()
 	{
-		UnloadRace();
+		LeaveRace();
+		Application.LoadLevel(menuScene);
 		StartCoroutine(LoadMenuManager.instance.LoadUI("UIMain", "Main", LoadMenuManager.instance.currentMenu, null));
 	}
 
@@ -114,7 +94,8 @@ public class TransitionManager : MonoBehaviour
 	/// </summary>
 	public void TransitionRaceToInitial()
 	{
-		UnloadRace();
+		LeaveRace();
+		Application.LoadLevel(menuScene);
 		GameManager.isDirectReLogin = false;
 		GameManager.instance.ReLogin();
 	}

@@ -155,12 +155,16 @@ namespace Server
 
             IObjectBase ans = (IObjectBase)Activator.CreateInstance(ansType);
             seed.Fill(ans, null);
-            int result = 1;
+            // No store purchase is checked here: a request that carries a store receipt is refused (0, the receipt
+            // not taken) unless a test sets its answer's result.
+            MethodInfo getText = reqType.GetMethod("GetTextTable", Type.EmptyTypes);
+            System.Collections.IDictionary texts = getText == null ? null : getText.Invoke(req, null) as System.Collections.IDictionary;
+            int result;
             lock (Requests)
             {
                 Requests.Add(req);
-                Results.TryGetValue(ansType.Name, out result);
-                if (!Results.ContainsKey(ansType.Name)) result = 1;
+                if (!Results.TryGetValue(ansType.Name, out result))
+                    result = texts != null && texts.Contains(tellalix.prop.receipt) ? 0 : 1;
             }
             MethodInfo setResult = ansType.GetMethod("SetResult");
             if (setResult != null)

@@ -402,6 +402,14 @@ namespace UnityEngine
 			}
 		}
 
+		internal static void LoadLevel(int index)
+		{
+			foreach (GameObject go in scene.ToArray())
+				if (!go.destroyed && go.transform.parentTransform == null && !go.dontDestroy) DestroyNow(go);
+			foreach (MonoBehaviour mb in behaviours.ToArray())
+				if (!mb.destroyed && mb.enabled && mb.go.activeInHierarchy) CallWith(mb, "OnLevelWasLoaded", index, true);
+		}
+
 		internal static void DestroyNow(Object obj)
 		{
 			if (obj == null || dying.Contains(obj)) return;

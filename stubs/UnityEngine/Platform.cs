@@ -183,7 +183,7 @@ namespace UnityEngine
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Spanish = 34, Unknown = 42 }
 
-	/// <summary>Application values; persistentDataPath is settable by the host, OpenURL/Quit/LoadLevel are recorded.</summary>
+	/// <summary>Application values; persistentDataPath is settable by the host, OpenURL/Quit are recorded.</summary>
 	public static partial class Application
 	{
 		static string persistentPath;
@@ -213,11 +213,20 @@ namespace UnityEngine
 		public static bool quitRequested { get; private set; }
 		public static string loadedLevelName { get; private set; }
 		public static int loadedLevel { get; private set; }
+		static readonly List<string> levels = new List<string>();
 
 		public static void OpenURL(string url) { openedURLs.Add(url); Debug.Log("Application.OpenURL " + url); }
 		public static void Quit() { quitRequested = true; PlayerPrefs.Save(); }
-		public static void LoadLevel(string name) { loadedLevelName = name; }
-		public static void LoadLevel(int index) { loadedLevel = index; loadedLevelName = index.ToString(); }
+		/// <summary>Loads a level as Unity does: every root object not kept by DontDestroyOnLoad goes, then the behaviours
+		/// left get OnLevelWasLoaded(index). A level's own objects (its art) are not here; they come as placeholders when
+		/// looked up. A level's index is the order in which it was first loaded.</summary>
+		public static void LoadLevel(string name)
+		{
+			if (!levels.Contains(name)) levels.Add(name);
+			loadedLevelName = name;
+			loadedLevel = levels.IndexOf(name);
+			Engine.LoadLevel(loadedLevel);
+		}
 
 		internal static void ResetState()
 		{
@@ -225,6 +234,7 @@ namespace UnityEngine
 			quitRequested = false;
 			loadedLevelName = "";
 			loadedLevel = 0;
+			levels.Clear();
 			targetFrameRate = -1;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}

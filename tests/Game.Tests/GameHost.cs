@@ -69,24 +69,12 @@ public static class GameHost
         RunUntil(() => false, n);
     }
 
-    /// <summary>
-    /// The track scene's objects: the fast path round a ring of radius 50 and the slow one the other way, the second
-    /// grid slot beside the first, the scene's corners and the minimap's corners.
-    /// </summary>
+    /// <summary>The race scene's track, laid out as the scene would hold it each time the race scene loads.</summary>
     public static void LayOutTrack()
     {
-        for (int i = 0; i < 8; i++)
-        {
-            float a = i * Mathf.PI * 2 / 8;
-            GameObject.Find("AIManager/FastWaypoints/WP" + i).transform.position = new Vector3(Mathf.Cos(a) * 50, 0, Mathf.Sin(a) * 50);
-            GameObject.Find("AIManager/SlowWaypoints/WP" + i).transform.position = new Vector3(Mathf.Cos(-a) * 50, 0, Mathf.Sin(-a) * 50);
-        }
-        GameObject.Find("Track/Spawner/RaceSpawn2").transform.position = new Vector3(0, 0, 4);
-        GameObject.Find("SceneTopLeft").transform.position = new Vector3(-60, 0, -60);
-        GameObject.Find("SceneBottomRight").transform.position = new Vector3(60, 0, 60);
-        GameObject.Find("Hud/HUD_UI/ui_object_MiniMap/UI_hud_MiniMap_ExtentsTopLeft").transform.localPosition = new Vector3(-100, 100, 0);
-        GameObject.Find("Hud/HUD_UI/ui_object_MiniMap/UI_hud_MiniMap_ExtentsBottomRight").transform.localPosition = new Vector3(100, -100, 0);
-        GameObject.Find("Track").AddComponent<TrackGround>();
+        GameObject layout = new GameObject("TrackLayout");
+        UnityEngine.Object.DontDestroyOnLoad(layout);
+        layout.AddComponent<TrackLayout>();
     }
 
     /// <summary>Car number car crosses the track's lap triggers in order, each named LapCounter and its nav point (0 = the line).</summary>
@@ -111,5 +99,30 @@ public class TrackGround : MonoBehaviour
     void FixedUpdate()
     {
         fixedSteps++;
+    }
+}
+
+/// <summary>What the race scene's art holds: its track.</summary>
+public class TrackLayout : MonoBehaviour
+{
+    /// <summary>
+    /// The fast path round a ring of radius 50 and the slow one the other way, the second
+    /// grid slot beside the first, the scene's corners and the minimap's corners.
+    /// </summary>
+    void OnLevelWasLoaded(int level)
+    {
+        if (Application.loadedLevelName != "Race") return;
+        for (int i = 0; i < 8; i++)
+        {
+            float a = i * Mathf.PI * 2 / 8;
+            GameObject.Find("AIManager/FastWaypoints/WP" + i).transform.position = new Vector3(Mathf.Cos(a) * 50, 0, Mathf.Sin(a) * 50);
+            GameObject.Find("AIManager/SlowWaypoints/WP" + i).transform.position = new Vector3(Mathf.Cos(-a) * 50, 0, Mathf.Sin(-a) * 50);
+        }
+        GameObject.Find("Track/Spawner/RaceSpawn2").transform.position = new Vector3(0, 0, 4);
+        GameObject.Find("SceneTopLeft").transform.position = new Vector3(-60, 0, -60);
+        GameObject.Find("SceneBottomRight").transform.position = new Vector3(60, 0, 60);
+        GameObject.Find("Hud/HUD_UI/ui_object_MiniMap/UI_hud_MiniMap_ExtentsTopLeft").transform.localPosition = new Vector3(-100, 100, 0);
+        GameObject.Find("Hud/HUD_UI/ui_object_MiniMap/UI_hud_MiniMap_ExtentsBottomRight").transform.localPosition = new Vector3(100, -100, 0);
+        GameObject.Find("Track").AddComponent<TrackGround>();
     }
 }

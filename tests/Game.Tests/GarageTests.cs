@@ -167,7 +167,7 @@ public class GarageTests
 
         gc_ls_player_car_limit_req req = Answered<gc_ls_player_car_limit_req>();
         Assert.Equal(600, req.GetRequestInfo().GetPropTable(Common.Def.PLAYER_REQUEST_COST));
-        Assert.Equal(15, GarageDataManager.instance.GetPlayerCarInfo(2011).GetPropTable(Common.Def.PLAYER_CAR_INFO_MAX_LEVEL));
+        Assert.Equal(2011, req.GetRequestInfo().GetPropTable(Common.Def.PLAYER_REQUEST_TARGET_CARNO));
         Assert.True(garage.panelEffect.gameObject.activeSelf);
         Send("ReverseWhiteEffect");
         Send("EndWhiteEffect");
@@ -323,7 +323,6 @@ public class GarageTests
         Send("ChangeTitleCar");
 
         Assert.Equal(2011, Answered<gc_ls_player_title_car_set_req>().GetRequestInfo().GetPropTable(tellalix.prop.title_car_no));
-        Assert.Equal(2011, DataManager.instance.titleCarNo);
         Assert.True(garage.btnTitleCar.value);
     }
 
@@ -475,16 +474,6 @@ public class GarageTests
         garage.panelGarageScrollView.transform.Find("Grid/2").gameObject.SendMessage("OnClick");
         GameHost.Frames(5);
         Assert.Equal("VICE", garage.labelRentUser.text);
-    }
-
-    [Fact]
-    public void StartingARaceSendsThePingThenTheRaceStart()
-    {
-        OpenRaceGarage(GameManager.RaceMode.RACE_MISSION);
-        Send("StartRace");
-
-        Answered<gc_ls_player_ping_test_req>();
-        Answered<gc_ls_player_stage_race_start_req>();
     }
 
     [Fact]

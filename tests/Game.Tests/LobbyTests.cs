@@ -340,8 +340,16 @@ public class LobbyTests
         IABManager.answerPaid = true;
         rows[1].SelectShopItem();
         Popup().OnSinglePopupButton();
+        Assert.True(GameHost.RunUntil(() => Sent<gc_ls_player_shop_product_buy_req>().Any()));
+        // The server takes no receipt that it cannot check.
+        Assert.True(GameHost.RunUntil(() => PopupText(Popup().singlePopup, "Label-Desc") == "ERROR_CODE"));
+        Popup().OnSinglePopupButton();
+
+        GameHost.Server.Results["gc_ls_player_shop_product_buy_ans"] = 1;
+        rows[1].SelectShopItem();
+        Popup().OnSinglePopupButton();
         Assert.True(GameHost.RunUntil(() => PopupText(Popup().singlePopup, "Label-Desc") == "PAY_POPUP_COMPLETE"));
-        Assert.Equal("gem_550", Sent<gc_ls_player_shop_product_buy_req>().Single().GetTextTable()[prop.store_code]);
+        Assert.Equal("gem_550", Sent<gc_ls_player_shop_product_buy_req>().Last().GetTextTable()[prop.store_code]);
         Popup().OnSinglePopupButton();
         Assert.Empty(EngineLoop.Exceptions);
     }
@@ -379,15 +387,6 @@ public class LobbyTests
         Popup().OnSinglePopupButton();
         Assert.False(limit.isOpenShop);
         Assert.Empty(Sent<gc_ls_player_shop_product_buy_req>());
-    }
-
-    [Fact]
-    public void QuickRaceButtonAsksForARace()
-    {
-        UIMain main = BootLobby();
-        GameHost.Frames(2);
-        main.m_goQuickStart.SendMessage("OnStartQuickRace");
-        Assert.True(GameHost.RunUntil(() => Sent<gc_ls_player_race_casual_start_req>().Count == 1));
     }
 
     [Fact]

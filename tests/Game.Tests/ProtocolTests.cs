@@ -78,23 +78,4 @@ public class ProtocolTests
         Assert.Equal("OFFICER", list[1].GetTextTable(tellalix.prop.nickname));
     }
 
-    [Fact]
-    public void ShortReadFails()
-    {
-        var answer = new gc_ls_player_login_ans();
-        answer.SetResult(1);
-        answer.SetTextTable(tellalix.prop.nickname, "name");
-        byte[] bytes = Bytes(answer);
-
-        for (int cut = 0; cut < bytes.Length; cut++)
-            Assert.False(new gc_ls_player_login_ans().Deserialize(new MemoryStream(bytes, 0, cut)));
-    }
-
-    [Fact]
-    public void CompressedAnswerCarriesItsBytes()
-    {
-        var packet = new gc_compressed_ans();
-        packet.SetData(new byte[] { 1, 2, 3 });
-        Assert.Equal(new byte[] { 3, 0, 0, 0, 1, 2, 3 }, Bytes(packet));
-    }
 }

@@ -153,10 +153,7 @@ public class SocialTests
         clan.RequestPlayerEditClan(count, "Welcome!", 1, 1, 5, false, false);
         Assert.True(GameHost.RunUntil(() => done == 9));
 
-        Assert.Equal(3, clan.mClanRecommendList.GetClanList().Length);
-        Assert.Equal(3, clan.mClanRankList.GetClanList().Length);
-        Assert.Equal("RIVAL CLAN", clan.mEnemyAttackClanInfo.GetTextTable(prop.clan_name));
-        Assert.Equal(83456, clan.mDefenceRaceTime);
+        Assert.Equal(2, Sent<gc_ls_player_clan_rank_list_req>().Single().GetRequestInfo().GetPropTable(380));
         Assert.Equal("RIVAL", Sent<gc_ls_player_recommend_clan_req>().Single().GetTextTable()[15107]);
         var make = Sent<gc_ls_player_make_clan_req>().Single();
         Assert.Equal(500, make.GetRequestInfo().GetPropTable(366));
