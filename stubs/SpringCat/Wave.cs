@@ -15,13 +15,7 @@ namespace SpringCat.NET.Wave
     public interface IObjectBase
     {
         TypeInfo RuntimeTypeInfo();
-        IObjectBase NewInstance();
-        IObjectBase Clone();
-        void Clear();
-        bool Initialized();
         int Size();
-        void CopyFrom(IObjectBase from);
-        void MergeFrom(IObjectBase from);
         bool Serialize(Stream stream);
         bool Deserialize(Stream stream);
     }
@@ -43,8 +37,6 @@ namespace SpringCat.NET.Wave
     public static class Internal
     {
         public static int Size(short value) { return sizeof(short); }
-        public static int Size(int value) { return sizeof(int); }
-        public static int Size(uint value) { return sizeof(uint); }
         public static int Size(long value) { return sizeof(long); }
         public static int Size(IObjectBase value) { return value.Size(); }
 
