@@ -1,4 +1,5 @@
-// Stands in for MiniJSON, Facebook.MiniJSON and JsonFx.Json: facades over Newtonsoft.Json giving the same plain object trees.
+// Stands in for MiniJSON, Facebook.MiniJSON and JsonFx.Json: MiniJSON is a facade over Newtonsoft.Json; the other two are
+// only named by `using` directives, so each keeps one empty class for its namespace to exist.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
@@ -9,38 +10,23 @@ namespace MiniJSON
 	/// <summary>Objects become Dictionary&lt;string, object&gt;, arrays List&lt;object&gt;, integers long, other numbers double; bad JSON gives null.</summary>
 	public static class Json
 	{
-		public static object Deserialize(string json) { return JsonTree.Parse(json, false); }
-		public static string Serialize(object obj) { return JsonConvert.SerializeObject(obj); }
+		public static object Deserialize(string json) { return JsonTree.Parse(json); }
 	}
 }
 
 namespace Facebook.MiniJSON
 {
-	public static class Json
-	{
-		public static object Deserialize(string json) { return JsonTree.Parse(json, false); }
-		public static string Serialize(object obj) { return JsonConvert.SerializeObject(obj); }
-	}
+	public static class Json { }
 }
 
 namespace JsonFx.Json
 {
-	public class JsonReader
-	{
-		/// <summary>Objects become Dictionary&lt;string, object&gt; and arrays object[].</summary>
-		public static object Deserialize(string value) { return JsonTree.Parse(value, true); }
-		public static T Deserialize<T>(string value) { return JsonConvert.DeserializeObject<T>(value); }
-	}
-
-	public class JsonWriter
-	{
-		public static string Serialize(object value) { return JsonConvert.SerializeObject(value); }
-	}
+	public class JsonReader { }
 }
 
 static class JsonTree
 {
-	internal static object Parse(string json, bool arraysAsArrays)
+	internal static object Parse(string json)
 	{
 		if (json == null) return null;
 		try
@@ -49,7 +35,7 @@ static class JsonTree
 			{
 				reader.DateParseHandling = DateParseHandling.None;
 				reader.FloatParseHandling = FloatParseHandling.Double;
-				return Convert(JToken.ReadFrom(reader), arraysAsArrays);
+				return Convert(JToken.ReadFrom(reader));
 			}
 		}
 		catch (JsonException)
@@ -58,18 +44,18 @@ static class JsonTree
 		}
 	}
 
-	static object Convert(JToken token, bool arraysAsArrays)
+	static object Convert(JToken token)
 	{
 		switch (token.Type)
 		{
 			case JTokenType.Object:
 				Dictionary<string, object> dict = new Dictionary<string, object>();
-				foreach (JProperty p in ((JObject)token).Properties()) dict[p.Name] = Convert(p.Value, arraysAsArrays);
+				foreach (JProperty p in ((JObject)token).Properties()) dict[p.Name] = Convert(p.Value);
 				return dict;
 			case JTokenType.Array:
 				List<object> list = new List<object>();
-				foreach (JToken t in (JArray)token) list.Add(Convert(t, arraysAsArrays));
-				return arraysAsArrays ? (object)list.ToArray() : list;
+				foreach (JToken t in (JArray)token) list.Add(Convert(t));
+				return list;
 			case JTokenType.Integer:
 				object v = ((JValue)token).Value;
 				return v is long ? v : (object)System.Convert.ToDouble(v);

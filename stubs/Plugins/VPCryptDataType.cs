@@ -27,8 +27,5 @@ namespace VPCryptDataType
 
 		public int _Value { get { return mValue; } set { mValue = value; } }
 		public int _PlainValue { get { return mValue; } }
-
-		public void SetCryptErrorHandler(FNCryptError handler) { }
-		public void SetCryptKey(uint key) { }
 	}
 }
