@@ -1,13 +1,10 @@
-// Stands in for NGUI's buttons, toggle, slider, input, popup list, event trigger and UICamera: they hold their values and fire their events when set or sent the NGUI messages (OnClick, OnPress).
+// Stands in for NGUI's buttons, toggle, slider, input, popup list, event trigger and UICamera: they hold their values and fire their events when set or sent the NGUI message OnClick.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UIButtonColor : MonoBehaviour
 {
-	public GameObject tweenTarget;
-	public Color hover = new Color(225f / 255f, 200f / 255f, 150f / 255f, 1f);
 	public Color pressed = new Color(183f / 255f, 163f / 255f, 123f / 255f, 1f);
-	public Color disabledColor = Color.grey;
 
 	bool mEnabledFlag = true;
 
@@ -78,13 +75,7 @@ public class UIButtonMessage : MonoBehaviour
 	public Trigger trigger = Trigger.OnClick;
 	public bool includeChildren = false;
 
-	void OnPress(bool isPressed)
-	{
-		if (enabled && ((isPressed && trigger == Trigger.OnPress) || (!isPressed && trigger == Trigger.OnRelease))) Send();
-	}
-
 	void OnClick() { if (enabled && trigger == Trigger.OnClick) Send(); }
-	void OnDoubleClick() { if (enabled && trigger == Trigger.OnDoubleClick) Send(); }
 
 	void Send()
 	{
@@ -202,11 +193,6 @@ public class UIProgressBar : MonoBehaviour
 
 public class UISlider : UIProgressBar
 {
-	/// <summary>NGUI calls onDragFinished when a drag of the thumb ends: a host sends OnPress(false) after setting value.</summary>
-	protected void OnPress(bool isPressed)
-	{
-		if (!isPressed && onDragFinished != null) onDragFinished();
-	}
 }
 
 public class UIInput : MonoBehaviour
@@ -219,7 +205,6 @@ public class UIInput : MonoBehaviour
 	/// <summary>PlayerPrefs key the value is saved under on submit.</summary>
 	public string savedAs;
 	public OnValidate onValidate;
-	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 
 	[SerializeField] protected string mValue = "";
@@ -252,18 +237,6 @@ public class UIInput : MonoBehaviour
 			if (c != 0) result += c;
 		}
 		value = result;
-	}
-
-	/// <summary>The Return key: saves the value under savedAs and fires onSubmit.</summary>
-	public void Submit()
-	{
-		if (!string.IsNullOrEmpty(savedAs)) PlayerPrefs.SetString(savedAs, mValue);
-		if (current == null)
-		{
-			current = this;
-			EventDelegate.Execute(onSubmit);
-			current = null;
-		}
 	}
 }
 

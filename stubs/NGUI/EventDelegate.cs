@@ -15,7 +15,6 @@ public class EventDelegate
 	public EventDelegate(Callback call) { mCallback = call; }
 
 	public string methodName { get { return mCallback != null ? mCallback.Method.Name : null; } }
-	public bool isValid { get { return mCallback != null; } }
 
 	public bool Execute()
 	{

@@ -28,7 +28,6 @@ public class Localization : MonoBehaviour
 	/// <summary>The game's index of the chosen language.</summary>
 	public int languageIndex = 0;
 
-	string mLanguage;
 	Dictionary<string, string> mDictionary = new Dictionary<string, string>();
 
 	void Awake()
@@ -38,20 +37,6 @@ public class Localization : MonoBehaviour
 	}
 
 	void OnDestroy() { if (mInstance == this) mInstance = null; }
-
-	/// <summary>Name of the loaded language (null while none is loaded).</summary>
-	public string currentLanguage { get { return mLanguage; } set { mLanguage = value; } }
-
-	/// <summary>Same as instance.currentLanguage.</summary>
-	public static string language { get { return instance.currentLanguage; } set { instance.currentLanguage = value; } }
-
-	/// <summary>Loads a language's text; tells every UILocalize to take it.</summary>
-	public void Set(string languageName, Dictionary<string, string> dictionary)
-	{
-		mLanguage = languageName;
-		mDictionary = dictionary ?? new Dictionary<string, string>();
-		foreach (UILocalize loc in Object.FindObjectsOfType<UILocalize>()) loc.Localize();
-	}
 
 	public string Get(string key)
 	{
