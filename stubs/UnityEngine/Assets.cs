@@ -33,7 +33,6 @@ namespace UnityEngine
 			cache[key] = o;
 			return o;
 		}
-		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 		public static T[] LoadAll<T>(string path) where T : Object { return Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o); }
 		public static Object[] LoadAll(string path, Type type)
 		{
@@ -116,7 +115,6 @@ namespace UnityEngine
 		byte[] data;
 		internal TextAsset() { data = new byte[0]; }
 		internal TextAsset(byte[] data) { this.data = data; }
-		public byte[] bytes { get { return data; } }
 		public string text { get { return WWW.Decode(data); } }
 		public override string ToString() { return text; }
 	}
@@ -138,7 +136,6 @@ namespace UnityEngine
 		public Dictionary<string, string> responseHeaders { get; private set; }
 
 		public WWW(string url) : this(url, null, null, null) { }
-		public WWW(string url, byte[] postData) : this(url, postData, null, null) { }
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData, headers, null) { }
 		WWW(string url, byte[] postData, Dictionary<string, string> headers, string cacheFile)
 		{
@@ -189,8 +186,6 @@ namespace UnityEngine
 
 		public bool isDone { get { if (!done) fetch.Wait(TimeSpan.FromSeconds(30)); return done; } }
 		public float progress { get { return done ? 1f : 0f; } }
-		public float uploadProgress { get { return done ? 1f : 0f; } }
-		public int bytesDownloaded { get { return done && data != null ? data.Length : 0; } }
 		public string error { get { return done ? err : null; } }
 		public byte[] bytes { get { return done && data != null ? data : new byte[0]; } }
 		public string text { get { return Decode(bytes); } }
@@ -218,8 +213,6 @@ namespace UnityEngine
 			return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
 		}
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
-		public static string UnEscapeURL(string s) { return WebUtility.UrlDecode(s); }
-		public static WWW LoadFromCacheOrDownload(string url, int version) { return LoadFromCacheOrDownload(url, version, 0u); }
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url, null, null, Caching.FileFor(url, version)); }
 	}
 
@@ -231,9 +224,6 @@ namespace UnityEngine
 		internal AssetBundle() { }
 		internal AssetBundle(string source, byte[] data) { name = source; this.data = data; }
 
-		public Object mainAsset { get { return Load("main"); } }
-		public bool Contains(string name) { return loaded.ContainsKey(name); }
-		public Object Load(string name) { return Load(name, typeof(Object)); }
 		public Object Load(string name, Type type)
 		{
 			string key = type.FullName + "|" + name;
@@ -242,14 +232,11 @@ namespace UnityEngine
 			return o;
 		}
 		public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest(Load(name, type)); }
-		public Object[] LoadAll() { return new Object[0]; }
-		public Object[] LoadAll(Type type) { return new Object[0]; }
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			if (unloadAllLoadedObjects) foreach (Object o in loaded.Values) if (o is GameObject) Object.DestroyImmediate(o); else if (o != null) o.destroyed = true;
 			loaded.Clear();
 		}
-		public static AssetBundle CreateFromFile(string path) { return File.Exists(path) ? new AssetBundle(path, File.ReadAllBytes(path)) : null; }
 	}
 
 	public partial class AssetBundleRequest : AsyncOperation
@@ -262,9 +249,6 @@ namespace UnityEngine
 	public static partial class Caching
 	{
 		public static bool ready { get { return true; } }
-		public static bool enabled { get { return true; } }
-		public static long maximumAvailableDiskSpace { get; set; }
-		public static int expirationDelay { get; set; }
 		static string Folder { get { return Path.Combine(Application.persistentDataPath, "Caching"); } }
 		internal static string FileFor(string url, int version)
 		{
@@ -272,24 +256,14 @@ namespace UnityEngine
 			return Path.Combine(Folder, Convert.ToHexString(h) + "_" + version);
 		}
 		public static bool IsVersionCached(string url, int version) { return File.Exists(FileFor(url, version)); }
-		public static bool CleanCache()
-		{
-			if (Directory.Exists(Folder)) Directory.Delete(Folder, true);
-			return true;
-		}
 	}
 
 	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, RGBA4444 = 13 }
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
 
 	public partial class Texture : Object
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
-		public FilterMode filterMode { get; set; }
-		public TextureWrapMode wrapMode { get; set; }
-		public int anisoLevel { get; set; }
 	}
 
 	public partial class Texture2D : Texture
@@ -311,14 +285,6 @@ namespace UnityEngine
 			if (ImageSize(data, out w, out h)) { width = w; height = h; pixels = new Color[w * h]; }
 			return true;
 		}
-		public byte[] EncodeToPNG() { return encoded ?? new byte[0]; }
-		public Color GetPixel(int x, int y) { int i = y * width + x; return i >= 0 && i < pixels.Length ? pixels[i] : Color.clear; }
-		public void SetPixel(int x, int y, Color c) { int i = y * width + x; if (i >= 0 && i < pixels.Length) pixels[i] = c; }
-		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-		public void SetPixels(Color[] colors) { pixels = (Color[])colors.Clone(); }
-		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 		/// <summary>Lays the textures out on an even grid; returns each one's rect in 0..1 UV space.</summary>
 		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize, bool makeNoLongerReadable)
 		{
@@ -327,9 +293,6 @@ namespace UnityEngine
 			for (int i = 0; i < n; i++) rects[i] = new Rect((i % cells) / (float)cells, (i / cells) / (float)cells, 1f / cells, 1f / cells);
 			return rects;
 		}
-		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize) { return PackTextures(textures, padding, maximumAtlasSize, false); }
-		public Rect[] PackTextures(Texture2D[] textures, int padding) { return PackTextures(textures, padding, 2048, false); }
-		public bool Resize(int w, int h) { width = w; height = h; pixels = new Color[w * h]; return true; }
 		internal override void AfterClone() { pixels = (Color[])pixels.Clone(); }
 
 		static bool ImageSize(byte[] d, out int w, out int h)
@@ -361,7 +324,6 @@ namespace UnityEngine
 			if (!cache.TryGetValue(name, out s)) cache[name] = s = new Shader { name = name };
 			return s;
 		}
-		public bool isSupported { get { return true; } }
 	}
 
 	public partial class Material : Object
@@ -369,62 +331,33 @@ namespace UnityEngine
 		Dictionary<string, object> props = new Dictionary<string, object>();
 		internal Material() { }
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; name = source.name; props = new Dictionary<string, object>(source.props); renderQueue = source.renderQueue; }
 		public Shader shader { get; set; }
-		public int renderQueue { get; set; }
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get; set; }
-		public Vector2 mainTextureScale { get; set; }
-		public bool HasProperty(string p) { return props.ContainsKey(p); }
 		public void SetColor(string p, Color c) { props[p] = c; }
 		public Color GetColor(string p) { object v; return props.TryGetValue(p, out v) && v is Color ? (Color)v : Color.white; }
 		public void SetFloat(string p, float f) { props[p] = f; }
-		public float GetFloat(string p) { object v; return props.TryGetValue(p, out v) && v is float ? (float)v : 0f; }
-		public void SetInt(string p, int i) { props[p] = (float)i; }
-		public int GetInt(string p) { return (int)GetFloat(p); }
-		public void SetVector(string p, Vector4 v4) { props[p] = v4; }
-		public Vector4 GetVector(string p) { object v; return props.TryGetValue(p, out v) && v is Vector4 ? (Vector4)v : Vector4.zero; }
 		public void SetTexture(string p, Texture t) { props[p] = t; }
 		public Texture GetTexture(string p) { object v; return props.TryGetValue(p, out v) ? v as Texture : null; }
-		public void CopyPropertiesFromMaterial(Material m) { props = new Dictionary<string, object>(m.props); }
 		internal override void AfterClone() { props = new Dictionary<string, object>(props); }
 	}
 
 	public partial class Mesh : Object
 	{
-		public Vector3[] vertices { get; set; }
-		public Vector3[] normals { get; set; }
 		public Vector2[] uv { get; set; } = new Vector2[0];
-		public Color[] colors { get; set; }
-		public int[] triangles { get; set; }
-		public Bounds bounds { get; set; }
-		public int vertexCount { get { return vertices != null ? vertices.Length : 0; } }
-		public void Clear() { vertices = normals = null; uv = null; colors = null; triangles = null; }
-		public void RecalculateBounds() { }
-		public void RecalculateNormals() { }
 	}
 
 	public partial class Font : Object
 	{
-		public Material material { get; set; }
-		public bool dynamic { get; set; }
 	}
 
 	public partial class AudioClip : Object
 	{
 		public float length { get; set; }
-		public int samples { get; set; }
-		public int channels { get; set; }
-		public int frequency { get; set; }
 	}
 
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 
 	public partial class AnimationClip : Object
 	{
-		public float length { get; set; }
-		public float frameRate { get; set; }
-		public WrapMode wrapMode { get; set; }
 	}
 }

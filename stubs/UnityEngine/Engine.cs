@@ -14,8 +14,6 @@ namespace UnityEngine
 		/// <summary>Exceptions thrown by game code inside messages and coroutines (they are also logged, as Unity does).</summary>
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 
-		public static void Steps(int n) { for (int i = 0; i < n; i++) Step(); }
-
 		public static void Step()
 		{
 			Time.BeginFrame(FrameTime);

@@ -15,12 +15,6 @@ namespace UnityEngine
 
 		public static float time { get { return (float)now; } }
 		public static float deltaTime { get { return inFixed ? fixedDelta : delta; } }
-		public static float smoothDeltaTime { get { return delta; } }
-		public static float unscaledTime { get { return (float)unscaledNow; } }
-		public static float unscaledDeltaTime { get { return unscaledDelta; } }
-		public static float realtimeSinceStartup { get { return (float)unscaledNow; } }
-		public static float timeSinceLevelLoad { get { return (float)now; } }
-		public static float fixedTime { get { return (float)fixedNow; } }
 		public static float fixedDeltaTime { get { return fixedDelta; } set { fixedDelta = value; } }
 		public static float maximumDeltaTime { get; set; }
 		public static float timeScale { get; set; }
@@ -79,8 +73,8 @@ namespace UnityEngine
 		Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
 	}
 
-	/// <summary>Input as the host or a test sets it: SetKey, SetMouseButton, SetTouches, mousePosition, acceleration, SetAxis.
-	/// Key and button "down"/"up" edges last until the end of the next Step.</summary>
+	/// <summary>Input as the host or a test sets it: SetKey, SetTouches, mousePosition, acceleration.
+	/// Key "down"/"up" edges last until the end of the next Step.</summary>
 	public static partial class Input
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
@@ -94,16 +88,9 @@ namespace UnityEngine
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
-		public static bool anyKey { get { return held.Count > 0; } }
-		public static bool anyKeyDown { get { return down.Count > 0; } }
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
-		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
-		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 
 		// ---- host / test side ----
 		public static void SetKey(KeyCode key, bool pressed)
@@ -111,9 +98,7 @@ namespace UnityEngine
 			if (pressed) { if (held.Add(key)) down.Add(key); }
 			else if (held.Remove(key)) up.Add(key);
 		}
-		public static void SetMouseButton(int button, bool pressed) { SetKey(KeyCode.Mouse0 + button, pressed); }
 		public static void SetTouches(params Touch[] current) { touchList = current != null ? (Touch[])current.Clone() : new Touch[0]; }
-		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
 		internal static void EndFrame() { down.Clear(); up.Clear(); }
 		internal static void Reset()
@@ -160,16 +145,8 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) { Forget(key); Data.ints[key] = value; }
 		public static void SetFloat(string key, float value) { Forget(key); Data.floats[key] = value; }
-		public static void SetString(string key, string value) { Forget(key); Data.strings[key] = value; }
-		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { int v; return Data.ints.TryGetValue(key, out v) ? v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { float v; return Data.floats.TryGetValue(key, out v) ? v : defaultValue; }
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { string v; return Data.strings.TryGetValue(key, out v) ? v : defaultValue; }
-		public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
-		public static void DeleteKey(string key) { Forget(key); }
-		public static void DeleteAll() { Data.ints.Clear(); Data.floats.Clear(); Data.strings.Clear(); }
 		public static void Save()
 		{
 			Directory.CreateDirectory(Application.persistentDataPath);
@@ -182,7 +159,7 @@ namespace UnityEngine
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Spanish = 34, Unknown = 42 }
 
-	/// <summary>Application values; persistentDataPath is settable by the host, OpenURL/Quit/LoadLevel are recorded.</summary>
+	/// <summary>Application values; persistentDataPath is settable by the host, OpenURL/Quit are recorded.</summary>
 	public static partial class Application
 	{
 		static string persistentPath;
@@ -196,16 +173,11 @@ namespace UnityEngine
 			}
 			set { persistentPath = value; }
 		}
-		public static string temporaryCachePath { get { return Path.Combine(persistentDataPath, "cache"); } }
 		public static RuntimePlatform platform { get; set; }
-		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
-		public static bool isPlaying { get { return true; } }
-		public static bool runInBackground { get; set; }
 		public static int targetFrameRate { get; set; }
 		public static NetworkReachability internetReachability { get; set; }
 		public static SystemLanguage systemLanguage { get; set; }
 		public static string version { get; set; }
-		public static string unityVersion { get { return "4.6.0f3"; } }
 
 		/// <summary>Recorded calls, for the host and tests.</summary>
 		public static readonly List<string> openedURLs = new List<string>();
@@ -215,8 +187,6 @@ namespace UnityEngine
 
 		public static void OpenURL(string url) { openedURLs.Add(url); Debug.Log("Application.OpenURL " + url); }
 		public static void Quit() { quitRequested = true; PlayerPrefs.Save(); }
-		public static void LoadLevel(string name) { loadedLevelName = name; }
-		public static void LoadLevel(int index) { loadedLevel = index; loadedLevelName = index.ToString(); }
 
 		internal static void ResetState()
 		{
@@ -237,7 +207,7 @@ namespace UnityEngine
 	}
 
 	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
-	public static partial class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public static partial class SleepTimeout { public const int SystemSetting = -2; }
 
 	public static partial class Screen
 	{
@@ -245,38 +215,24 @@ namespace UnityEngine
 		public static int height { get; set; }
 		public static float dpi { get; set; }
 		public static int sleepTimeout { get; set; }
-		public static bool fullScreen { get; set; }
 		public static ScreenOrientation orientation { get; set; }
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 		static Screen() { width = 1280; height = 720; dpi = 320f; sleepTimeout = SleepTimeout.SystemSetting; orientation = ScreenOrientation.LandscapeLeft; }
 	}
 
 	/// <summary>Debug output goes to the console.</summary>
 	public static partial class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
-		public static void LogException(Exception exception, Object context) { LogException(exception); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void Break() { }
 	}
 
 	public static partial class SystemInfo
 	{
 		public static string deviceModel { get { return "StandIn Device"; } }
-		public static string deviceName { get { return "standin"; } }
 		public static string deviceUniqueIdentifier { get { return "standin-device-0001"; } }
 		public static string operatingSystem { get { return "Android OS 4.4.2 / API-19"; } }
-		public static int systemMemorySize { get { return 2048; } }
 	}
 
 	public static partial class QualitySettings
@@ -284,7 +240,5 @@ namespace UnityEngine
 		static int level = 3;
 		public static string[] names { get { return new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" }; } }
 		public static int GetQualityLevel() { return level; }
-		public static void SetQualityLevel(int index) { level = index; }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
 	}
 }
