@@ -25,13 +25,9 @@ namespace SpringCat.NET.Wave
         public TypeInfo(uint id, int version, string name)
         {
             Id = id;
-            Version = version;
-            Name = name;
         }
 
         public uint Id { get; private set; }
-        public int Version { get; private set; }
-        public string Name { get; private set; }
     }
 
     public static class Internal
