@@ -30,7 +30,6 @@ namespace Server
         /// <summary>The requests read so far, for a test to look at.</summary>
         public readonly List<IObjectBase> Requests = new List<IObjectBase>();
 
-        public int Port { get; private set; }
         public string BaseUrl { get; private set; }
 
         public void Start(int port)
@@ -43,7 +42,6 @@ namespace Server
                 port = ((IPEndPoint)probe.LocalEndpoint).Port;
                 probe.Stop();
             }
-            Port = port;
             BaseUrl = "http://" + host + ":" + port + "/";
             seed = new Seed(Path.Combine(AppContext.BaseDirectory, "seed.json"), host, port);
             typesById = ProtocolTypes();
