@@ -68,7 +68,7 @@ public class UIImageButton : MonoBehaviour
 /// <summary>Sends functionName to target (or its own object) when clicked or pressed, as NGUI's UIButtonMessage.</summary>
 public class UIButtonMessage : MonoBehaviour
 {
-	public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
+	public enum Trigger { OnClick }
 
 	public GameObject target;
 	public string functionName;

@@ -26,7 +26,7 @@ public static class NGUITools
 		return comp;
 	}
 
-	/// <summary>Gives the object a trigger BoxCollider the size of its widget.</summary>
+	/// <summary>Gives the object a BoxCollider in place of any other collider.</summary>
 	public static BoxCollider AddWidgetCollider(GameObject go)
 	{
 		if (go == null) return null;
@@ -36,10 +36,7 @@ public static class NGUITools
 		{
 			if (col != null) Object.Destroy(col);
 			box = go.AddComponent<BoxCollider>();
-			box.isTrigger = true;
 		}
-		UIWidget w = FindExisting<UIWidget>(go);
-		if (w != null) box.size = new Vector3(w.width, w.height, 0f);
 		return box;
 	}
 
