@@ -66,9 +66,7 @@ namespace UnityEngine
 				if (Array.IndexOf(textExt, ext) >= 0 && type.IsAssignableFrom(typeof(TextAsset)))
 					return new TextAsset(File.ReadAllBytes(f)) { name = name };
 				if (Array.IndexOf(imageExt, ext) >= 0 && type.IsAssignableFrom(typeof(Texture2D))) {
-					Texture2D t = new Texture2D(2, 2) { name = name };
-					t.LoadImage(File.ReadAllBytes(f));
-					return t;
+					return new Texture2D(2, 2) { name = name };
 				}
 				if (Array.IndexOf(audioExt, ext) >= 0 && type.IsAssignableFrom(typeof(AudioClip)))
 					return new AudioClip { name = name };
@@ -193,7 +191,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (tex == null) { tex = new Texture2D(2, 2); if (done && data != null) tex.LoadImage(data); }
+				if (tex == null) tex = new Texture2D(2, 2);
 				return tex;
 			}
 		}
@@ -201,7 +199,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (bundle == null && done && err == null) bundle = new AssetBundle(url, data);
+				if (bundle == null && done && err == null) bundle = new AssetBundle(url);
 				return bundle;
 			}
 		}
@@ -220,9 +218,8 @@ namespace UnityEngine
 	public partial class AssetBundle : Object
 	{
 		readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
-		internal byte[] data;
 		internal AssetBundle() { }
-		internal AssetBundle(string source, byte[] data) { name = source; this.data = data; }
+		internal AssetBundle(string source) { name = source; }
 
 		public Object Load(string name, Type type)
 		{
@@ -258,32 +255,18 @@ namespace UnityEngine
 		public static bool IsVersionCached(string url, int version) { return File.Exists(FileFor(url, version)); }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, RGBA4444 = 13 }
+	public enum TextureFormat { ARGB32 = 5 }
 
 	public partial class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
 	}
 
 	public partial class Texture2D : Texture
 	{
-		Color[] pixels;
-		byte[] encoded;
 		internal Texture2D() : this(2, 2) { }
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
-			this.width = width; this.height = height; this.format = format;
-			pixels = new Color[Math.Max(0, width * height)];
-		}
-		public TextureFormat format { get; private set; }
-		public bool LoadImage(byte[] data)
-		{
-			encoded = data;
-			int w, h;
-			if (ImageSize(data, out w, out h)) { width = w; height = h; pixels = new Color[w * h]; }
-			return true;
 		}
 		/// <summary>Lays the textures out on an even grid; returns each one's rect in 0..1 UV space.</summary>
 		public Rect[] PackTextures(Texture2D[] textures, int padding, int maximumAtlasSize, bool makeNoLongerReadable)
@@ -292,25 +275,6 @@ namespace UnityEngine
 			Rect[] rects = new Rect[n];
 			for (int i = 0; i < n; i++) rects[i] = new Rect((i % cells) / (float)cells, (i / cells) / (float)cells, 1f / cells, 1f / cells);
 			return rects;
-		}
-		internal override void AfterClone() { pixels = (Color[])pixels.Clone(); }
-
-		static bool ImageSize(byte[] d, out int w, out int h)
-		{
-			w = h = 0;
-			if (d == null) return false;
-			if (d.Length >= 24 && d[0] == 0x89 && d[1] == 'P' && d[2] == 'N' && d[3] == 'G') {
-				w = (d[16] << 24) | (d[17] << 16) | (d[18] << 8) | d[19];
-				h = (d[20] << 24) | (d[21] << 16) | (d[22] << 8) | d[23];
-				return true;
-			}
-			for (int i = 2; d.Length > 1 && d[0] == 0xFF && d[1] == 0xD8 && i + 9 < d.Length;) {
-				if (d[i] != 0xFF) return false;
-				byte m = d[i + 1];
-				if (m >= 0xC0 && m <= 0xC3) { h = (d[i + 5] << 8) | d[i + 6]; w = (d[i + 7] << 8) | d[i + 8]; return true; }
-				i += 2 + ((d[i + 2] << 8) | d[i + 3]);
-			}
-			return false;
 		}
 	}
 
@@ -330,8 +294,7 @@ namespace UnityEngine
 	{
 		Dictionary<string, object> props = new Dictionary<string, object>();
 		internal Material() { }
-		public Material(Shader shader) { this.shader = shader; }
-		public Shader shader { get; set; }
+		public Material(Shader shader) { }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public void SetColor(string p, Color c) { props[p] = c; }
 		public Color GetColor(string p) { object v; return props.TryGetValue(p, out v) && v is Color ? (Color)v : Color.white; }
@@ -354,8 +317,6 @@ namespace UnityEngine
 	{
 		public float length { get; set; }
 	}
-
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 
 	public partial class AnimationClip : Object
 	{

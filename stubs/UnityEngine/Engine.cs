@@ -291,7 +291,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { owner = owner, root = routine, methodName = name };
+			Coroutine c = new Coroutine { owner = owner, methodName = name };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			Advance(c);
@@ -478,7 +478,6 @@ namespace UnityEngine
 			GameObject g = (GameObject)src.ShallowCopy();
 			g.components = new List<Component>();
 			g.inScene = true;
-			g.dontDestroy = false;
 			map[src] = g;
 			foreach (Component c in src.components) {
 				if (c.destroyed) continue;

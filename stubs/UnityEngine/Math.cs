@@ -230,12 +230,6 @@ namespace UnityEngine
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 
-	public partial struct Color32
-	{
-		public byte r, g, b, a;
-		public override string ToString() { return "RGBA(" + r + ", " + g + ", " + b + ", " + a + ")"; }
-	}
-
 	public static partial class Mathf
 	{
 		public const float PI = (float)Math.PI;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube }
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 	public enum Space { World, Self }
 
@@ -38,11 +38,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-		public static void DontDestroyOnLoad(Object target)
-		{
-			GameObject go = target as GameObject ?? (target is Component ? ((Component)target).gameObject : null);
-			if (go != null) go.transform.root.gameObject.dontDestroy = true;
-		}
+		public static void DontDestroyOnLoad(Object target) { }
 		public static Object FindObjectOfType(Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
@@ -65,7 +61,6 @@ namespace UnityEngine
 		internal bool inScene;        // false for prefabs and other assets
 		internal bool placeholder;    // made by the engine for missing art
 		internal int placeholderDepth;
-		internal bool dontDestroy;
 		string objTag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
@@ -221,10 +216,9 @@ namespace UnityEngine
 
 		internal Transform() { }
 
-		public bool hasChanged { get; set; }
-		public Vector3 localPosition { get { return lpos; } set { lpos = value; hasChanged = true; } }
-		public Quaternion localRotation { get { return lrot; } set { lrot = value; hasChanged = true; } }
-		public Vector3 localScale { get { return lscale; } set { lscale = value; hasChanged = true; } }
+		public Vector3 localPosition { get { return lpos; } set { lpos = value; } }
+		public Quaternion localRotation { get { return lrot; } set { lrot = value; } }
+		public Vector3 localScale { get { return lscale; } set { lscale = value; } }
 		public Vector3 localEulerAngles { get { return lrot.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 position
 		{

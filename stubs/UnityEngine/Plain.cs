@@ -88,43 +88,34 @@ namespace UnityEngine
 
 	public partial class AudioListener : Behaviour
 	{
-		public static float volume { get; set; }
 		public static bool pause { get; set; }
-		static AudioListener() { volume = 1f; }
 	}
 
 	public partial class AnimationState
 	{
-		internal float startTime = -1f;
-		public string name { get; set; }
-		public AnimationClip clip { get; set; }
 		public float speed { get; set; }
 		public float time { get; set; }
-		public float weight { get; set; }
-		public bool enabled { get; set; }
-		public WrapMode wrapMode { get; set; }
-		public AnimationState() { speed = 1f; weight = 1f; }
+		public AnimationState() { speed = 1f; }
 	}
 
-	/// <summary>Legacy animation: keeps its states; a blank clip has length 0, so it is done as soon as it is played.</summary>
+	/// <summary>Legacy animation: keeps its states' speed and time; nothing is played.</summary>
 	public partial class Animation : Behaviour, IEnumerable
 	{
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
-		public WrapMode wrapMode;
 
 		public AnimationState this[string name]
 		{
 			get
 			{
 				AnimationState s;
-				if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState { name = name, clip = new AnimationClip { name = name }, wrapMode = wrapMode };
+				if (!states.TryGetValue(name, out s)) states[name] = s = new AnimationState();
 				return s;
 			}
 		}
 		public bool Play() { return Play(clip != null ? clip.name : "default"); }
-		public bool Play(string animation) { Stop(); AnimationState s = this[animation]; s.startTime = Time.time; s.time = 0f; s.enabled = true; return true; }
-		public void Stop() { foreach (AnimationState s in states.Values) { s.startTime = -1f; s.enabled = false; } }
+		public bool Play(string animation) { this[animation].time = 0f; return true; }
+		public void Stop() { }
 		public IEnumerator GetEnumerator() { return new List<AnimationState>(states.Values).GetEnumerator(); }
 		internal override void AfterClone() { states = new Dictionary<string, AnimationState>(); }
 	}
@@ -138,22 +129,19 @@ namespace UnityEngine
 
 	public partial class ParticleSystem : Component
 	{
-		bool playing, paused;
-		public void Play() { playing = true; paused = false; }
-		public void Stop() { playing = paused = false; }
+		public void Play() { }
+		public void Stop() { }
 		public void Clear() { }
 	}
 
-	/// <summary>Legacy particle emitter: keeps its settings and counts what it was asked to emit.</summary>
+	/// <summary>Legacy particle emitter: nothing is emitted.</summary>
 	public partial class ParticleEmitter : Component
 	{
-		public float minEmission = 50f;
-		public int emittedCount { get; private set; }
-		public void Emit() { emittedCount += (int)minEmission; }
-		public void Emit(int count) { emittedCount += count; }
+		public void Emit() { }
+		public void Emit(int count) { }
 	}
 
-	public enum PhysicMaterialCombine { Average = 0, Multiply = 1, Minimum = 2, Maximum = 3 }
+	public enum PhysicMaterialCombine { Average = 0 }
 	public partial class PhysicMaterial : Object
 	{
 		public PhysicMaterial() { }
@@ -168,18 +156,18 @@ namespace UnityEngine
 
 	public partial class Collider : Component
 	{
-		public bool enabled = true, isTrigger;
+		public bool enabled = true;
 		PhysicMaterial mat;
 		public PhysicMaterial material { get { if (mat == null) mat = new PhysicMaterial(); return mat; } set { mat = value; } }
 	}
-	public partial class BoxCollider : Collider { public Vector3 size = Vector3.one; }
+	public partial class BoxCollider : Collider { }
 	public partial class SphereCollider : Collider { }
 	public partial class CapsuleCollider : Collider { }
 	public partial class MeshCollider : Collider { }
 
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-	[Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
-	public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
+	public enum ForceMode { Force = 0, Acceleration = 5 }
+	[Flags] public enum RigidbodyConstraints { FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotation = 112 }
+	public enum RigidbodyInterpolation { Interpolate = 1 }
 
 	/// <summary>Integrates forces and velocity each fixed step (no gravity, since there is no ground; no collisions).</summary>
 	public partial class Rigidbody : Component
@@ -199,8 +187,6 @@ namespace UnityEngine
 			float m = mass > 0f ? mass : 1f;
 			if (mode == ForceMode.Force) force += f;
 			else if (mode == ForceMode.Acceleration) force += f * m;
-			else if (mode == ForceMode.Impulse) velocity += f / m;
-			else velocity += f;
 		}
 		public void AddRelativeForce(Vector3 f) { AddForce(transform.TransformDirection(f), ForceMode.Force); }
 
@@ -279,21 +265,12 @@ namespace UnityEngine
 	}
 
 	// ---- legacy networking: local only ----
-	public enum RPCMode { Server = 0, Others = 1, OthersBuffered = 5, All = 2, AllBuffered = 6 }
-	public enum NetworkPeerType { Disconnected = 0, Server = 1, Client = 2, Connecting = 3 }
-	public enum NetworkConnectionError { NoError = 0, CreateSocketOrThreadFailure = -2, ConnectionFailed = 15 }
+	public enum RPCMode { Server = 0, Others = 1, All = 2, AllBuffered = 6 }
+	public enum NetworkPeerType { Disconnected = 0, Server = 1 }
+	public enum NetworkConnectionError { NoError = 0 }
 
 	[AttributeUsage(AttributeTargets.Method)]
 	public sealed partial class RPC : Attribute { }
-
-	public partial struct NetworkPlayer
-	{
-		int index;
-		public NetworkPlayer(int index) { this.index = index; }
-		public override bool Equals(object o) { return o is NetworkPlayer && ((NetworkPlayer)o).index == index; }
-		public override int GetHashCode() { return index; }
-		public override string ToString() { return index.ToString(); }
-	}
 
 	public partial struct NetworkViewID
 	{
@@ -306,9 +283,6 @@ namespace UnityEngine
 
 	public partial struct NetworkMessageInfo
 	{
-		public NetworkPlayer sender { get; set; }
-		public double timestamp { get; set; }
-		public NetworkView networkView { get; set; }
 	}
 
 	/// <summary>Legacy Network with no peers: InitializeServer/Disconnect only change the local state.</summary>
@@ -317,7 +291,6 @@ namespace UnityEngine
 		static int lastViewId;
 		public static NetworkPeerType peerType { get; private set; }
 		public static bool isServer { get { return peerType == NetworkPeerType.Server; } }
-		public static NetworkPlayer player { get { return new NetworkPlayer(0); } }
 		public static NetworkViewID AllocateViewID() { return new NetworkViewID(++lastViewId); }
 		public static NetworkConnectionError InitializeServer(int connections, int listenPort, bool useNat) { peerType = NetworkPeerType.Server; return NetworkConnectionError.NoError; }
 		public static void Disconnect() { peerType = NetworkPeerType.Disconnected; }
@@ -346,7 +319,7 @@ namespace UnityEngine
 						if (ps.Length == args.Length + 1 && ps[ps.Length - 1].ParameterType == typeof(NetworkMessageInfo)) {
 							call = new object[ps.Length];
 							args.CopyTo(call, 0);
-							call[args.Length] = new NetworkMessageInfo { sender = Network.player, timestamp = Time.time, networkView = this };
+							call[args.Length] = new NetworkMessageInfo();
 						} else if (ps.Length != args.Length) continue;
 						try { m.Invoke(mb, call); } catch (Exception e) { Engine.Report(e); }
 					}

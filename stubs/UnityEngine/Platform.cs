@@ -8,15 +8,14 @@ namespace UnityEngine
 {
 	public static partial class Time
 	{
-		static double now, unscaledNow, fixedNow;
-		static float delta, unscaledDelta;
+		static double now, fixedNow;
+		static float delta;
 		static bool inFixed;
 		static float fixedDelta = 0.02f;
 
 		public static float time { get { return (float)now; } }
 		public static float deltaTime { get { return inFixed ? fixedDelta : delta; } }
 		public static float fixedDeltaTime { get { return fixedDelta; } set { fixedDelta = value; } }
-		public static float maximumDeltaTime { get; set; }
 		public static float timeScale { get; set; }
 		public static int frameCount { get; private set; }
 
@@ -24,21 +23,18 @@ namespace UnityEngine
 
 		internal static void Reset()
 		{
-			now = unscaledNow = fixedNow = 0;
-			delta = unscaledDelta = 0f;
+			now = fixedNow = 0;
+			delta = 0f;
 			inFixed = false;
 			fixedDelta = 0.02f;
-			maximumDeltaTime = 0.3333333f;
 			timeScale = 1f;
 			frameCount = 0;
 		}
 		internal static void BeginFrame(float dt)
 		{
 			frameCount++;
-			unscaledDelta = dt;
 			delta = dt * timeScale;
 			now += delta;
-			unscaledNow += dt;
 		}
 		internal static bool NextFixedStep()
 		{
@@ -49,7 +45,7 @@ namespace UnityEngine
 		internal static void EndFixed() { inFixed = false; }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Moved = 1, Stationary, Ended, Canceled }
 
 	public partial struct Touch
 	{
@@ -62,29 +58,15 @@ namespace UnityEngine
 		public TouchPhase phase { get; set; }
 	}
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Clear = 12, Return = 13, Pause = 19, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Delete = 127,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Insert, Home, End, PageUp, PageDown,
-		F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-		RightShift = 303, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt, Menu = 319,
-		Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
-	}
+	public enum KeyCode { Escape = 27, Space = 32, F = 102 }
 
-	/// <summary>Input as the host or a test sets it: SetKey, SetTouches, mousePosition, acceleration.
+	/// <summary>Input as the host or a test sets it: SetKey, SetTouches.
 	/// Key "down"/"up" edges last until the end of the next Step.</summary>
 	public static partial class Input
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] touchList = new Touch[0];
 
-		public static Vector3 mousePosition { get; set; }
-		public static Vector3 acceleration { get; set; }
-		public static bool multiTouchEnabled { get; set; }
-		public static string inputString { get; set; }
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 		public static int touchCount { get { return touchList.Length; } }
 		public static Touch GetTouch(int index) { return touchList[index]; }
@@ -103,12 +85,8 @@ namespace UnityEngine
 		internal static void EndFrame() { down.Clear(); up.Clear(); }
 		internal static void Reset()
 		{
-			held.Clear(); down.Clear(); up.Clear(); axes.Clear();
+			held.Clear(); down.Clear(); up.Clear();
 			touchList = new Touch[0];
-			mousePosition = Vector3.zero;
-			acceleration = Vector3.zero;
-			multiTouchEnabled = true;
-			inputString = "";
 		}
 		static Input() { Reset(); }
 	}
@@ -155,9 +133,7 @@ namespace UnityEngine
 		internal static void ResetCache() { store = null; }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Spanish = 34, Unknown = 42 }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
 
 	/// <summary>Application values; persistentDataPath is settable by the host, OpenURL/Quit are recorded.</summary>
 	public static partial class Application
@@ -173,17 +149,12 @@ namespace UnityEngine
 			}
 			set { persistentPath = value; }
 		}
-		public static RuntimePlatform platform { get; set; }
 		public static int targetFrameRate { get; set; }
 		public static NetworkReachability internetReachability { get; set; }
-		public static SystemLanguage systemLanguage { get; set; }
-		public static string version { get; set; }
 
 		/// <summary>Recorded calls, for the host and tests.</summary>
 		public static readonly List<string> openedURLs = new List<string>();
 		public static bool quitRequested { get; private set; }
-		public static string loadedLevelName { get; private set; }
-		public static int loadedLevel { get; private set; }
 
 		public static void OpenURL(string url) { openedURLs.Add(url); Debug.Log("Application.OpenURL " + url); }
 		public static void Quit() { quitRequested = true; PlayerPrefs.Save(); }
@@ -192,21 +163,15 @@ namespace UnityEngine
 		{
 			openedURLs.Clear();
 			quitRequested = false;
-			loadedLevelName = "";
-			loadedLevel = 0;
 			targetFrameRate = -1;
 			internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		}
 		static Application()
 		{
-			platform = RuntimePlatform.Android;
-			systemLanguage = SystemLanguage.English;
-			version = "1.0";
 			ResetState();
 		}
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
 	public static partial class SleepTimeout { public const int SystemSetting = -2; }
 
 	public static partial class Screen
@@ -215,8 +180,7 @@ namespace UnityEngine
 		public static int height { get; set; }
 		public static float dpi { get; set; }
 		public static int sleepTimeout { get; set; }
-		public static ScreenOrientation orientation { get; set; }
-		static Screen() { width = 1280; height = 720; dpi = 320f; sleepTimeout = SleepTimeout.SystemSetting; orientation = ScreenOrientation.LandscapeLeft; }
+		static Screen() { width = 1280; height = 720; dpi = 320f; sleepTimeout = SleepTimeout.SystemSetting; }
 	}
 
 	/// <summary>Debug output goes to the console.</summary>
