@@ -6,10 +6,6 @@ using System;
 using System.IO;
 using System.Text;
 
-namespace SpringCat
-{
-}
-
 namespace SpringCat.NET.Wave
 {
     public interface IObjectBase

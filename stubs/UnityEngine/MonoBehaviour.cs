@@ -1,5 +1,4 @@
 // Stands in for Unity's Behaviour, MonoBehaviour, coroutines and yield instructions.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
