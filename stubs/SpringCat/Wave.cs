@@ -6,22 +6,12 @@ using System;
 using System.IO;
 using System.Text;
 
-namespace SpringCat
-{
-}
-
 namespace SpringCat.NET.Wave
 {
     public interface IObjectBase
     {
         TypeInfo RuntimeTypeInfo();
-        IObjectBase NewInstance();
-        IObjectBase Clone();
-        void Clear();
-        bool Initialized();
         int Size();
-        void CopyFrom(IObjectBase from);
-        void MergeFrom(IObjectBase from);
         bool Serialize(Stream stream);
         bool Deserialize(Stream stream);
     }
@@ -31,20 +21,14 @@ namespace SpringCat.NET.Wave
         public TypeInfo(uint id, int version, string name)
         {
             Id = id;
-            Version = version;
-            Name = name;
         }
 
         public uint Id { get; private set; }
-        public int Version { get; private set; }
-        public string Name { get; private set; }
     }
 
     public static class Internal
     {
         public static int Size(short value) { return sizeof(short); }
-        public static int Size(int value) { return sizeof(int); }
-        public static int Size(uint value) { return sizeof(uint); }
         public static int Size(long value) { return sizeof(long); }
         public static int Size(IObjectBase value) { return value.Size(); }
 

@@ -14,8 +14,6 @@ namespace UnityEngine
 		/// <summary>Exceptions thrown by game code inside messages and coroutines (they are also logged, as Unity does).</summary>
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 
-		public static void Steps(int n) { for (int i = 0; i < n; i++) Step(); }
-
 		public static void Step()
 		{
 			Time.BeginFrame(FrameTime);
@@ -297,7 +295,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine { owner = owner, root = routine, methodName = name };
+			Coroutine c = new Coroutine { owner = owner, methodName = name };
 			c.stack.Push(routine);
 			coroutines.Add(c);
 			Advance(c);
