@@ -6,13 +6,13 @@ using Common;
 public enum ClanError
 {
 	COMPLETE_OR_SUCCESS = Def.SERVER_RESULT_SUCCESS,
-	CLAN_BAN = 23502,
+	CLAN_BAN = 23510,
 	/// <summary>
 	/// The match is in another step (attack/defence).
 	/// </summary>
-	INVALID_STEP_NO = 23503,
+	INVALID_STEP_NO = 23513,
 	/// <summary>
 	/// The record step is over.
 	/// </summary>
-	INVALID_RECORD_STEP_NO = 23504,
+	INVALID_RECORD_STEP_NO = 23521,
 }

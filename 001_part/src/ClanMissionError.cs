@@ -6,6 +6,6 @@ using Common;
 public enum ClanMissionError
 {
 	COMPLETE_OR_SUCCESS = Def.SERVER_RESULT_SUCCESS,
-	CLAN_BAN = 23502,
+	CLAN_BAN = 23510,
 	END_MISSION = 23601,
 }

@@ -302,8 +302,8 @@ public class DataManager
 	}
 
 	/// <summary>
-	/// Sets the crew team (driver, mechanic, engineer, manager). The protocol has no message for it, so the
-	/// team is kept on this client only and OnComplete gets success.
+	/// Sets the crew team (driver, mechanic, engineer, manager): the team is kept here and sent to the server,
+	/// and OnComplete gets the answer's result.
 	/// </summary>
 	public void RequestPlayerCrewSetClientToServer(int[] crewNo, Action<int> OnComplete)
 	{
@@ -312,8 +312,13 @@ public class DataManager
 		for (int i = 0; i < keys.Length && i < crewNo.Length; i++)
 			setInfo.SetPropTable(keys[i], crewNo[i]);
 		ChangePlayerCrewSetInfo(setInfo);
-		if (OnComplete != null)
-			OnComplete(Def.SERVER_RESULT_SUCCESS);
+		NetSender<gc_ls_player_crew_set_req, gc_ls_player_crew_set_ans> sender = new NetSender<gc_ls_player_crew_set_req, gc_ls_player_crew_set_ans>();
+		sender.GetReq().SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
+		sender.GetReq().SetCrewSetInfo(setInfo);
+		sender.Send((ans) => {
+			if (OnComplete != null)
+				OnComplete(ans.GetResult());
+		});
 	}
 
 	/// <summary>

@@ -26,11 +26,6 @@ public class WRTCylarixHubListener : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// The nickname the hub shows for the player.
-	/// </summary>
-	public string hubNickName = string.Empty;
-
 	void Awake()
 	{
 		if (m_instance == null)
@@ -56,6 +51,7 @@ public class WRTCylarixHubListener : MonoBehaviour
 	/// </summary>
 	public void HasNewArticle()
 	{
+		CylarixHubPlugin.HasNewArticle();
 	}
 
 	/// <summary>
@@ -63,6 +59,7 @@ public class WRTCylarixHubListener : MonoBehaviour
 	/// </summary>
 	public void HasNewClanArticle(int clanNo)
 	{
+		CylarixHubPlugin.HasNewClanArticle(clanNo.ToString());
 	}
 
 	/// <summary>
@@ -70,11 +67,12 @@ public class WRTCylarixHubListener : MonoBehaviour
 	/// </summary>
 	public void ShowLogInGuidePage(bool isLogin)
 	{
+		CylarixHubPlugin.ShowLogInGuidePage(isLogin);
 	}
 
 	public void SetCylarixHubNickName(string nickName)
 	{
-		hubNickName = nickName;
+		CylarixHubPlugin.SetNickName(nickName);
 	}
 
 	/// <summary>

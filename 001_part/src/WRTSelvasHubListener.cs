@@ -41,5 +41,6 @@ public class WRTSelvasHubListener : MonoBehaviour
 	/// </summary>
 	public void ShowLogInGuidePage(bool isLogin)
 	{
+		SelvasHubPlugin.ShowLogInGuidePage(isLogin);
 	}
 }

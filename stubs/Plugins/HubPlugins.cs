@@ -16,10 +16,16 @@ public static class CylarixHubPlugin
 	public static void ShowArticlePage() { }
 	public static void InitTimelineSession(string clanNo) { }
 	public static void DestroyTimelineSession() { }
+	public static void SetNickName(string nickName) { }
+	/// <summary>No board here, so OnHasNewArticle never comes.</summary>
+	public static void HasNewArticle() { }
+	public static void HasNewClanArticle(string clanNo) { }
+	public static void ShowLogInGuidePage(bool isLogin) { UnityEngine.Debug.Log("hub sign-in guide (isLogin " + isLogin + "): no platform here"); }
 }
 
 public static class SelvasHubPlugin
 {
 	public static int GetLoginType() { return 0; }
 	public static void CreateEvent(string category, string action, string label, int value) { }
+	public static void ShowLogInGuidePage(bool isLogin) { UnityEngine.Debug.Log("hub sign-in guide (isLogin " + isLogin + "): no platform here"); }
 }

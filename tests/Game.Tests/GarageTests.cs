@@ -430,6 +430,18 @@ public class GarageTests
         Assert.True(DataManager.instance.playerCrewInfo.ContainsKey(11301));
     }
 
+    [Fact]
+    public void ACrewTeamChangeIsSentAndKept()
+    {
+        GameHost.Boot();
+        int result = 0;
+        CrewDataManager.instance.ChangeMyCrewTeam(CrewDataManager.CrewJob.DRIVER, 11201, r => result = r);
+        Assert.True(GameHost.RunUntil(() => result != 0));
+        Assert.Equal(1, result);
+        Assert.Equal(11201, Answered<gc_ls_player_crew_set_req>().GetCrewSetInfo().GetPropTable(tellalix.prop.driver_no));
+        Assert.Equal(11201, DataManager.instance.playerCrewSetInfo.GetPropTable(tellalix.prop.driver_no));
+    }
+
     /// <summary>The garage before a race, as the mission or clan screens open it; the tuning tutorial done unless asked.</summary>
     static GarageUIManager OpenRaceGarage(GameManager.RaceMode mode, bool tuningTutorial = false)
     {

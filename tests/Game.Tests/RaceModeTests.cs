@@ -300,6 +300,15 @@ public class RaceModeTests
         Assert.Equal(Common.Util.RaceTimeToString((int)(RaceManager.instance.raceData.raceTime[0]._PlainValue * 1000)), result.m_lbPlayerRaceTime.text);
     }
 
+    [Fact]
+    public void AClanMatchStartRefusedForAnotherStepSaysTheStepChanged()
+    {
+        GarageUIManager garage = OpenRaceGarage(GameManager.RaceMode.RACE_CLAN_MATCH_DEFENCE);
+        GameHost.Server.Results["gc_ls_player_clan_match_defence_race_start_ans"] = (int)AAEnum.ResultCode.CLAN_NOT_COMMON_PHASE;
+        garage.StartRace();
+        Assert.True(GameHost.RunUntil(() => PopupShows("CLAN_CLANBATTLE_PHASECHANGE2")));
+    }
+
     static GarageUIManager OpenRaceGarage(GameManager.RaceMode mode, Action modeScreen = null)
     {
         GameHost.Boot();
