@@ -164,7 +164,8 @@ public class BaseGameLogic : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the countdown and starts the race at GO.
+	/// Shows the countdown and starts the race at GO. In a Bluetooth race the others hear that this side is ready, the
+	/// countdown waits until every other side is, and the start time goes to them with this car's view id.
 	/// </summary>
 	public void StartRaceCountDown()
 	{
@@ -173,6 +174,11 @@ public class BaseGameLogic : MonoBehaviour
 
 	IEnumerator RaceCountDown()
 	{
+		if (GameManager.isPlayBlueToothRace) {
+			NetworkGameManager.instance._networkView.RPC("OnCountDownStart", RPCMode.Others);
+			while (!NetworkGameManager.instance.readyToCount)
+				yield return null;
+		}
 		gameUIHandler.StartRaceCountdown();
 		ChangeStartSoundVolume();
 		startSound.Play();
@@ -180,6 +186,8 @@ public class BaseGameLogic : MonoBehaviour
 		yield return new WaitForSeconds(countdownTime);
 
 		raceStartTime._Value = Time.time;
+		if (GameManager.isPlayBlueToothRace)
+			NetworkGameManager.instance._networkView.RPC("SetRaceStartTime", RPCMode.Others, NetworkGameManager.instance.myCarNVID, raceStartTime._PlainValue);
 		raceStarted = true;
 		pauseReady = true;
 

@@ -1531,6 +1531,7 @@ public class GameUIHandler : MonoBehaviour
 
     public void RequestBlueToothResult()
     {
+        GameManager.isPlayBlueToothRace = false;
         float myRaceTime = raceData.raceTime[0]._PlainValue * 1000.0f;
 
         
@@ -1561,6 +1562,7 @@ public class GameUIHandler : MonoBehaviour
     /// </summary>
     public void RequestPracticeResult()
     {
+        GameManager.isPlayPracticeRace = false;
         int carNo = raceData.carNo;
         int carLv = raceData.carLv;
         int managerNo = DataManager.instance.playerCrewSetInfo.GetPropTable((short)688);
@@ -1923,6 +1925,7 @@ public class GameUIHandler : MonoBehaviour
             
             if(result == 1)
             {
+                GameManager.isPlayMission = false;
                 int achievementType = answer.GetAnswerInfo().GetPropTable((short)15235);
                 if(achievementType > 0)
                 {
@@ -2099,6 +2102,7 @@ public class GameUIHandler : MonoBehaviour
             
             if(result == 1)
             {
+                GameManager.isPlaySpecialMission = false;
                 int achievementType = answer.GetAnswerInfo().GetPropTable((short)15235);
                 if(achievementType > 0)
                 {

@@ -540,7 +540,10 @@ namespace UnityEngine
 		internal static void ResetState() { peerType = NetworkPeerType.Disconnected; lastViewId = 0; }
 	}
 
-	/// <summary>RPCs reach only this process: a call to All (or to the Server while this is the server) runs the method here.</summary>
+	/// <summary>
+	/// RPCs stay in this process: a call to All (or to the Server while this is the server) runs the method here, and a
+	/// call to Others or All runs it on every other view of the same view id (the other side's copy of this view).
+	/// </summary>
 	public partial class NetworkView : Behaviour
 	{
 		public NetworkViewID viewID { get; set; }
@@ -552,6 +555,9 @@ namespace UnityEngine
 		public void RPC(string name, RPCMode mode, params object[] args)
 		{
 			if (mode == RPCMode.All || mode == RPCMode.AllBuffered || (mode == RPCMode.Server && Network.isServer)) CallHere(name, args);
+			if (mode != RPCMode.Server)
+				foreach (NetworkView other in Object.FindObjectsOfType<NetworkView>())
+					if (other != this && other.viewID == viewID) other.CallHere(name, args);
 		}
 		public void RPC(string name, NetworkPlayer target, params object[] args) { if (target == Network.player) CallHere(name, args); }
 

@@ -30,9 +30,7 @@ public static class GameHost
         lock (Server.Requests) { Server.Requests.Clear(); Server.Results.Clear(); }
         Server.Compress = false;
         IABManager.answerPaid = false;
-        // A fresh program holds no mode flag or pause of an earlier test's race.
-        foreach (System.Reflection.FieldInfo flag in typeof(GameManager).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
-            if (flag.Name.StartsWith("isPlay")) flag.SetValue(null, false);
+        // A fresh program holds no pause of an earlier test's race.
         BaseGameLogic.pauseReady = false;
         GlobalEventController.isGamePaused = false;
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", serverUrl ?? Server.BaseUrl);

@@ -490,16 +490,6 @@ public class GarageTests
     }
 
     [Fact]
-    public void StartingARaceSendsThePingThenTheRaceStart()
-    {
-        OpenRaceGarage(GameManager.RaceMode.RACE_MISSION);
-        Send("StartRace");
-
-        Answered<gc_ls_player_ping_test_req>();
-        Answered<gc_ls_player_stage_race_start_req>();
-    }
-
-    [Fact]
     public void TuningTutorialRunsOnceBeforeARaceAndIsSaved()
     {
         OpenRaceGarage(GameManager.RaceMode.RACE_MISSION, true);

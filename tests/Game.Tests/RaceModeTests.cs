@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using tellalix.protocol;
 using UnityEngine;
@@ -60,7 +61,7 @@ public class RaceModeTests
     }
 
     [Fact]
-    public void MissionFromTheGarageShowsTheRankListThenTheResult()
+    public void MissionFromTheGarageShowsTheRankListThenTheResultAndASpecialMissionAfterItItsOwn()
     {
         GarageUIManager garage = OpenRaceGarage(GameManager.RaceMode.RACE_MISSION);
         StageManager.instance.raceNo = 1;
@@ -76,6 +77,19 @@ public class RaceModeTests
         hud.OnMissionRankNextButtonClicked();
         MissionResultHandler result = WaitFor<MissionResultHandler>();
         Assert.Equal(1, Sent<gc_ls_player_stage_race_finish_v2_req>().GetRequestInfo().GetPropTable(363));
+        Assert.Equal("RUI_MISSION_SUCCESS", result.GetComponentsInChildren<UILabel>().First(l => l.name == "labelResult").text);
+
+        // The next race of the run is a special mission: its own finish and result.
+        result.OnOKButtonClicked();
+        Assert.True(GameHost.RunUntil(() => LoadMenuManager.instance.currentMenu != null && LoadMenuManager.instance.currentMenu.GetComponent<UIMain>() != null));
+        StageManager.instance.selectedSpecialMissionNo = 1;
+        GarageFromLobby(GameManager.RaceMode.RACE_SPECIAL_MISSION).StartRace();
+        Drive(10);
+        hud = UnityEngine.Object.FindObjectOfType<GameUIHandler>();
+        Assert.True(GameHost.RunUntil(() => hud.goMissionRank.activeSelf));
+        hud.OnMissionRankNextButtonClicked();
+        result = WaitFor<MissionResultHandler>();
+        Assert.Single(GameHost.Server.Requests.OfType<gc_ls_player_stage_race_finish_v2_req>());
         Assert.Equal("RUI_MISSION_SUCCESS", result.GetComponentsInChildren<UILabel>().First(l => l.name == "labelResult").text);
     }
 
@@ -269,31 +283,47 @@ public class RaceModeTests
     }
 
     [Fact]
-    public void BlueToothRaceWaitsForTheRivalsStartAndFinishAndShowsBothTimes()
+    public void BlueToothRaceCountsDownWhenTheGuestIsReadyAndWaitsForItsFinish()
     {
         GarageUIManager garage = OpenRaceGarage(GameManager.RaceMode.RACE_BLUETOOTH);
         // The host's side, as the Bluetooth lobby leaves it: the local network up, one guest, this car's view id.
         Network.InitializeServer(1, 0, false);
-        NetworkGameManager net = NetworkGameManager.instance;
-        net.otherPlayerCounter = 1;
-        net.SetLocalNetwork("host", null);
-        NetworkViewID rival = Network.AllocateViewID();
+        NetworkGameManager host = NetworkGameManager.instance;
+        host._networkView = host.gameObject.AddComponent<NetworkView>();
+        host.otherPlayerCounter = 1;
+        host.SetLocalNetwork("host", null);
+        // The guest's device: its own manager (not this program's instance, so it does not start here) and view.
+        GameObject device = new GameObject("GuestNetworkGameManager");
+        UnityEngine.Object.DontDestroyOnLoad(device);
+        NetworkGameManager guest = device.AddComponent<NetworkGameManager>();
+        guest.enabled = false;
+        guest._networkView = device.AddComponent<NetworkView>();
+        guest.otherPlayerCounter = 1;
+        guest.otherCarDatas = new List<RaceCarData>();
+        guest.otherRaceStartTimes = new Dictionary<NetworkViewID, float>();
+        guest.otherRaceRecords = new Dictionary<NetworkViewID, float>();
+        guest.myCarNVID = Network.AllocateViewID();
         garage.StartRace();
         GameHost.Frames(30);
         Assert.Null(UnityEngine.Object.FindObjectOfType<BaseGameLogic>());
+        Assert.Single(guest.otherCarDatas);
 
-        // The guest's RPCs as they reach the host.
-        net.OnStartRaceClicked(rival, 2011, 0, 3, 0, "Guest");
-        net.OnCountDownStart();
-        Assert.True(GameHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<BaseGameLogic>() != null && BaseGameLogic.pauseReady));
+        guest._networkView.RPC("OnStartRaceClicked", RPCMode.Others, guest.myCarNVID, 2011, 0, 3, 0, "Guest");
+        Assert.True(GameHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<BaseGameLogic>() != null && guest.readyToCount));
         Assert.Equal(RaceMode.BlueTooth, RaceManager.instance.raceData.raceMode);
         Assert.Equal("Guest", RaceManager.instance.raceData.raceCarData[1].userName);
-        net.SetRaceStartTime(rival, 0f);
+        GameHost.Frames(300);
+        Assert.False(BaseGameLogic.pauseReady);
+
+        guest._networkView.RPC("OnCountDownStart", RPCMode.Others);
+        Assert.True(GameHost.RunUntil(() => BaseGameLogic.pauseReady));
+        Assert.True(guest.otherRaceStartTimes.ContainsKey(host.myCarNVID));
+        guest._networkView.RPC("SetRaceStartTime", RPCMode.Others, guest.myCarNVID, 0f);
         Drive(10);
         GameHost.Frames(120);
         Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType<BlueToothResultHandler>(), r => r.gameObject.activeInHierarchy);
 
-        net.OnRaceFinished(rival, 95000f);
+        guest._networkView.RPC("OnRaceFinished", RPCMode.Others, guest.myCarNVID, 95000f);
         BlueToothResultHandler result = WaitFor<BlueToothResultHandler>();
         Assert.Equal("Guest", result.m_lbRivalName.text);
         Assert.Equal(Common.Util.RaceTimeToString(95000), result.m_lbRivalRaceTime.text);
