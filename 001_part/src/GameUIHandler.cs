@@ -2685,6 +2685,11 @@ public class GameUIHandler : MonoBehaviour
         if(GameManager.isPlayBlueToothRace)
             NetworkGameManager.instance._networkView.RPC("OnForceStopInGame", RPCMode.Others);
 
+        // A race left without its result ends its mode here, as its result handler would.
+        GameManager.isPlayMission = GameManager.isPlaySpecialMission = GameManager.isPlayClanMission = GameManager.isPlayChallenge = false;
+        GameManager.isPlayLeague = GameManager.isPlayQuickRace = GameManager.isPlayPracticeRace = GameManager.isPlayBlueToothRace = false;
+        GameManager.isPlayClanMatchRecord = GameManager.isPlayClanMatchAttack = GameManager.isPlayClanMatchDefence = false;
+
         // Stat test races return to the initial scene instead of main.
         if(raceMode == RaceMode.StatTest)
         {

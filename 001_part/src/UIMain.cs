@@ -304,6 +304,14 @@ public class UIMain : MonoBehaviour
 	    {
 	        WRTCylarixHubListener.instance.ShowEventPopup();
 	    }
+
+	    // A race retried from its pause menu comes back here; the quick race starts again from its own button.
+	    if (GameManager.isRaceRetry)
+	    {
+	        GameManager.isRaceRetry = false;
+	        if (GameManager.isPlayQuickRace)
+	            m_goQuickStart.GetComponent<UIMainQuickRace>().OnStartQuickRace();
+	    }
 	}
 
 	IEnumerator InitMainGarage()

@@ -94,6 +94,24 @@ public class RaceModeTests
     }
 
     [Fact]
+    public void AMissionEndedFromThePauseMenuLeavesTheNextQuickRaceItsOwnResult()
+    {
+        OpenRaceGarage(GameManager.RaceMode.RACE_MISSION).StartRace();
+        Assert.True(GameHost.RunUntil(() => UnityEngine.Object.FindObjectOfType<BaseGameLogic>() != null && BaseGameLogic.pauseReady));
+        GameUIHandler hud = UnityEngine.Object.FindObjectOfType<GameUIHandler>();
+        hud.OnPause();
+        hud.OnRaceEnd();
+        Assert.True(GameHost.RunUntil(() => LoadMenuManager.instance.currentMenu != null && LoadMenuManager.instance.currentMenu.GetComponent<UIMain>() != null));
+        GameHost.Frames(30);
+
+        LoadMenuManager.instance.currentMenu.GetComponent<UIMain>().m_goQuickStart.GetComponent<UIMainQuickRace>().OnStartQuickRace();
+        Drive(10);
+        WaitFor<QuickRaceResultHandler>();
+        Assert.NotNull(Sent<gc_ls_player_race_casual_finish_req>());
+        Assert.Null(Sent<gc_ls_player_stage_race_finish_v2_req>());
+    }
+
+    [Fact]
     public void PracticeKeepsTheBestTimeThroughRankDataAndOffersRetryOnlyWhenNotBeaten()
     {
         OpenRaceGarage(GameManager.RaceMode.RACE_PRACTICE).StartRace();

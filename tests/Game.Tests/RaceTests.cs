@@ -175,6 +175,20 @@ public class RaceTests
     }
 
     [Fact]
+    public void RetryFromThePauseMenuStartsTheQuickRaceAgainFromTheLobby()
+    {
+        GameUIHandler hud = StartQuickRace();
+        hud.OnPause();
+        hud.OnRaceRetry(hud.goPause.transform.Find("Retry/Sprite").gameObject);
+        UIRaceCountdownHandler countdown = null;
+        Assert.True(GameHost.RunUntil(() => (countdown = Object.FindObjectOfType<UIRaceCountdownHandler>()) != null && countdown.displayRaceCountdown3GO.activeSelf));
+        lock (GameHost.Server.Requests)
+            Assert.Equal(2, GameHost.Server.Requests.OfType<gc_ls_player_race_casual_start_req>().Count());
+        Assert.False(GameManager.isRaceRetry);
+        Assert.True(GameHost.RunUntil(() => BaseGameLogic.pauseReady));
+    }
+
+    [Fact]
     public void TheFinishOrdersTheCarsSendsTheQuickRaceResultAndGoesBackToTheLobby()
     {
         GameUIHandler hud = StartQuickRace();
