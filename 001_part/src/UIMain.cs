@@ -305,7 +305,7 @@ public class UIMain : MonoBehaviour
 	        WRTCylarixHubListener.instance.ShowEventPopup();
 	    }
 
-	    // A race retried from its pause menu comes back here; the quick race starts again from its own button.
+	    // A retried race comes back here; a quick race starts again from its own button.
 	    if (GameManager.isRaceRetry)
 	    {
 	        GameManager.isRaceRetry = false;
