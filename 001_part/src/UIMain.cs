@@ -304,14 +304,6 @@ public class UIMain : MonoBehaviour
 	    {
 	        WRTCylarixHubListener.instance.ShowEventPopup();
 	    }
-
-	    // A retried race comes back here; a quick race starts again from its own button.
-	    if (GameManager.isRaceRetry)
-	    {
-	        GameManager.isRaceRetry = false;
-	        if (GameManager.isPlayQuickRace)
-	            m_goQuickStart.GetComponent<UIMainQuickRace>().OnStartQuickRace();
-	    }
 	}
 
 	IEnumerator InitMainGarage()
@@ -1848,6 +1840,15 @@ public class UIMain : MonoBehaviour
 				
 				UISprite tutorialBG = tutorialCharacter[1].gameObject.transform.Find("CommentBG").GetComponent<UISprite>();
                 NGUITools.SetActive(tutorialBG.gameObject, false);
+			}
+
+			// A retried race comes back here once the lobby has its answers; a quick race starts again
+			// from its own button.
+			if (GameManager.isRaceRetry)
+			{
+				GameManager.isRaceRetry = false;
+				if (GameManager.isPlayQuickRace)
+					m_goQuickStart.GetComponent<UIMainQuickRace>().OnStartQuickRace();
 			}
 		}
 	    else

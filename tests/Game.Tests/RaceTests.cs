@@ -183,7 +183,11 @@ public class RaceTests
         UIRaceCountdownHandler countdown = null;
         Assert.True(GameHost.RunUntil(() => (countdown = Object.FindObjectOfType<UIRaceCountdownHandler>()) != null && countdown.displayRaceCountdown3GO.activeSelf));
         lock (GameHost.Server.Requests)
-            Assert.Equal(2, GameHost.Server.Requests.OfType<gc_ls_player_race_casual_start_req>().Count());
+        {
+            var requests = GameHost.Server.Requests;
+            Assert.Equal(2, requests.OfType<gc_ls_player_race_casual_start_req>().Count());
+            Assert.True(requests.IndexOf(requests.OfType<gc_ls_player_event_polling_v2_req>().ElementAt(1)) < requests.IndexOf(requests.OfType<gc_ls_player_race_casual_start_req>().ElementAt(1)));
+        }
         Assert.False(GameManager.isRaceRetry);
         Assert.True(GameHost.RunUntil(() => BaseGameLogic.pauseReady));
     }
