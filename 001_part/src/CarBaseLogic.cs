@@ -1288,21 +1288,18 @@ public class CarBaseLogic : MonoBehaviour {
 		else
 			newGrip = carGripP3;
 		
+		if(RaceManager.instance.raceData.raceMode == RaceMode.QuickRace) {
+			if(carId > 0 && cntCrash <= 0) {
+				// In quick races, a rival's grip is scaled by the catch-up factor. For
+				// example, a grip of 0.6 times 1.5 gives 0.9. This scaling is skipped while
+				// the rival is in contact with another car.
+				newGrip = newGrip * NeedSlowDownForRival();
+			}
+		} else if(carId > 0)
+			newGrip = newGrip * raceCarData.steer / 450.0f;
+		
 		if(newGrip != carGrip) {
-			if(RaceManager.instance.raceData.raceMode == RaceMode.QuickRace) {
-				if(carId > 0 && cntCrash <= 0) {
-					// In quick races, a rival's grip is scaled by the catch-up factor. For
-					// example, a grip of 0.6 times 1.5 gives 0.9. This scaling is skipped while
-					// the rival is in contact with another car.
-					carGrip = newGrip * NeedSlowDownForRival();
-				} else {
-					carGrip = newGrip;
-				}
-				
-			} else if(carId > 0)
-				carGrip = newGrip * raceCarData.steer / 450.0f;
-			else
-				carGrip = newGrip;
+			carGrip = newGrip;
 			
 			if(baseGameLogic.isRain()) {
 				switch(currentTerrainType) {
