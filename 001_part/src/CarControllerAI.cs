@@ -483,6 +483,7 @@ public class CarControllerAI : CarControllerLogic
         {
             StartCoroutine(carBaseLogic.ResetCar());
             subNavPoint = -1;
+            findWayCounter = 0;
         }
 
         int nextNavPoint = (currentNavPoint + 1) % totalNavPoints;
