@@ -612,9 +612,9 @@ public class CarControllerUserInput : CarControllerLogic
 		}
 		else
 		{
-			// The left side scales by 1 - value, not its distance from centre, so 0.4 gives -0.6
+			// The left side scales by its distance from centre, so 0.4 gives -0.2
 			// times the sensitivity.
-			outputSteering = (0f - (1.0f - slider.value) * sliderControllerSensitivity);
+			outputSteering = (slider.value - 0.5f) * 2 * sliderControllerSensitivity;
 		}
 	}
 	/// <summary>

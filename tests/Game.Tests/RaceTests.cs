@@ -78,13 +78,16 @@ public class RaceTests
         input.LeftArrowRelease();
         Assert.Equal(0f, input.outputSteering);
 
-        // Slider: right of centre steers right, letting go recentres it.
+        // Slider: right of centre steers right, as far left of centre as far left; letting go recentres it.
         GameSettings.instance.controlMode = GameSettings.ControlMode.SLIDER;
         hud.SetControlScheme();
         HudSlider slider = hud.GetComponentsInChildren<HudSlider>(true).Single();
         Assert.True(slider.gameObject.activeSelf);
         slider.value = 0.75f;
-        Assert.True(input.outputSteering > 0);
+        float right = input.outputSteering;
+        Assert.True(right > 0);
+        slider.value = 0.25f;
+        Assert.Equal(-right, input.outputSteering, 3);
         slider.onDragFinished();
         Assert.Equal(0f, input.outputSteering);
         Assert.Equal(0.5f, slider.value);
