@@ -13,6 +13,8 @@ public class FloatingUIDailyQuest : MonoBehaviour {
 	public UISprite m_spBg;
 	public GameObject m_goTitle;
 
+	List<GameObject> m_itemList = new List<GameObject>();
+
 	// Use this for initialization
 	void Start () {
 	}
@@ -30,7 +32,11 @@ public class FloatingUIDailyQuest : MonoBehaviour {
 		if (d == null||d.Count <= 0) {
 			return false;
 		}
-		List<GameObject> itemList = new List<GameObject>();
+		foreach (GameObject old in m_itemList) {
+			Destroy(old);
+		}
+		m_itemList.Clear();
+		List<GameObject> itemList = m_itemList;
 		foreach (KeyValuePair<int, tellalix.protocol.player_daily_quest_info> pair in d){
 			GameObject go = NGUITools.AddChild(this.gameObject, m_goQuestItem);
 			UILabel labelDesc = go.transform.Find("Label_desc").gameObject.GetComponent<UILabel>();
@@ -126,10 +132,14 @@ public class FloatingUIDailyQuest : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The forward and reverse plays both finish here, so this also fires after the slide-out and
-	/// starts one more delayed reverse.
+	/// The forward and reverse plays both finish here; after the slide-out the pop-up is hidden
+	/// instead of starting another delayed reverse.
 	/// </summary>
 	void OnTweenPosEnd(){
+		if (this.gameObject.GetComponent<TweenPosition> ().direction == AnimationOrTween.Direction.Reverse) {
+			this.gameObject.SetActive (false);
+			return;
+		}
 		StartCoroutine (ReverseTween ());
 	}
 
@@ -140,7 +150,7 @@ public class FloatingUIDailyQuest : MonoBehaviour {
 	}
 
 	public void ShowDailyQuest(){
-		// Init adds new rows on every call and never removes earlier ones.
+		// Init replaces the rows built by any earlier call.
 		bool isInit = Init ();
 		if(isInit){
 			this.gameObject.SetActive(true);

@@ -2,6 +2,11 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+namespace AnimationOrTween
+{
+	public enum Direction { Reverse = -1, Forward = 1 }
+}
+
 public abstract class UITweener : MonoBehaviour
 {
 	public enum Style { Once, Loop, PingPong }
@@ -35,6 +40,9 @@ public abstract class UITweener : MonoBehaviour
 
 	/// <summary>How far the tween is, 0 (from) to 1 (to).</summary>
 	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
+
+	/// <summary>Which way the tween last ran.</summary>
+	public AnimationOrTween.Direction direction { get { return amountPerDelta < 0f ? AnimationOrTween.Direction.Reverse : AnimationOrTween.Direction.Forward; } }
 
 	protected virtual void Start() { Update(); }
 

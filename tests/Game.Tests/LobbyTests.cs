@@ -254,6 +254,11 @@ public class LobbyTests
         string[] rows = floating.GetComponentsInChildren<UILabel>().Where(l => l.name == "Label_progress").Select(l => l.text).ToArray();
         Assert.Equal(new[] { "2/3" }, rows);
         Assert.Equal(new Vector3(0, 296, 0), floating.GetComponent<TweenPosition>().to);
+
+        // Shown again, it holds the new rows only.
+        floating.ShowDailyQuest();
+        GameHost.Frames(2);
+        Assert.Single(floating.GetComponentsInChildren<UILabel>(), l => l.name == "Label_progress");
     }
 
     [Fact]
