@@ -39,8 +39,7 @@ public partial class GarageUIManager : MonoBehaviour
 		}
 		else
 		{
-			// These early returns leave mIsEnableKey false, so the tuning button stays locked
-			// after the popup.
+			// These early returns leave mIsEnableKey false; the popup's buttons set it again.
 			if( mSelectCardCountDic.Count == 0 )
 			{
 				popupUIManager.OpenSinglePopup( Localization.Localize("POPUP_TUNING_TITLE") ,	Localization.Localize("POPUP_TUNING_EMPTY_DISABLE_DESC"), Localization.Localize("OK"), 1 );
@@ -997,6 +996,7 @@ public partial class GarageUIManager : MonoBehaviour
 			DrawCarTypeIcon(this.spriteCompoundCardTypeIcon[0], this.spriteCompoundCardTypeIcon[1], null);
 			
 			playerCardScrollList.ChangeItemCount(mSelectedCompoundCard, cardCount);
+			compoundCardNoArray[mSelectCardIndex] = 0;
 			
 			mSelectedCompoundCard = 0;
 		}
