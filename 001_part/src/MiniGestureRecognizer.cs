@@ -104,8 +104,12 @@ public class MiniGestureRecognizer : MonoBehaviour {
 					return;
 				}
 				
-				// Horizontal wins only if it dominates and has moved at least 15 pixels; otherwise
-				// it counts as vertical.
+				// Horizontal wins only if it dominates and has moved at least 15 pixels; a shorter
+				// dominant horizontal move waits for more movement; otherwise it counts as vertical.
+				if (Mathf.Abs(positionDelta.x) > Mathf.Abs(positionDelta.y) && Mathf.Abs(positionDelta.x) < 15)
+				{
+					return;
+				}
 				if (Mathf.Abs(positionDelta.x) > Mathf.Abs(positionDelta.y) && Mathf.Abs(positionDelta.x) >= 15)
 				{
 					if (positionDelta.x > 0)

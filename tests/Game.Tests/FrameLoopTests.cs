@@ -36,23 +36,28 @@ public class FrameLoopTests
         GameHost.Frames(2);
         float start = gesture.transform.localRotation.eulerAngles.y;
 
-        Swipe(new Vector2(0, 40));
+        Swipe(new Vector2(0, 10), new Vector2(0, 40));
         Assert.Equal(start, gesture.transform.localRotation.eulerAngles.y, 1);
 
-        Swipe(new Vector2(-40, 0));
+        Swipe(new Vector2(-10, 0), new Vector2(-40, 0));
         GameHost.Frames(90);
         Assert.InRange(gesture.transform.localRotation.eulerAngles.y, (start + 89) % 360, (start + 91) % 360);
+
+        // A slow swipe, under 15 pixels a frame, turns it once it has gone far enough.
+        Swipe(new Vector2(-5, 0), new Vector2(-15, 0), new Vector2(-25, 0));
+        GameHost.Frames(90);
+        Assert.InRange(gesture.transform.localRotation.eulerAngles.y, (start + 179) % 360, (start + 181) % 360);
     }
 
-    static void Swipe(Vector2 move)
+    static void Swipe(params Vector2[] path)
     {
         Vector2 at = new Vector2(Screen.width / 2f, Screen.height / 2f);
-        foreach (Vector2 step in new[] { move / 4, move })
+        foreach (Vector2 step in path)
         {
-            Input.SetTouches(new Touch { position = at + step, deltaPosition = move / 4, phase = TouchPhase.Moved });
+            Input.SetTouches(new Touch { position = at + step, deltaPosition = new Vector2(1, 0), phase = TouchPhase.Moved });
             EngineLoop.Step();
         }
-        Input.SetTouches(new Touch { position = at + move, deltaPosition = Vector2.zero, phase = TouchPhase.Stationary });
+        Input.SetTouches(new Touch { position = at + path[path.Length - 1], deltaPosition = Vector2.zero, phase = TouchPhase.Stationary });
         EngineLoop.Step();
         Input.SetTouches();
         EngineLoop.Step();
