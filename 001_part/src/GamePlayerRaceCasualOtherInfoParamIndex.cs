@@ -9,7 +9,6 @@ public enum GamePlayerRaceCasualOtherInfoParamIndex : short
 	CAR_LEVEL = prop.car_lv,
 	DRIVER_NO = prop.driver_no,
 	MECHANIC_NO = prop.mechanic_no,
-	UNIQ_NO_1 = prop.player_no_low,
 	USER_NAME = prop.nickname,
 	COUNTRY_CODE = prop.country_code,
 }

@@ -1020,9 +1020,9 @@ public class RaceManager : UnityEngine.MonoBehaviour
 		raceCarDataTable[0].carLv			= playerCarLv;
 		raceCarDataTable[0].country			= AuthConnector.instance.CountryCode;
 		
-		// The rival row is filled only when the rival has a nonzero UNIQ_NO_1. The array size was
-		// set by CAR_NO above.
-		if (rivalInfo.GetPropTable((int)GamePlayerRaceCasualOtherInfoParamIndex.UNIQ_NO_1) > 0) {
+		// The rival row is filled when the rival has a car number above 0, the same test that set
+		// the array size above.
+		if (rivalInfo.GetPropTable((int)GamePlayerRaceCasualOtherInfoParamIndex.CAR_NO) > 0) {
 			
 			Int16 rCarNo              = (Int16)rivalInfo.GetPropTable((int)GamePlayerRaceCasualOtherInfoParamIndex.CAR_NO);
 			Int16 rCarLv              = (Int16)rivalInfo.GetPropTable((int)GamePlayerRaceCasualOtherInfoParamIndex.CAR_LEVEL);
