@@ -164,8 +164,8 @@ public class ShopUIManager : MonoBehaviour {
             m_scmSandClock = null;
         }
 
-        // This removes one BackEvent handler. OpenMonthlyPackInfo adds another, so handlers added
-        // there can remain after close.
+        // This removes the BackEvent handler. OpenMonthlyPackInfo never adds a second one, so none
+        // remains after close.
         BackKeyEventHandler.instance.onBackKeyEvent -= new BackKeyEventHandler.OnBackKeyEvent( BackEvent );
 
         isOpenShop = false;
@@ -228,10 +228,11 @@ public class ShopUIManager : MonoBehaviour {
 
 
     /// <summary>
-    /// This adds BackEvent to the back key without a matching removal. The sand clock is stored so
+    /// This keeps a single BackEvent handler on the back key. The sand clock is stored so
     /// CloseShop can stop it.
     /// </summary>
     public void OpenMonthlyPackInfo( int remainDay ) {
+        BackKeyEventHandler.instance.onBackKeyEvent -= new BackKeyEventHandler.OnBackKeyEvent( BackEvent );
         BackKeyEventHandler.instance.onBackKeyEvent += new BackKeyEventHandler.OnBackKeyEvent( BackEvent );
         uiMonthlyPackInfo.SetActive( true );
 
