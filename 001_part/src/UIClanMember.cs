@@ -248,6 +248,7 @@ public class UIClanMember : MonoBehaviour {
         // The previous menu is destroyed only once this screen has finished building. The error
         // path in OnClanMemberList does the same, so either outcome releases it.
         LoadMenuManager.instance.DestroyBeforeMenu(atlasClan.name);
+        BackKeyEventHandler.instance.onBackKeyEvent -= BackEvent;
         BackKeyEventHandler.instance.onBackKeyEvent += BackEvent;
     }
 
@@ -267,6 +268,7 @@ public class UIClanMember : MonoBehaviour {
             ShowErrorResult(result);
             enableClick = true;
             LoadMenuManager.instance.DestroyBeforeMenu(atlasClan.name);
+            BackKeyEventHandler.instance.onBackKeyEvent -= BackEvent;
             BackKeyEventHandler.instance.onBackKeyEvent += BackEvent;
         }
     }
