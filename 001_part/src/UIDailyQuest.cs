@@ -63,6 +63,8 @@ public class UIDailyQuest : MonoBehaviour {
 			(req.GetReq ().GetRequestInfo ()).SetPropTable ((short)587, m_cancelQuestNo);
 			(req.GetReq ().GetRequestInfo ()).SetPropTable ((short)5, 1);
 			(req.GetReq ()).SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
+			int cancelItemNo = m_cancelItemNo;
+			int cancelQuestNo = m_cancelQuestNo;
 			req.Send ((ret) => {
 				gc_ls_player_remove_daily_quest_ans ans = ret;
 				int result = ans.GetResult();
@@ -71,9 +73,12 @@ public class UIDailyQuest : MonoBehaviour {
 				if(result == 1)
 				{
 					DailyQuestManager.instance.SetQuestTable(ans.GetDailyQuestTableInfo());
-					m_goQuestItems[m_cancelItemNo].SetActive(false);
-					m_cancelItemNo = -1;
-					m_cancelQuestNo = -1;
+					m_goQuestItems[cancelItemNo].SetActive(false);
+					if(m_cancelItemNo == cancelItemNo && m_cancelQuestNo == cancelQuestNo)
+					{
+						m_cancelItemNo = -1;
+						m_cancelQuestNo = -1;
+					}
 				}
 			});
 			// Clicks come back before the reply arrives.
