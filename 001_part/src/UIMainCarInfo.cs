@@ -175,13 +175,15 @@ public class UIMainCarInfo : MonoBehaviour
         if (ginfo.GetPropTable(tellalix.protocol.game_car_info.info.four_wheel) == 1)
             speacialCarType.Add(3);	
 
+        spriteCarAttribRight.gameObject.SetActive(false);
+        spriteCarAttribLeft.gameObject.SetActive(false);
+
         // The first trait sets both icons. Any later trait overwrites them, so with several traits
         // only the last one decides what is shown.
         for (int i = 0; i < speacialCarType.Count; i++)
         {
            
-            // If the car has no traits, the icons keep whatever state they had from the previous
-            // car.
+            // If the car has no traits, the icons stay hidden.
             if (i == 0)
             {
                 spriteCarAttribRight.gameObject.SetActive(true);
@@ -392,8 +394,8 @@ public class UIMainCarInfo : MonoBehaviour
             return;
         }
 
-        // Picks which card is used up. If neither card is held, m_useUniqueCard keeps its previous
-        // value.
+        // Picks which card is used up. If neither card is held, no unique card is used.
+        m_useUniqueCard = false;
         if (m_carNo == uniqueCarNo)
         {
             if (normalCarCardCnt > 0)
