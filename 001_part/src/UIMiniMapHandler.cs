@@ -193,11 +193,11 @@ public class UIMiniMapHandler : MonoBehaviour {
 			transform.Find("UI_hud_MiniMap_MarkerMapOrientation").Rotate(Vector3.forward*mOrientation);
 		}
 		
-		// Width and height come from world positions of the corner objects, so they follow the
-		// HUD's current scale; mapHeight is negative when the bottom-right corner is below the
+		// Width and height come from local positions of the corner objects, so they match the
+		// markers' local offsets; mapHeight is negative when the bottom-right corner is below the
 		// top-left.
-		mapWidth = mapCorner_BR.position.x - mapCorner_TL.position.x;
-		mapHeight = mapCorner_BR.position.y - mapCorner_TL.position.y;
+		mapWidth = mapCorner_BR.localPosition.x - mapCorner_TL.localPosition.x;
+		mapHeight = mapCorner_BR.localPosition.y - mapCorner_TL.localPosition.y;
 	}
 
 	/// <summary>
