@@ -23,8 +23,14 @@ public class WallChecker : MonoBehaviour
 	/// <summary>
 	/// Each mask is a single-layer bit; they are OR'd so one ray tests both layers.
 	/// </summary>
-	int wallLayerMask = 1 << LayerMask.NameToLayer("Walls");
-	int obstacleMask = 1 << LayerMask.NameToLayer("Obstacles");
+	int wallLayerMask;
+	int obstacleMask;
+
+	void Awake()
+	{
+		wallLayerMask = 1 << LayerMask.NameToLayer("Walls");
+		obstacleMask = 1 << LayerMask.NameToLayer("Obstacles");
+	}
 
 	public void Init(CarControllerAI aiController)
 	{
