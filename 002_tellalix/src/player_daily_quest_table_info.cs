@@ -102,9 +102,8 @@ namespace protocol
 		}
 
 		/// <summary>
-		/// Entry objects are stored by reference, not cloned, so Clone and CopyFrom leave both
-		/// tables sharing the same player_daily_quest_info instances; changing one changes the
-		/// other.
+		/// Entry objects are cloned, so Clone and CopyFrom give each table its own
+		/// player_daily_quest_info instances; changing one does not change the other.
 		/// </summary>
 		public void MergeFrom(player_daily_quest_table_info from)
 		{
@@ -116,7 +115,7 @@ namespace protocol
 			}
 			foreach (var pair in from.GetTableInfo())
 			{
-				SetTableInfo(pair.Key, pair.Value);
+				SetTableInfo(pair.Key, pair.Value == null ? null : (player_daily_quest_info)pair.Value.Clone());
 			}
 		}
 
