@@ -45,16 +45,16 @@ namespace tellalix.protocol
         }
 
         /// <summary>
-        /// Empties the nested tables in place rather than replacing them, so held references see
-        /// the cleared state.
+        /// Replaces the nested tables with new empty ones, so tables shared with another message
+        /// keep their data.
         /// </summary>
         public void Clear()
         {
 
 		result_ = 0;
-		gameAnswerInfo_.Clear();
-		classTableInfo_.Clear();
-		expertClassTableInfo_.Clear();
+		gameAnswerInfo_ = new game_answer_info();
+		classTableInfo_ = new game_cup_class_table_info();
+		expertClassTableInfo_ = new game_expert_cup_class_table_info();
 	}
 
         public bool Initialized()
