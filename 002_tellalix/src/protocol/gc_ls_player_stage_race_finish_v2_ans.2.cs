@@ -26,13 +26,15 @@ namespace tellalix.protocol
             limitedItemInfo_ = new game_limited_item_info();
         }
         /// <summary>
-        /// This copy constructor skips the default constructor, so every sub-message field here
-        /// points at the same object as in the source. A change made through either copy shows in
-        /// both.
+        /// This copy constructor writes the source out and reads it back into fresh sub-messages,
+        /// so the two copies share no objects.
         /// </summary>
-        public gc_ls_player_stage_race_finish_v2_ans(gc_ls_player_stage_race_finish_v2_ans from)
+        public gc_ls_player_stage_race_finish_v2_ans(gc_ls_player_stage_race_finish_v2_ans from) : this()
         {
-            MergeFrom(from);
+            MemoryStream buffer = new MemoryStream();
+            from.Serialize(buffer);
+            buffer.Position = 0;
+            Deserialize(buffer);
         }
 
         /// <summary>
