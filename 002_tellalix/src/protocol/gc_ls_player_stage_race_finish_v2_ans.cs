@@ -57,7 +57,14 @@ namespace tellalix.protocol
 
         public IObjectBase Clone()
         {
-            return new gc_ls_player_stage_race_finish_v2_ans(this);
+            gc_ls_player_stage_race_finish_v2_ans copy = new gc_ls_player_stage_race_finish_v2_ans();
+            using (MemoryStream stream = new MemoryStream())
+            {
+                this.Serialize(stream);
+                stream.Position = 0;
+                copy.Deserialize(stream);
+            }
+            return copy;
         }
 
         /// <summary>
@@ -120,6 +127,7 @@ namespace tellalix.protocol
             // the call returns early.
             if (from == this) return;
 
+            this.MergeFrom(new gc_ls_player_stage_race_finish_v2_ans());
             this.Clear();
             this.MergeFrom(from);
         }
