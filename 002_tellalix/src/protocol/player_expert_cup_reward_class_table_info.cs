@@ -96,7 +96,7 @@ namespace tellalix.protocol
       
     foreach(KeyValuePair<short, player_expert_cup_reward_table_info> kvp in from.GetClassTable()) 
     {
-      SetClassTable(kvp.Key, kvp.Value);
+      SetClassTable(kvp.Key, kvp.Value == null ? null : (player_expert_cup_reward_table_info) kvp.Value.Clone());
     }
     }
 
