@@ -18,7 +18,7 @@ namespace tellalix.protocol
 		{}
 		
 		/// <summary>
-		/// The copy constructor takes the crew record object from the source by reference.
+		/// The copy constructor takes a copy of the crew record object from the source.
 		/// </summary>
 		public player_profile(player_profile from)
 		{
@@ -88,7 +88,7 @@ namespace tellalix.protocol
 		
 		/// <summary>
 		/// Clear empties the crew record in place before the merge replaces the reference, so an
-		/// object shared with an earlier source gets emptied too.
+		/// object shared through SetCrewTableInfo gets emptied too.
 		/// </summary>
 		public void CopyFrom(player_profile from)
 		{
@@ -105,8 +105,8 @@ namespace tellalix.protocol
 		}
 		
 		/// <summary>
-		/// Props and texts are unioned with source values winning, while the crew record reference
-		/// is replaced outright.
+		/// Props and texts are unioned with source values winning, while the crew record is
+		/// replaced outright by a copy of the source's.
 		/// </summary>
 		public void MergeFrom(player_profile from)
 		{
@@ -117,7 +117,8 @@ namespace tellalix.protocol
 			{
 				SetPropTable(kvp.Key, kvp.Value);
 			}
-			SetCrewTableInfo(from.GetCrewTableInfo());
+			player_crew_table_info crew = from.GetCrewTableInfo();
+			SetCrewTableInfo(crew == null ? null : (player_crew_table_info) crew.Clone());
 			foreach (KeyValuePair<short,string> kvp in from.GetTextTable())
 			{
 				SetTextTable(kvp.Key, kvp.Value);
@@ -174,8 +175,8 @@ namespace tellalix.protocol
 				if (!SpringCat.NET.Wave.Internal.Deserialize(binReader, out value)) return false;
 				SetPropTable(key, value);
 			}
-			// Whatever object crewTableInfo_ points to receives the data, including one shared by
-			// an earlier merge.
+			// Whatever object crewTableInfo_ points to receives the data, including one shared
+			// through SetCrewTableInfo.
 			if (!SpringCat.NET.Wave.Internal.Deserialize(binReader, crewTableInfo_)) return false;
 
 			//textTable_
