@@ -24,8 +24,7 @@ namespace tellalix.protocol {
         // </summary>
         public gc_ls_game_stage_reward_table_req(gc_ls_game_stage_reward_table_req from)
         {
-            // Merging into the fresh default object replaces requestInfo_ with the source's
-            // reference, so the copy and the original share one game_request_info.
+            // Merging into the fresh default object gives the copy its own game_request_info.
             MergeFrom(from);
         }
 
@@ -90,9 +89,8 @@ namespace tellalix.protocol {
         public void MergeFrom(gc_ls_game_stage_reward_table_req from)
         {
             if (from == this) return;
-            // This shares the source's object rather than copying its contents. After CopyFrom, a
-            // Clear on either message also empties the other.
-            SetRequestInfo(from.GetRequestInfo() );
+            // This copies the source's object, so the two messages stay independent.
+            SetRequestInfo((game_request_info)from.GetRequestInfo().Clone() );
         }
 
         // <summary>
@@ -111,8 +109,7 @@ namespace tellalix.protocol {
         public bool Deserialize(System.IO.Stream stream)
         {
             System.IO.BinaryReader  __i = new System.IO.BinaryReader(stream);
-            // Reads into the existing requestInfo_ object, so any other message sharing it through
-            // MergeFrom sees the new values too.
+            // Reads into the existing requestInfo_ object in place.
             if (!SpringCat.NET.Wave.Internal.Deserialize(__i, requestInfo_))	//requestInfo
 			{
 				return false;
@@ -152,8 +149,8 @@ namespace tellalix.protocol {
         // </summary>
         public gc_ls_game_stage_reward_table_ans(gc_ls_game_stage_reward_table_ans from)
         {
-            // The copy takes the source's answerInfo_ and stageRewardInfo_ references, so nested
-            // changes show in both messages.
+            // The copy takes its own copies of the source's answerInfo_ and stageRewardInfo_, so
+            // nested changes stay separate.
             MergeFrom(from);
         }
 
@@ -177,8 +174,8 @@ namespace tellalix.protocol {
         {
             result_ = 0;
             answerInfo_.Clear();
-            // These nested objects may be shared with another message through MergeFrom, so
-            // clearing them here also empties that other message.
+            // These nested objects are not shared with another message through MergeFrom, so
+            // clearing them here leaves other messages intact.
             stageRewardInfo_.Clear();
         }
         public bool Initialized()
@@ -226,9 +223,9 @@ namespace tellalix.protocol {
         {
             if (from == this) return;
             SetResult(from.GetResult() );
-            SetAnswerInfo(from.GetAnswerInfo() );
-            // Reference assignment: both answers now hold the same reward table object.
-            SetStageRewardInfo(from.GetStageRewardInfo() );
+            SetAnswerInfo((game_answer_info)from.GetAnswerInfo().Clone() );
+            // Each answer holds its own copy of the reward table object.
+            SetStageRewardInfo((game_stage_reward_table_info)from.GetStageRewardInfo().Clone() );
         }
 
         // <summary>
