@@ -6,7 +6,7 @@ using tellalix.protocol;
 
 public partial class GarageUIManager : MonoBehaviour
 {
-#if false // GarageState: the copy in GarageUIManager.11.cs is built
+#if false // GarageState: the copy in GarageUIManager.RaceInit.cs is built
 	/// <summary>
 	/// Screen states. Tab toggles, scroll-list reuse and which compound view is shown all depend on
 	/// the current value.

@@ -4,7 +4,7 @@ using WrtSoundEffect;
 
 public partial class GarageUIManager : MonoBehaviour
 {
-#if false // GarageState: the copy in GarageUIManager.11.cs is built
+#if false // GarageState: the copy in GarageUIManager.RaceInit.cs is built
     enum GarageState
     {
         STATE_GARAGE_MAIN,
