@@ -46,12 +46,12 @@ public class FloatingUIDailyQuest : MonoBehaviour {
 			UISprite spBg = go.transform.Find("Sprite_bg").gameObject.GetComponent<UISprite>();
 			// An is_clear value of exactly 1 picks the highlighted background; any other value
 			// gets the normal cell.
-			int is_clear = (int)pair.Value.GetPropTable((short)594);
-			int dem = (int)pair.Value.GetPropTable((short)591);
-			int cur = (int)pair.Value.GetPropTable((short)358);
-			int item_type = (int)pair.Value.GetPropTable((short)387);
-			int used_cnt = (int)pair.Value.GetPropTable((short)540);
-			string desc = pair.Value.GetTextTable((short)592);
+			int is_clear = pair.Value.GetPropTable(tellalix.prop.daily_quest_done);
+			int dem = pair.Value.GetPropTable(tellalix.prop.daily_quest_count);
+			int cur = pair.Value.GetPropTable(tellalix.prop.complete_count);
+			int item_type = pair.Value.GetPropTable(tellalix.prop.reward_no);
+			int used_cnt = pair.Value.GetPropTable(tellalix.prop.reward_count);
+			string desc = pair.Value.GetTextTable(tellalix.prop.daily_quest_title);
 			if(is_clear == 1){
 				spBg.spriteName = "ac_btn_on";
 			}else{
@@ -90,7 +90,7 @@ public class FloatingUIDailyQuest : MonoBehaviour {
 		// or more rows get no TweenPosition, so ShowDailyQuest would fail to find one.
 		if(itemList.Count == 1){
 			itemList[0].transform.localPosition = new Vector3(0, 0);
-			m_spBg.height = (int)170;
+			m_spBg.height = 170;
 			TweenPosition tp = NGUITools.AddMissingComponent<TweenPosition>(this.gameObject);
 			tp.from = new Vector3(0, 468.3f, 0);
 			tp.to = new Vector3(0, 296, 0);
@@ -104,24 +104,24 @@ public class FloatingUIDailyQuest : MonoBehaviour {
 		}else if(itemList.Count == 2){
 			itemList[0].transform.localPosition = new Vector3(0, 38);
 			itemList[1].transform.localPosition = new Vector3(0, -34);
-			m_spBg.height = (int)169;
+			m_spBg.height = 169;
 			m_goTitle.transform.localPosition = new Vector3(0, -106f, 0);
 			TweenPosition tp = NGUITools.AddMissingComponent<TweenPosition>(this.gameObject);
 			tp.from = new Vector3(0, 484, 0);
 			tp.to = new Vector3(0,271.5f,  0);
-			tp.duration = (float)0.5;
+			tp.duration = 0.5f;
 			tp.enabled = false;
 			EventDelegate.Add(tp.onFinished, OnTweenPosEnd);
 		}else if(itemList.Count == 3){
 			itemList[0].transform.localPosition = new Vector3(0, 71);
 			itemList[1].transform.localPosition = new Vector3(0, 0);
 			itemList[2].transform.localPosition = new Vector3(0, -71);
-			m_spBg.height = (int)245;
+			m_spBg.height = 245;
 			m_goTitle.transform.localPosition = new Vector3(0, -144.38f, 0);
 			TweenPosition tp = NGUITools.AddMissingComponent<TweenPosition>(this.gameObject);
 			tp.from = new Vector3(0, 535.5f, 0);
 			tp.to = new Vector3(0, 231, 0);
-			tp.duration = (float)0.5;
+			tp.duration = 0.5f;
 			tp.enabled = false;
 			EventDelegate.Add(tp.onFinished, OnTweenPosEnd);
 		}else{

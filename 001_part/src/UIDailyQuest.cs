@@ -60,7 +60,7 @@ public class UIDailyQuest : MonoBehaviour {
 		if(popupType == DAILY_QUEST_CANCEL_CONFIRM)
 		{
 			NetSender<gc_ls_player_remove_daily_quest_req, gc_ls_player_remove_daily_quest_ans> req = new NetSender<gc_ls_player_remove_daily_quest_req, gc_ls_player_remove_daily_quest_ans> ();
-			(req.GetReq ().GetRequestInfo ()).SetPropTable ((short)587, m_cancelQuestNo);
+			(req.GetReq ().GetRequestInfo ()).SetPropTable (tellalix.prop.daily_quest_no, m_cancelQuestNo);
 			(req.GetReq ().GetRequestInfo ()).SetPropTable ((short)5, 1);
 			(req.GetReq ()).SetMoneyInfo(PlayerDataManager.instance.Get_player_money_info());
 			int cancelItemNo = m_cancelItemNo;
@@ -97,14 +97,14 @@ public class UIDailyQuest : MonoBehaviour {
 		
 		int itemNo = 0;
 		foreach (KeyValuePair<int, player_daily_quest_info> item in info.GetTableInfo()) {
-			int complete = item.Value.GetPropTable ((short)594);  // 완료여부
+			int complete = item.Value.GetPropTable (tellalix.prop.daily_quest_done);  // 완료여부
 			
-			int end_value = item.Value.GetPropTable((short)591);      // 종료값
-			int prog_value = item.Value.GetPropTable ((short)358);    // 진행값
-			int rewardcode = item.Value.GetPropTable ((short)387);    // 보상타입
-			int rewardcnt = item.Value.GetPropTable((short)540);  // 보상개수
+			int end_value = item.Value.GetPropTable(tellalix.prop.daily_quest_count);      // 종료값
+			int prog_value = item.Value.GetPropTable (tellalix.prop.complete_count);    // 진행값
+			int rewardcode = item.Value.GetPropTable (tellalix.prop.reward_no);    // 보상타입
+			int rewardcnt = item.Value.GetPropTable(tellalix.prop.reward_count);  // 보상개수
 			
-			string title = item.Value.GetTextTable((short)592);	// 확성타이틀
+			string title = item.Value.GetTextTable(tellalix.prop.daily_quest_title);	// 확성타이틀
 			
 			// Completed quests are skipped, so slot numbers pack open quests together and do not
 			// follow the table's order.
