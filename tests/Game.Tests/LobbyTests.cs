@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The lobby (issue 7): each job from the boot through the lobby's own handlers, then the rules they rest on.
+/// The lobby: each job from the boot through the lobby's own handlers, then the rules they rest on.
 /// </summary>
 public class LobbyTests
 {
