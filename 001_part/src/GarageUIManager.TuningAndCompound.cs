@@ -396,10 +396,10 @@ public partial class GarageUIManager : MonoBehaviour
 			
 		NGUITools.SetActive(panelCompound.gameObject, true);
 		
-		UILabel playPlayerCoin = panelCompound.gameObject.transform.Find("UI-Default/UI-Gold/Label-Gold").GetComponent<UILabel>() as UILabel;
+		UILabel playPlayerCoin = panelCompound.gameObject.transform.Find("UI-Default/UI-Gold/Label-Gold").GetComponent<UILabel>();
 		playPlayerCoin.text = String.Format("{0:n0}", playerMgrInstance.GetPlayerCoin() );
 		
-		UILabel cost = compoundViewObj[0].transform.Find("Label-Cost").GetComponent<UILabel>() as UILabel;
+		UILabel cost = compoundViewObj[0].transform.Find("Label-Cost").GetComponent<UILabel>();
 		cost.text = String.Format("{0:n0}", mCost );
 
 		
@@ -475,16 +475,16 @@ public partial class GarageUIManager : MonoBehaviour
 			StartCoroutine(LoadCarIcon(icon, carNo.ToString()));
 			
 			//카드 이름
-			UILabel carName = obj.transform.Find("UI-CardInfo/Label-Name").GetComponent<UILabel>() as UILabel;
+			UILabel carName = obj.transform.Find("UI-CardInfo/Label-Name").GetComponent<UILabel>();
 			carName.text = Localization.Localize(GarageDataManager.GetCarName(carNo));
 			
 			//등급
-			UISprite carGrade = obj.transform.Find("UI-CardInfo/Grade").GetComponent<UISprite>() as UISprite;
+			UISprite carGrade = obj.transform.Find("UI-CardInfo/Grade").GetComponent<UISprite>();
 			// Grade sprites are numbered from 0, so grade 3 uses "popup_c2".
 			carGrade.spriteName = String.Format("popup_c{0}", grade - 1);
 			
 			//카드종류
-			UISprite cardType2 = obj.transform.Find("UI-CardInfo/CardType").GetComponent<UISprite>() as UISprite;
+			UISprite cardType2 = obj.transform.Find("UI-CardInfo/CardType").GetComponent<UISprite>();
 			cardType2.spriteName = GarageDataManager.GetCardBGName(carNo);
 
 			// Slot 0 is the fixed base card and has no select or cancel buttons.
@@ -493,7 +493,7 @@ public partial class GarageUIManager : MonoBehaviour
 				UIButton select = obj.transform.Find("Btn-Select").GetComponent<UIButton>();
 				NGUITools.SetActive(select.gameObject, false);
 			
-				UIButton delButton = obj.transform.Find("Btn-Cancel").GetComponent<UIButton>() as UIButton;
+				UIButton delButton = obj.transform.Find("Btn-Cancel").GetComponent<UIButton>();
 				NGUITools.SetActive(delButton.gameObject, true);
 			}
 		}
@@ -505,10 +505,10 @@ public partial class GarageUIManager : MonoBehaviour
 			//선택하기 버튼을 보여줌.
 			if (index != 0)
 			{
-				UIButton select = obj.transform.Find("Btn-Select").GetComponent<UIButton>() as UIButton;
+				UIButton select = obj.transform.Find("Btn-Select").GetComponent<UIButton>();
 				select.gameObject.SetActive(true);
 			
-				UIButton delButton = obj.transform.Find("Btn-Cancel").GetComponent<UIButton>() as UIButton;
+				UIButton delButton = obj.transform.Find("Btn-Cancel").GetComponent<UIButton>();
 				delButton.gameObject.SetActive(false);
 			}
 		}
@@ -536,8 +536,8 @@ public partial class GarageUIManager : MonoBehaviour
 		//이펙트 끔.
 		for (int i = 0; i< 3; i++)
 		{
-			UISprite blinkBG = compoundObj[i].transform.Find("BlinkBG").GetComponent<UISprite>() as UISprite;
-			UISprite checkmark = compoundCardTypeObj[i].transform.Find("Checkmark").GetComponent<UISprite>() as UISprite;
+			UISprite blinkBG = compoundObj[i].transform.Find("BlinkBG").GetComponent<UISprite>();
+			UISprite checkmark = compoundCardTypeObj[i].transform.Find("Checkmark").GetComponent<UISprite>();
 			
 			blinkBG.gameObject.GetComponent<TweenAlpha>().ResetToBeginning();
 			checkmark.gameObject.GetComponent<TweenAlpha>().ResetToBeginning();
@@ -608,8 +608,8 @@ public partial class GarageUIManager : MonoBehaviour
 			//타입보너스
 			for (int i = 0; i < 3; i++)
 			{
-				UISprite blinkBG = compoundObj[i].transform.Find("BlinkBG").GetComponent<UISprite>() as UISprite;
-				UISprite checkmark = compoundCardTypeObj[i].transform.Find("Checkmark").GetComponent<UISprite>() as UISprite;
+				UISprite blinkBG = compoundObj[i].transform.Find("BlinkBG").GetComponent<UISprite>();
+				UISprite checkmark = compoundCardTypeObj[i].transform.Find("Checkmark").GetComponent<UISprite>();
 				
 				//on/off이 일치
 				if (bOnOffMatch)
@@ -754,7 +754,7 @@ public partial class GarageUIManager : MonoBehaviour
 			strCompoundAdventige = String.Empty;
 		}
 			
-		UILabel adventageLabel = percentObj.transform.Find("Label-Adventage").GetComponent<UILabel>() as UILabel;
+		UILabel adventageLabel = percentObj.transform.Find("Label-Adventage").GetComponent<UILabel>();
 		adventageLabel.text = strCompoundAdventige;
 		
 		
@@ -783,7 +783,7 @@ public partial class GarageUIManager : MonoBehaviour
 		{
 			string strName = string.Format("Label-{0}",i);
 			
-			UILabel probabilityLabel = percentObj.transform.Find(strName).GetComponent<UILabel>() as UILabel;
+			UILabel probabilityLabel = percentObj.transform.Find(strName).GetComponent<UILabel>();
 			
 			string strDesc = string.Format("COMPOSE_DESC_{0}G",grade + i);
 			
@@ -941,13 +941,13 @@ public partial class GarageUIManager : MonoBehaviour
 		
 		StartCoroutine(LoadCarIcon(icon, cardNo.ToString()));
 
-		UILabel label = cardItem.transform.Find("Label-Name").GetComponent<UILabel>() as UILabel;
+		UILabel label = cardItem.transform.Find("Label-Name").GetComponent<UILabel>();
 		label.text = Localization.Localize(GarageDataManager.GetCarName(cardNo));
 			
-		UISprite cardType = cardItem.transform.Find("CardType").GetComponent<UISprite>() as UISprite;
+		UISprite cardType = cardItem.transform.Find("CardType").GetComponent<UISprite>();
 		cardType.spriteName = GarageDataManager.GetCardBGName(cardNo);
 			
-		UISprite grade = cardItem.transform.Find("Grade").GetComponent<UISprite>() as UISprite;
+		UISprite grade = cardItem.transform.Find("Grade").GetComponent<UISprite>();
 		grade.spriteName = String.Format("popup_c{0}", IGrade - 1);
 			
 		// This writes to the slot array during the detail view, so SetCompoundPercent(false) can
@@ -1117,7 +1117,7 @@ public partial class GarageUIManager : MonoBehaviour
 			case 5:
 				mCost = DataManager.instance.gameConfigInfo.GetPropTable((short)PropType.AP_COMPOUND_P5_COST); break;
 		}
-		UILabel cost = compoundViewObj[0].transform.Find("Label-Cost").GetComponent<UILabel>() as UILabel;
+		UILabel cost = compoundViewObj[0].transform.Find("Label-Cost").GetComponent<UILabel>();
 		cost.text = String.Format("{0:n0}", mCost );
 		
 		mIsEnableKey = true;
