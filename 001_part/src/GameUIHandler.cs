@@ -1105,21 +1105,20 @@ public class GameUIHandler : MonoBehaviour
         int classNo = raceData.classNo;    // 서버는 Class로 되어있음 주의 
         int cupNo = raceData.cupNo;
         int carNo = raceData.carNo;
-        // This key is filled from the lap count, as in the other race result requests.
-        int carLv = raceData.numOfLap._PlainValue;
+        int numOfLap = raceData.numOfLap._PlainValue;
         // Race time goes to the server in whole milliseconds, truncated: 83.4567 s becomes 83456.
         int raceTime = (int)(raceData.raceTime[0]._PlainValue * 1000);
         player_car_info pci = null;
-        // useCarKey is read without checking, so the raced car must be in playerCarDictionary.
+        // carLv is read without checking, so the raced car must be in playerCarDictionary.
         if(DataManager.instance.playerCarDictionary.ContainsKey((short)carNo))
             pci = DataManager.instance.playerCarDictionary[(short)carNo];
-        int useCarKey = pci.GetPropTable((short)324);
+        int carLv = pci.GetPropTable((short)324);
         
         info.SetPropTable((short)396, classNo);
         info.SetPropTable((short)531, cupNo);
         info.SetPropTable((short)303, carNo);
-        info.SetPropTable((short)324, useCarKey);
-        info.SetPropTable((short)360, carLv);
+        info.SetPropTable((short)324, carLv);
+        info.SetPropTable((short)360, numOfLap);
         info.SetPropTable((short)361, raceTime);
         info.SetPropTable((short)363, racePosition);
         info.SetPropTable((short)732, RaceManager.raceServerKey);
@@ -1230,18 +1229,18 @@ public class GameUIHandler : MonoBehaviour
         int classNo = raceData.classNo;    // 서버는 Class로 되어있음 주의 
         int cupNo = raceData.cupNo;
         int carNo = raceData.carNo;
-        int carLv = raceData.numOfLap._PlainValue;
+        int numOfLap = raceData.numOfLap._PlainValue;
         int raceTime = (int)(raceData.raceTime[0]._PlainValue * 1000);
         player_car_info pci = null;
         if(DataManager.instance.playerCarDictionary.ContainsKey((short)carNo))
             pci = DataManager.instance.playerCarDictionary[(short)carNo];
-        int useCarKey = pci.GetPropTable((short)324);
+        int carLv = pci.GetPropTable((short)324);
         
         info.SetPropTable((short)396, classNo);
         info.SetPropTable((short)531, cupNo);
         info.SetPropTable((short)303, carNo);
-        info.SetPropTable((short)324, useCarKey);
-        info.SetPropTable((short)360, carLv);
+        info.SetPropTable((short)324, carLv);
+        info.SetPropTable((short)360, numOfLap);
         info.SetPropTable((short)361, raceTime);
         info.SetPropTable((short)363, racePosition);
         info.SetPropTable((short)732, RaceManager.raceServerKey);
@@ -1338,19 +1337,19 @@ public class GameUIHandler : MonoBehaviour
         // In both clan match requests the variable named cupNo holds the car number and is sent as
         // the car.
         int cupNo           = raceData.carNo;
-        int carLv           = raceData.numOfLap._PlainValue;
+        int numOfLap        = raceData.numOfLap._PlainValue;
         int raceTime        = (int)(raceData.raceTime[0]._PlainValue * 1000);
         player_car_info pci = null;
         if(DataManager.instance.playerCarDictionary.ContainsKey((short)cupNo))
             pci = DataManager.instance.playerCarDictionary[(short)cupNo];
-        int useCarKey       = pci.GetPropTable((short)324);
+        int carLv           = pci.GetPropTable((short)324);
         
         info.SetPropTable((short)15124, season);
         info.SetPropTable((short)411, ClanManager.instance.mSelectTrackUniqueNo);
         info.SetPropTable((short)412, ClanManager.instance.mSelectUniqueNo);
         info.SetPropTable((short)303, cupNo);
-        info.SetPropTable((short)324, useCarKey);
-        info.SetPropTable((short)360, carLv);
+        info.SetPropTable((short)324, carLv);
+        info.SetPropTable((short)360, numOfLap);
         info.SetPropTable((short)361, raceTime);
         info.SetPropTable((short)564, ClanManager.instance.mSelectDefenceRaceNo);
         info.SetPropTable((short)732, RaceManager.raceServerKey);
@@ -1404,19 +1403,19 @@ public class GameUIHandler : MonoBehaviour
         player_request_info info = req.GetReq().GetRequestInfo();
         int season          = ClanManager.instance.mClanMatchSeason;
         int cupNo           = raceData.carNo;
-        int carLv           = raceData.numOfLap._PlainValue;
+        int numOfLap        = raceData.numOfLap._PlainValue;
         int raceTime        = (int)(raceData.raceTime[0]._PlainValue * 1000);
         player_car_info pci = null;
         if(DataManager.instance.playerCarDictionary.ContainsKey((short)cupNo))
             pci = DataManager.instance.playerCarDictionary[(short)cupNo];
-        int useCarKey       = pci.GetPropTable((short)324);
+        int carLv           = pci.GetPropTable((short)324);
         
         info.SetPropTable((short)15124, season);
         info.SetPropTable((short)411, ClanManager.instance.mSelectTrackUniqueNo);
         info.SetPropTable((short)412, ClanManager.instance.mSelectUniqueNo);
         info.SetPropTable((short)303, cupNo);
-        info.SetPropTable((short)324, useCarKey);
-        info.SetPropTable((short)360, carLv);
+        info.SetPropTable((short)324, carLv);
+        info.SetPropTable((short)360, numOfLap);
         info.SetPropTable((short)361, raceTime);
         info.SetPropTable((short)564, ClanManager.instance.mSelectAttackRaceNo);
         info.SetPropTable((short)732, RaceManager.raceServerKey);
@@ -1472,18 +1471,18 @@ public class GameUIHandler : MonoBehaviour
         int season          = ClanManager.instance.mClanMatchSeason;
         int trackNo         = RaceManager.instance.raceData.trackUniqNo;
         int carNo           = raceData.carNo;
-        int carLv           = raceData.numOfLap._PlainValue;
+        int numOfLap        = raceData.numOfLap._PlainValue;
         int raceTime        = (int)(raceData.raceTime[0]._PlainValue * 1000);
         player_car_info pci = null;
         if(DataManager.instance.playerCarDictionary.ContainsKey((short)carNo))
             pci = DataManager.instance.playerCarDictionary[(short)carNo];
-        int useCarKey       = pci.GetPropTable((short)324);
+        int carLv           = pci.GetPropTable((short)324);
         
         info.SetPropTable((short)15124, season);
         info.SetPropTable((short)411, trackNo);
         info.SetPropTable((short)303, carNo);
-        info.SetPropTable((short)324, useCarKey);
-        info.SetPropTable((short)360, carLv);
+        info.SetPropTable((short)324, carLv);
+        info.SetPropTable((short)360, numOfLap);
         info.SetPropTable((short)361, raceTime);
         info.SetPropTable((short)732, RaceManager.raceServerKey);
         req.GetReq().SetRequestInfo(info);
@@ -1609,18 +1608,18 @@ public class GameUIHandler : MonoBehaviour
         
         player_request_info info = req.GetReq().GetRequestInfo();
         int carNo = raceData.carNo;
-        int carLv = raceData.numOfLap._PlainValue;
+        int numOfLap = raceData.numOfLap._PlainValue;
         int raceTime = (int)(raceData.raceTime[0]._PlainValue * 1000);
 
         player_car_info pci = null;
         if(DataManager.instance.playerCarDictionary.ContainsKey((short)carNo))
             pci = DataManager.instance.playerCarDictionary[(short)carNo];
-        int useCarKey = pci.GetPropTable((short)324);
+        int carLv = pci.GetPropTable((short)324);
 
         info.SetPropTable((short)411, RaceManager.instance.raceData.trackUniqNo);
         info.SetPropTable((short)303, carNo);
-        info.SetPropTable((short)324, useCarKey);
-        info.SetPropTable((short)360, carLv);
+        info.SetPropTable((short)324, carLv);
+        info.SetPropTable((short)360, numOfLap);
         info.SetPropTable((short)361, raceTime);
         // The win flag sent to the server is 1 only for first place.
         info.SetPropTable((short)867, racePosition == 1 ? 1 : 0);
@@ -1716,20 +1715,20 @@ public class GameUIHandler : MonoBehaviour
         int raceNo = raceData.raceNo;
         int trackNo = RaceManager.instance.raceData.trackUniqNo;
         int carNo = raceData.carNo;
-        int carLv = raceData.numOfLap._PlainValue;
+        int numOfLap = raceData.numOfLap._PlainValue;
         int raceTime = (int)(raceData.raceTime[0]._PlainValue * 1000);
         int rank = racePosition;
         
         player_car_info pci = null;
         if(DataManager.instance.playerCarDictionary.ContainsKey((short)carNo))
             pci = DataManager.instance.playerCarDictionary[(short)carNo];
-        int useCarKey = pci.GetPropTable((short)324);
+        int carLv = pci.GetPropTable((short)324);
         
         info.SetPropTable((short)307, raceNo);
         info.SetPropTable((short)411, trackNo);
         info.SetPropTable((short)303, carNo);
-        info.SetPropTable((short)324, useCarKey);
-        info.SetPropTable((short)360, carLv);
+        info.SetPropTable((short)324, carLv);
+        info.SetPropTable((short)360, numOfLap);
         info.SetPropTable((short)361, raceTime);
         info.SetPropTable((short)363, rank);
         info.SetPropTable((short)732, RaceManager.raceServerKey);
@@ -1834,8 +1833,7 @@ public class GameUIHandler : MonoBehaviour
 
         int missionNo = ClanMissionManager.instance.mSelectMissionNo;
         int carNo = raceData.carNo;
-        // For clan missions the car level is sent under the key the other modes use for the car
-        // key, and the laps raced under the key the other modes fill with the lap count.
+        // For clan missions the laps raced go under the key the other modes fill with the lap count.
         int carLv = raceData.carLv;
         int carRacedLap = raceData.racedLap._PlainValue;
         int raceTime = (int)(raceData.raceTime[0]._PlainValue * 1000);
