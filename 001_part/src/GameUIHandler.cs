@@ -1564,7 +1564,7 @@ public class GameUIHandler : MonoBehaviour
         GameManager.isPlayPracticeRace = false;
         int carNo = raceData.carNo;
         int carLv = raceData.carLv;
-        int managerNo = DataManager.instance.playerCrewSetInfo.GetPropTable((short)688);
+        int driverNo = DataManager.instance.playerCrewSetInfo.GetPropTable((short)688);
         int raceTime = (int)(raceData.raceTime[0]._PlainValue * 1000);
 
         string key = PracticeManager.instance.GetTrackKeyString();
@@ -1578,7 +1578,7 @@ public class GameUIHandler : MonoBehaviour
         // no record or the new time is lower.
         if(lastRaceTime == 0 || lastRaceTime > raceTime)
         {
-            RankData.instance.SavePracticeData(key, baseGameLogic.convertByteArray(), raceTime, carNo, carLv, managerNo);
+            RankData.instance.SavePracticeData(key, baseGameLogic.convertByteArray(), raceTime, carNo, carLv, driverNo);
         }
 
         // The previous best is passed, so the screen compares against the record as it was before
@@ -1857,7 +1857,7 @@ public class GameUIHandler : MonoBehaviour
             if (result == 1)
             {
                 int missionResult = answer.GetAnswerInfo().GetPropTable((short)606);  //0 : 실패, 1: 성공
-                int newRaceTime = answer.GetAnswerInfo().GetPropTable((short)372);
+                int rewardCoin = answer.GetAnswerInfo().GetPropTable((short)372);
                 ClanMissionManager.instance.mOpenBonusPopup = answer.GetAnswerInfo().GetPropTable((short)15153);
                 // The target time is taken from the mission's race info and shown next to this
                 // race's time.
@@ -1870,9 +1870,9 @@ public class GameUIHandler : MonoBehaviour
 
                 DataManager.instance.UpdatePlayerMoneyInfo(answer.GetMoneyInfo().GetPropTable());
 
-                // The coin argument receives the server's best time, and the last argument is this
+                // The coin argument receives the mission's reward coin, and the last argument is this
                 // race's time in milliseconds.
-                ShowClanMissionRaceResult(missionResult == 1 ? true : false, newRaceTime, conditionTime, raceTime);
+                ShowClanMissionRaceResult(missionResult == 1 ? true : false, rewardCoin, conditionTime, raceTime);
             }
             else
             {
@@ -1891,7 +1891,7 @@ public class GameUIHandler : MonoBehaviour
         
         player_request_info info = req.GetReq().GetRequestInfo();
 
-        int difficultyNo = StageManager.instance.player_stage_current_table.GetPropTable((short)605);
+        int stageNo = StageManager.instance.player_stage_current_table.GetPropTable((short)605);
         int raceNo = raceData.raceNo;
         int kindNo = raceData.raceModeNo;
         int carNo = raceData.carNo;
@@ -1900,7 +1900,7 @@ public class GameUIHandler : MonoBehaviour
         int raceTime = (int)(raceData.raceTime[0]._PlainValue * 1000);
         int rank = racePosition;
         
-        info.SetPropTable((short)601, difficultyNo);
+        info.SetPropTable((short)601, stageNo);
         info.SetPropTable((short)307, raceNo);
         info.SetPropTable((short)211, kindNo);
         info.SetPropTable((short)303, carNo);
@@ -1952,7 +1952,7 @@ public class GameUIHandler : MonoBehaviour
                 StageManager.instance.curStageRank = answer.GetAnswerInfo().GetPropTable((short)504);
                 StageManager.instance.clanMissionKey = answer.GetAnswerInfo().GetPropTable((short)618);
                 
-                //플레이한 difficultyNo , raceNo 아래에 id 비교해서 늘어나면 단계 깬거.
+                //플레이한 stageNo , raceNo 아래에 id 비교해서 늘어나면 단계 깬거.
                 player_stage_table_info StageTableInfo = new player_stage_table_info(answer.GetStageTableInfo());
                 player_stage_current_table_info StageCurTableInfo = answer.GetStageCurTableInfo();
                 player_world_rank_table_info otherWorldRankInfo = answer.GetTopRankTableInfo();
@@ -2022,7 +2022,7 @@ public class GameUIHandler : MonoBehaviour
                 int newExp = answer.GetLevelInfo().GetPropTable((short)312);  //newExp가 0이 되면 레벨이 업된것
                 int oldMoney = DataManager.instance.playerCoin;
                 int newMoney = answer.GetMoneyInfo().GetPropTable((short)315);
-                int pointRanking = answer.GetAnswerInfo().GetPropTable((short)617);
+                int lackTime = answer.GetAnswerInfo().GetPropTable((short)617);
                 
                 int oldCoupon = DataManager.instance.playerCoupon;
                 int newCoupon = answer.GetMoneyInfo().GetPropTable((short)320);
@@ -2051,7 +2051,7 @@ public class GameUIHandler : MonoBehaviour
                 int bonusCoinPercentage = answer.GetAnswerInfo().GetPropTable((short)748);
                 PlayerDataManager.instance.bonusCoinPercentage = bonusCoinPercentage;
 
-                ShowMissionRaceResult(isMilestoneStage, oldLv, newLv, oldExp, newExp, oldMoney, newMoney, pointRanking, exp);
+                ShowMissionRaceResult(isMilestoneStage, oldLv, newLv, oldExp, newExp, oldMoney, newMoney, lackTime, exp);
             }
             else
             {
@@ -2135,7 +2135,7 @@ public class GameUIHandler : MonoBehaviour
                 int oldMoney = DataManager.instance.playerCoin;
                 int newMoney = answer.GetMoneyInfo().GetPropTable((short)315);
 
-                int pointRanking = answer.GetAnswerInfo().GetPropTable((short)617);
+                int lackTime = answer.GetAnswerInfo().GetPropTable((short)617);
                 int oldCoupon = DataManager.instance.playerCoupon;
                 int newCoupon = answer.GetMoneyInfo().GetPropTable((short)320);
                 int missionBonusItemType = answer.GetAnswerInfo().GetPropTable((short)694);
@@ -2208,7 +2208,7 @@ public class GameUIHandler : MonoBehaviour
 
                 PlayerDataManager.instance.bonusCoinPercentage = bonusCoinPercentage;
 
-                ShowMissionRaceResult(missionClear, oldLv, newLv, oldExp, newExp, oldMoney, newMoney, pointRanking, expCardValue);
+                ShowMissionRaceResult(missionClear, oldLv, newLv, oldExp, newExp, oldMoney, newMoney, lackTime, expCardValue);
             }
             else if(result == (int)sc_error_code.PLAYER_MISSION_RACE_FINISH_E_MISSION_EXPIRED)
             {
@@ -2223,7 +2223,7 @@ public class GameUIHandler : MonoBehaviour
     }
     
     /// <summary>
-    /// The parameter named lackTime receives the point ranking from the server.
+    /// lackTime is the server's lack_of_sec: how far the race fell short of the mission's time.
     /// </summary>
     void ShowMissionRaceResult(bool success, int oldLv, int newLv, int oldExp, int newExp, int oldCoin, int newCoin, int lackTime, int expCardValue)
     {
