@@ -113,11 +113,10 @@ public class LeagueRaceRankChange : MonoBehaviour {
 		
 		foreach (KeyValuePair<Int16, tellalix.protocol.player_league_race_rank_info> pair in lib_temp)
 		{
-			// The high and low fields are read into the opposite-named variables, so player_id is
-			// built from them in that swapped order; it must match AuthConnector.playerID.
-			UInt32 player_id_low	= (UInt32)pair.Value.GetPropTable((Int16)tellalix.protocol.DefineProperty.player_id_high);
-			UInt32 player_id_high	= (UInt32)pair.Value.GetPropTable((Int16)tellalix.protocol.DefineProperty.player_id_low);
-			Int64 player_id			= (Int64)((Int64)player_id_low<<32)+(Int64)player_id_high;
+			// player_id must match AuthConnector.playerID.
+			UInt32 player_id_high	= (UInt32)pair.Value.GetPropTable((Int16)tellalix.protocol.DefineProperty.player_id_high);
+			UInt32 player_id_low	= (UInt32)pair.Value.GetPropTable((Int16)tellalix.protocol.DefineProperty.player_id_low);
+			Int64 player_id			= (Int64)((Int64)player_id_high<<32)+(Int64)player_id_low;
 			int race_time			= (int)pair.Value.GetPropTable((Int16)tellalix.protocol.DefineProperty.race_time);
 			int temp_rank_no = (int)pair.Value.GetPropTable((Int16)397);
 			int new_rank_no = 0;

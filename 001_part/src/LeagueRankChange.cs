@@ -57,9 +57,9 @@ public class LeagueRankChange : MonoBehaviour {
 		int currentRow = 0;
 		foreach (KeyValuePair<Int16, tellalix.protocol.player_league_rank_info> pair in previous_lib_temp)
 		{
-			UInt32 player_id_low	= (UInt32)pair.Value.GetPropTable((Int16)tellalix.protocol.DefineProperty.player_id_high);
-			UInt32 player_id_high	= (UInt32)pair.Value.GetPropTable((Int16)tellalix.protocol.DefineProperty.player_id_low);
-			Int64 player_id			= (Int64)((Int64)player_id_low<<32)+(Int64)player_id_high;
+			UInt32 player_id_high	= (UInt32)pair.Value.GetPropTable((Int16)tellalix.protocol.DefineProperty.player_id_high);
+			UInt32 player_id_low	= (UInt32)pair.Value.GetPropTable((Int16)tellalix.protocol.DefineProperty.player_id_low);
+			Int64 player_id			= (Int64)((Int64)player_id_high<<32)+(Int64)player_id_low;
 			if(player_id == AuthConnector.playerID)
 			{
 				// The player's point in the previous table; 0 means they had no earlier entry.
@@ -70,9 +70,9 @@ public class LeagueRankChange : MonoBehaviour {
 		string name = "rank";
 		foreach (KeyValuePair<Int16, tellalix.protocol.player_league_rank_info> pair in lib_temp)
 		{
-			UInt32 player_id_low	= (UInt32)pair.Value.GetPropTable((Int16)tellalix.protocol.DefineProperty.player_id_high);
-			UInt32 player_id_high	= (UInt32)pair.Value.GetPropTable((Int16)tellalix.protocol.DefineProperty.player_id_low);
-			Int64 player_id			= (Int64)((Int64)player_id_low<<32)+(Int64)player_id_high;
+			UInt32 player_id_high	= (UInt32)pair.Value.GetPropTable((Int16)tellalix.protocol.DefineProperty.player_id_high);
+			UInt32 player_id_low	= (UInt32)pair.Value.GetPropTable((Int16)tellalix.protocol.DefineProperty.player_id_low);
+			Int64 player_id			= (Int64)((Int64)player_id_high<<32)+(Int64)player_id_low;
 			
 			
 			int race_time			= (int)pair.Value.GetPropTable((Int16)tellalix.protocol.DefineProperty.race_time);
