@@ -1955,8 +1955,8 @@ public class GameUIHandler : MonoBehaviour
                 //플레이한 stageNo , raceNo 아래에 id 비교해서 늘어나면 단계 깬거.
                 player_stage_table_info StageTableInfo = new player_stage_table_info(answer.GetStageTableInfo());
                 player_stage_current_table_info StageCurTableInfo = answer.GetStageCurTableInfo();
-                player_world_rank_table_info otherWorldRankInfo = answer.GetTopRankTableInfo();
-                player_world_rank_table_info worldTopRankInfo = answer.GetSurroundRankTableInfo();
+                player_world_rank_table_info worldTopRankInfo = answer.GetTopRankTableInfo();
+                player_world_rank_table_info otherWorldRankInfo = answer.GetSurroundRankTableInfo();
 
 
 
@@ -2037,7 +2037,7 @@ public class GameUIHandler : MonoBehaviour
                 DataManager.instance.UpdatePlayerCardInfoDic(answer.GetCardTableInfo().GetCardTable());
                 StageManager.instance.UpdatePlayerStageCurrentTable(StageCurTableInfo);
                 StageManager.instance.UpdatePlayerStageTable(StageTableInfo);
-                StageManager.instance.UpdatePlayerStageRaceWorldRankTable(otherWorldRankInfo, worldTopRankInfo);
+                StageManager.instance.UpdatePlayerStageRaceWorldRankTable(worldTopRankInfo, otherWorldRankInfo);
                 DailyQuestManager.instance.SetNewQuestTable(answer.GetDailyQuestTableInfo());
                 
                 if(newLv <= 0)
