@@ -1569,10 +1569,10 @@ public class GameUIHandler : MonoBehaviour
 
         string key = PracticeManager.instance.GetTrackKeyString();
         int lastRaceTime;
-        int trackNo;
-        int cupNo;   
-        int raceNo;
-        RankData.instance.LoadRaceData(key, out lastRaceTime, out trackNo, out cupNo, out raceNo);
+        int lastCarNo;
+        int lastCarLv;   
+        int lastDriverNo;
+        RankData.instance.LoadRaceData(key, out lastRaceTime, out lastCarNo, out lastCarLv, out lastDriverNo);
 
         // A stored time of 0 means no record yet. The ghost and time are saved only when there is
         // no record or the new time is lower.
