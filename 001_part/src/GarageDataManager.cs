@@ -828,8 +828,8 @@ public class GarageDataManager
 		int overLimitMaxStep = 0;
 
 		if (dataMan.playerCarDictionary.ContainsKey (carNo)) {
-			overLimitStep = dataMan.playerCarDictionary [carNo].GetPropTable (Def.PLAYER_CAR_INFO_MAX_LEVEL);
-			overLimitMaxStep = dataMan.playerCarDictionary [carNo].GetPropTable (Def.PLAYER_CAR_INFO_LV);
+			overLimitMaxStep = dataMan.playerCarDictionary [carNo].GetPropTable (Def.PLAYER_CAR_INFO_MAX_LEVEL);
+			overLimitStep = dataMan.playerCarDictionary [carNo].GetPropTable (Def.PLAYER_CAR_INFO_LV);
 		} else {
 			return false;
 		}
