@@ -1890,8 +1890,8 @@ public class GarageDataManager
 		sender.Send ((gc_ls_player_rent_car_table_ans ans) => {
 			int result = ans.GetResult ();
 			if (result == Def.SERVER_RESULT_SUCCESS) {
-				int isRent = ans.GetAnswerInfo ().GetPropTable (Def.PLAYER_REQUEST_RENTED_FUEL);
-				int nextRentDelta = ans.GetAnswerInfo ().GetPropTable (Def.PLAYER_REQUEST_RENT_DELTA);
+				int curRentCount = ans.GetAnswerInfo ().GetPropTable (Def.PLAYER_REQUEST_RENTED_FUEL);
+				int maxRentCount = ans.GetAnswerInfo ().GetPropTable (Def.PLAYER_REQUEST_RENT_DELTA);
 				if (mRentCarUserList != null) {
 					mRentCarUserList.Clear ();
 					mRentCarUserList = null;
@@ -1908,7 +1908,7 @@ public class GarageDataManager
 				foreach (KeyValuePair<long, player_clan_rent_car_info> kvp in mRentCarTableDic) {
 					mRentCarUserList.Add (kvp.Key);
 				}
-				OnComplete (isRent, nextRentDelta);
+				OnComplete (curRentCount, maxRentCount);
 			} else {
 				errorResult (result);
 			}
