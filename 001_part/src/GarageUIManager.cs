@@ -411,13 +411,13 @@ public partial class GarageUIManager : MonoBehaviour {
 	{
 		if (!mIsEnableKey)
 			return;
-		mIsEnableKey = false;
 		
 		if (DataManager.instance.tutorial != 0)
 		{
 			if (!mIsTutorialEnableKey)
 				return;
 		}
+		mIsEnableKey = false;
 		
 		if(DataManager.instance.tutorial ==1)
 		{

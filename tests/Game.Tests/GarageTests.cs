@@ -11,9 +11,10 @@ public class GarageTests
 {
     static GarageUIManager garage;
 
-    static GarageUIManager OpenGarage()
+    static GarageUIManager OpenGarage(int tutorial = 0)
     {
         GameHost.Boot();
+        DataManager.instance.tutorial = tutorial;
         GameManager.raceMode = GameManager.RaceMode.RACE_NONE;
         GameObject main = LoadMenuManager.instance.currentMenu;
         // The lobby takes clicks once its opening effects are done.
@@ -365,6 +366,16 @@ public class GarageTests
         GameHost.Frames(30);
         Assert.Null(Object.FindObjectOfType<GarageUIManager>());
         Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void ACardDrawTheTutorialHasNotReachedIsRefusedAndBackStillLeaves()
+    {
+        OpenGarage(3);
+        Assert.True(garage.panelTutorial.gameObject.activeSelf);
+        Send("OpenGachaView");
+        Send("BackEvent");
+        Assert.True(GameHost.RunUntil(() => Object.FindObjectOfType<GarageUIManager>() == null));
     }
 
     [Fact]
