@@ -872,6 +872,7 @@ public class GameUIHandler : MonoBehaviour
     /// </summary>
     public void OnRetryRaceFinish(int popupType)
     {
+        RemovePopupDelegate();
         RequestRaceResult();
     }
 

@@ -221,10 +221,19 @@ public class RaceModeTests
     public void ACupThatEndedDuringTheRaceLeavesTheClassAndSaysSo()
     {
         GarageUIManager garage = OpenRaceGarage(GameManager.RaceMode.RACE_CHALLENGE, () => { CupManager.instance.SelectClassNo = 1; CupManager.instance.RemainChance[1] = 3; });
-        GameHost.Server.Results["gc_ls_player_cup_race_finish_v3_ans"] = 23204;
+        // An unknown code offers a retry; each retry sends the result once.
+        GameHost.Server.Results["gc_ls_player_cup_race_finish_v3_ans"] = 29999;
         garage.StartRace();
         Drive(10);
+        for (int sent = 1; sent <= 2; sent++)
+        {
+            Assert.True(GameHost.RunUntil(() => PopupShows("ERROR_CODE")));
+            Assert.Equal(sent, Count<gc_ls_player_cup_race_finish_v3_req>());
+            if (sent == 2) GameHost.Server.Results["gc_ls_player_cup_race_finish_v3_ans"] = 23204;
+            UnityEngine.GameObject.Find("Panel-Popup").SendMessage("OnSinglePopupButton");
+        }
         Assert.True(GameHost.RunUntil(() => PopupShows("CUI_POPUP_INVALID_CUP_NO")));
+        Assert.Equal(3, Count<gc_ls_player_cup_race_finish_v3_req>());
         Assert.Equal(-1, CupManager.instance.SelectClassNo);
         Assert.False(GameManager.isPlayChallenge);
     }
