@@ -83,8 +83,7 @@ public class CarControllerAI : CarControllerLogic
             // 0.05 - 0.05 = -0.2, and Min keeps the result at or below zero.
             speedModifier = Mathf.Min(0, -0.05f * carBaseLogic.carId - (1 - _difficulty) * 0.05f * carBaseLogic.carId - (1 - _difficulty) * 0.1f);
         }
-        // Rate at which a speed modifier wears off; it is multiplied by 200 before decay, so 0.5
-        // difficulty gives 0.15 * 200 = 30 per second.
+        // Rate at which a speed modifier wears off: 0.5 difficulty gives 0.15 per second.
         speedModifierTime = 0.05f + _difficulty * 0.2f;
 
         totalNavPoints = AIManager.totalNavPoints;
@@ -284,9 +283,8 @@ public class CarControllerAI : CarControllerLogic
 			UpdateBreak(currentSpeed);
 
             
-			// Speed and steering modifiers decay toward zero at different scales; only the speed
-			// rate is multiplied by 200.
-			speedModifier = DecayModifier(speedModifier, maxSpeedModifier, speedModifierTime * 200);
+			// Speed and steering modifiers decay toward zero, each at its own rate.
+			speedModifier = DecayModifier(speedModifier, maxSpeedModifier, speedModifierTime);
 			steeringAngleModifier = DecayModifier(steeringAngleModifier, maxSteeringAngleModifier, steeringModifierTime);
 
 			UpdateSteering();

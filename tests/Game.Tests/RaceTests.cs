@@ -40,7 +40,10 @@ public class RaceTests
         // Track 901 is an on-road track: the top speed keeps the table's, with no off-road cut.
         Assert.True(Car(0).carMaxSpeedP3 >= grid[0].speedP3, "top speed " + Car(0).carMaxSpeedP3 + " under the table's " + grid[0].speedP3);
         Vector3 start = Car(0).transform.position;
-        GameHost.Frames(30);
+        GameHost.Frames(10);
+        // The rival's handicap wears off over its first second, not in its first control step.
+        Assert.True(Car(1).GetComponent<CarControllerAI>().speedModifier < 0);
+        GameHost.Frames(20);
         Assert.True(Car(0).transform.position.x > start.x + 1);
         Assert.Empty(EngineLoop.Exceptions);
     }
