@@ -2912,6 +2912,12 @@ public class UIMain : MonoBehaviour
 	{
 		goTimeline.transform.Find("BgPanel").gameObject.SetActive(false);
 
+		// The panels go back down the 10 depth steps that opening raised them.
+		foreach (UIPanel panel in goTimeline.transform.GetComponentsInChildren<UIPanel>(true))
+		{
+			panel.depth = panel.depth - 10;
+		}
+
 		EventDelegate.Add(goTimeline.transform.Find("chat_base/base_mid/base_side_R/Handle").GetComponent<UIEventTrigger>().onClick, OnHandleOpen, true);
 	    goTimeline.GetComponent<UIMainTimeLine>().OnChatClose();
 	    goTimeline.transform.Find("chat_base/base_mid/base_side_R/Handle").GetComponent<BoxCollider>().enabled = true;

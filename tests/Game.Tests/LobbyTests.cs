@@ -122,6 +122,28 @@ public class LobbyTests
         Assert.True(Application.quitRequested);
     }
 
+    [Fact]
+    public void TheClanTimelineHandleSlidesItOpenAndShutAgain()
+    {
+        UIMain main = BootLobby();
+        UIMainTimeLine timeline = main.GetComponentsInChildren<UIMainTimeLine>().Single();
+        // The timeline's art draws its background on its own panel.
+        UIPanel panel = timeline.transform.Find("BgPanel").gameObject.AddComponent<UIPanel>();
+        int depth = panel.depth;
+        GameObject handle = timeline.transform.Find("chat_base/base_mid/base_side_R/Handle").gameObject;
+        for (int open = 0; open < 2; open++)
+        {
+            handle.SendMessage("OnClick");
+            GameHost.Frames(30);
+            Assert.True(timeline.isChatOpen && panel.gameObject.activeSelf);
+            Assert.Equal(depth + 10, panel.depth);
+            handle.SendMessage("OnClick");
+            GameHost.Frames(30);
+            Assert.False(timeline.isChatOpen || panel.gameObject.activeSelf);
+            Assert.Equal(depth, panel.depth);
+        }
+    }
+
     static void PressBack()
     {
         Input.SetKey(KeyCode.Escape, true);
