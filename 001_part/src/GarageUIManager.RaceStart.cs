@@ -261,6 +261,7 @@ public partial class GarageUIManager : MonoBehaviour
 		ghostPlayInfo.SetPropTable(PlayerGhostPlayInfoProp.RECORD_TIME,recordTime);
 		ghostPlayInfo.SetPropTable(PlayerGhostPlayInfoProp.CAR_LEVEL,selectedCarLevel);
 		ghostPlayInfo.SetPropTable(PlayerGhostPlayInfoProp.CREW_LEVEL,prevCrewLevel);
+		ghostPlayInfo.SetPropTable((short)GamePlayerGhostPlayTableParamIndex.CAR_NO,selectedCarNo);
 		ghostPlayInfo.SetGhostInfo(RankData.instance.LoadGhostData(key));
 		
 		// A null or empty saved ghost is passed on as it is. Only non-empty stored data is

@@ -126,6 +126,8 @@ public class RaceModeTests
         // A slower run against the kept ghost: not beaten, the record stays and Retry is offered.
         GarageFromLobby(GameManager.RaceMode.RACE_PRACTICE).StartRace();
         Assert.True(GameHost.RunUntil(() => RaceManager.instance.raceData.ghostPlayTable.GetPropTable(PlayerGhostPlayInfoProp.RECORD_TIME) == best));
+        Assert.Equal(RaceManager.instance.raceData.carNo, RaceManager.instance.raceData.ghostCarNo);
+        Assert.Equal(2, RaceManager.instance.raceData.raceCarData.Length);
         PracticeResultHandler second = DriveToTheLine<PracticeResultHandler>(90);
         Assert.True(second.m_goHeaderFail.activeSelf);
         Assert.True(second.m_spRetryButton.gameObject.activeSelf);
