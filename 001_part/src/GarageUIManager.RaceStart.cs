@@ -359,8 +359,7 @@ public partial class GarageUIManager : MonoBehaviour
 			
 			var result = answer.GetResult();
 			
-			// Only a success result is acted on here. No other result leads to any action in this
-			// callback.
+			// Success starts the race; any other result is shown as an error.
 			if( result == (int)CupErrorCode.COMPLETE_OR_SUCCESS )
 			{
 				// The race server key is stored before the setup coroutine starts, so it is
@@ -382,13 +381,17 @@ public partial class GarageUIManager : MonoBehaviour
 				
 				StartCoroutine(InitCupRace(carDictionary, rankTable, ghostPlayInfo, baseEXP, baseGold, crewBonus, copiedItems, statInfo));
 			}
+			else
+			{
+				ShowErrorResult(result);
+			}
 		}); 
 	}
 	
 	/// <summary>
 	/// Expert cup counterpart of StartCupRace. It follows the same rules: return when the class is
-	/// missing or empty, use the last cup in the table, and act only on success. Several fields use
-	/// the GameExpertCupProp keys instead of PlayerCupChallengeInfoProp.
+	/// missing or empty, use the last cup in the table, and show any result but success as an
+	/// error. Several fields use the GameExpertCupProp keys instead of PlayerCupChallengeInfoProp.
 	/// </summary>
 	void StartExpertCupRace()
 	{
@@ -472,6 +475,10 @@ public partial class GarageUIManager : MonoBehaviour
 				game_car_level_stat_info statInfo = new game_car_level_stat_info(answer.GetCarLevelStatInfo());
 				
 				StartCoroutine(InitExpertCupRace(carDictionary, rankTable, ghostPlayInfo, baseEXP, baseGold, crewBonus, copiedItems, statInfo));
+			}
+			else
+			{
+				ShowErrorResult(result);
 			}
 		}); 
 	}

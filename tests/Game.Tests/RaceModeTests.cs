@@ -200,7 +200,14 @@ public class RaceModeTests
     [Fact]
     public void CupRaceSendsTheCupFinishAndShowsTheCupResult()
     {
-        OpenRaceGarage(GameManager.RaceMode.RACE_CHALLENGE, () => { CupManager.instance.SelectClassNo = 1; CupManager.instance.RemainChance[1] = 3; }).StartRace();
+        GarageUIManager garage = OpenRaceGarage(GameManager.RaceMode.RACE_CHALLENGE, () => { CupManager.instance.SelectClassNo = 1; CupManager.instance.RemainChance[1] = 3; });
+        // A refused start says so, and its OK gives the garage back for another start.
+        GameHost.Server.Results["gc_ls_player_cup_race_start_ans"] = 29999;
+        garage.StartRace();
+        Assert.True(GameHost.RunUntil(() => PopupShows("ERROR_CODE")));
+        GameHost.Server.Results.Remove("gc_ls_player_cup_race_start_ans");
+        UnityEngine.GameObject.Find("Panel-Popup").SendMessage("OnSinglePopupButton");
+        garage.StartRace();
         CupResultHandler result = DriveToTheLine<CupResultHandler>(10);
         Assert.Equal(903, RaceManager.instance.raceData.trackNo);
         Assert.Equal(5105, Sent<gc_ls_player_cup_race_finish_v3_req>().GetRequestInfo().GetPropTable(732));
