@@ -1375,6 +1375,7 @@ public class UIMain : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
 
+        goRankIndicatorList.gameObject.SetActive(true);
         goRankIndicatorList.gameObject.GetComponent<TweenPosition>().enabled = true;
         goRankIndicatorList.gameObject.GetComponent<TweenPosition>().PlayForward();
 

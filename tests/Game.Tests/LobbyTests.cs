@@ -57,6 +57,8 @@ public class LobbyTests
         Assert.Equal("Player", main.labelPlayerName.text);
         Assert.True(main.m_txTitleCarOnLoad.enabled && main.m_txTitleCarOffLoad.enabled);
         Assert.Single(Sent<gc_ls_player_league_race_rank_summary_req>());
+        // The league row's rank numbers slide in once the cars have moved.
+        Assert.True(GameHost.RunUntil(() => main.goRankIndicatorList.activeInHierarchy));
         Assert.Equal("2", main.m_lbMessageBadgeCnt.text);
         string[] days = main.m_goPanelDailyReward.GetComponentsInChildren<UILabel>().Where(l => l.name == "Label_day_cnt").Select(l => l.text).ToArray();
         Assert.Equal(new[] { "1", "2", "3", "4", "5", "6", "7" }, days);
