@@ -14,7 +14,7 @@ public class GarageTests
     static GarageUIManager OpenGarage(int tutorial = 0)
     {
         GameHost.Boot();
-        DataManager.instance.tutorial = tutorial;
+        if (tutorial != 0) DataManager.instance.tutorial = tutorial;
         GameManager.raceMode = GameManager.RaceMode.RACE_NONE;
         GameObject main = LoadMenuManager.instance.currentMenu;
         // The lobby takes clicks once its opening effects are done.
